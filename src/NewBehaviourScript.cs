@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class NewBehaviourScript : MonoBehaviour
+{
+    void Start()
+    {
+	
+	}
+
+    void Update()
+    {
+	
+	}
+}
