@@ -5,16 +5,14 @@ public class AllInteractionsHighlightedStoryEvent : StoryEvent {
 
 	public override bool hasExitCondition => true;
 
-	public override void OnStart(StoryEventManager manager) {
-		base.OnStart(manager);
-		// Subscribes in OnStart, so highlights can end this event only while it is current.
+	// Listens only while current, so highlights shown earlier or later do not end this event.
+	public override void OnEventEnter() {
+		HighlightManager.instance.onAllHighlightsShown -= OnAllHighlightsShown;
 		HighlightManager.instance.onAllHighlightsShown += OnAllHighlightsShown;
 	}
 
-	public override void OnEventEnter() {
-	}
-
 	void OnAllHighlightsShown() {
+		HighlightManager.instance.onAllHighlightsShown -= OnAllHighlightsShown;
 		manager.EndCurrentEvent(this);
 	}
 

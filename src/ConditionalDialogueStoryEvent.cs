@@ -24,7 +24,7 @@ public class ConditionalDialogueStoryEvent : StoryEvent {
 	public enum AdvanceStoryCondition { Token, Item }
 
 	/// <summary>
-	/// Only the Item condition is handled; with Token the event never ends by itself.
+	/// Item: the interactive character owns the named item. Token: TokenManager holds the named token.
 	/// </summary>
 	public override void OnEventEnter() {
 		if (advanceCondition == AdvanceStoryCondition.Item) {
@@ -36,6 +36,9 @@ public class ConditionalDialogueStoryEvent : StoryEvent {
 				conditionMet = false;
 				doDialogue();
 			}
+		} else {
+			conditionMet = TokenManager.instance.HasToken(conditionName);
+			doDialogue();
 		}
     }
 
@@ -52,6 +55,11 @@ public class ConditionalDialogueStoryEvent : StoryEvent {
 			FalseDialogue.OnEventEnter();
 		}
     }
+
+    // Lets the chosen dialogue retry when its speaker was busy.
+    public override void OnEventUpdate() {
+		(conditionMet ? TrueDialogue : FalseDialogue).OnEventUpdate();
+	}
 
     /// <summary>
     /// Fast-forward skips both dialogues and ends at once.

@@ -26,9 +26,8 @@ public class ConversationTimelineCameraControlEvent : ConversationTimelineEvent
     {
         get
         {
-            // Returns the longer of the two times. If they are equal the cached length is returned
-            // unchanged, e.g. 0 before any other value was set.
-            if (zoomTime > panTime)
+            // Returns the longer of the two times.
+            if (zoomTime >= panTime)
             {
                 length = zoomTime;
             }
@@ -54,8 +53,8 @@ public class ConversationTimelineCameraControlEvent : ConversationTimelineEvent
             camPanner.isPanning = true;
             if (FocusOnTarget == true)
             {
-                // Only a null name skips the lookup; an empty name still goes to GameObject.Find.
-                if (CameraTargetName != null)
+                // A null or empty name skips the lookup.
+                if (!string.IsNullOrEmpty(CameraTargetName))
                 {
                     CameraTargetTransform = GameObject.Find(CameraTargetName).GetComponent<Transform>();
 
@@ -65,7 +64,7 @@ public class ConversationTimelineCameraControlEvent : ConversationTimelineEvent
                     // depth.
                     panCoordinates = new Vector2(CameraTargetTransform.position.x, CameraTargetTransform.position.y);
                 }
-                if (CameraTargetName == null)
+                if (string.IsNullOrEmpty(CameraTargetName))
                 {
                     Debug.Log("You didn't name a target. Setting to default coordinates");
                     camPanner.SetTargetPoint(panCoordinates, panTime);

@@ -21,8 +21,6 @@ public class DialogueStoryEvent : StoryEvent {
     {
         get
         {
-			// Reading the description copies the assigned character's name into characterName, the
-			// name OnEventEnter looks up.
 			if(character != null) {
 				characterName = character.name.ToString();
 			}
@@ -39,12 +37,16 @@ public class DialogueStoryEvent : StoryEvent {
 	}
 
 	/// <summary>
-	/// Looks the character up by name; an unknown name makes the action run on null.
+	/// Looks the character up by name (the assigned character's, when set); an unknown name makes
+	/// the action run on null.
 	/// </summary>
 	public override void OnEventEnter() {
+		if (this.character != null) {
+			characterName = this.character.name;
+		}
 		Character character = CharacterManager.instance.GetCharacter(characterName);
 
-		SpeakCharacterAction action = new SpeakCharacterAction(character, dialogue);
+		action = new SpeakCharacterAction(character, dialogue);
 		action.onDoneEvent += EndEvent;
 
 		// Whether another dialogue was already running decides the post-interrupt branch in
@@ -60,8 +62,18 @@ public class DialogueStoryEvent : StoryEvent {
 			DialogueManager.instance.DialogueNotPausingGame = true;
 		}
 
-		// EndEvent runs when the speak action reports done.
-		character.stateMachine.RunAction(action);
+		// EndEvent runs when the speak action reports done. A character busy with an action that
+		// can't be interrupted speaks once it is free (OnEventUpdate tries again).
+		waitingToSpeak = !character.stateMachine.RunAction(action);
+	}
+
+	SpeakCharacterAction action;
+	bool waitingToSpeak;
+
+	public override void OnEventUpdate() {
+		if (waitingToSpeak) {
+			waitingToSpeak = !CharacterManager.instance.GetCharacter(characterName).stateMachine.RunAction(action);
+		}
 	}
 
 	/// <summary>

@@ -151,7 +151,7 @@ public class StoryEventManager : SerialisationBehaviour {
 			currentIndex++;
 			EnterNextEvent();
 		}
-		else if (currentIndex + 1 > events.Count - 1) {
+		else if (currentEvent == storyEvent && !reachedEnd) {
 			reachedEnd = true;
 			if (onStoryEnded != null) {
 				onStoryEnded();
@@ -183,11 +183,10 @@ public class StoryEventManager : SerialisationBehaviour {
 			if (currentIndex - 1 >= 0) {
 				storyEvent.OnRewind();
 				currentIndex--;
+				currentEvent = events[currentIndex];
 
-				if (!currentEvent.hasExitCondition) {
-					// Decrements again before recursing, and the recursion checks currentEvent,
-					// which has not been updated to the new index.
-					currentIndex --;
+				// With no condition before it, the chain restarts at the first event.
+				if (!currentEvent.hasExitCondition && currentIndex > 0) {
 					RewindToLastCondition(currentEvent);
 				} else {
 					EnterNextEvent();
