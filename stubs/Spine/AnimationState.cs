@@ -1,6 +1,4 @@
 // Stand-in for Spine's AnimationState and TrackEntry (no Spine runtime here): tracks advance in Update(delta) and fire Start when set, Event as the track time passes each timeline event (every loop), Complete at each loop end and End when replaced or cleared.
-// Unity's AnimationState has the same name; the src files importing both namespaces mean Spine's.
-global using AnimationState = Spine.AnimationState;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
