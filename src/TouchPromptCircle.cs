@@ -8,6 +8,7 @@ public class TouchPromptCircle : MonoBehaviour
     private Vector3 startScale;
 
     private SpriteRenderer spriteRenderer;
+    public SpriteRenderer GetSpriteRenderer() { return spriteRenderer; }
 
     void Awake()
     {

@@ -4,6 +4,7 @@ using UnityEngine;
 public class UILabel : UIWidget
 {
 	[SerializeField] string mText = "";
+	public int fontSize { get; set; }
 
 	public string text
 	{
