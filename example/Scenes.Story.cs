@@ -1,4 +1,4 @@
-// The story scene: Bertram (a sprite character with a Spine body), Gavin (a Spine character), a floor to tap,
+// The story scene: Bertram and Gavin (sprite characters with a Spine body), Robot (a Spine character), a floor to tap,
 // a scale zone, a speak interaction, and a story chain: dialogue, conversation, heading, conditional dialogue, input state.
 using System;
 using System.Collections.Generic;
@@ -76,6 +76,7 @@ public static partial class Scenes
 		var clips = new List<string>();
 		foreach (var dir in new[] { "N", "NE", "E", "S", "SE", "W", "NW", "SW" }) { clips.Add("Walk_" + dir); clips.Add("Run_" + dir); clips.Add("Idle_" + dir); }
 		foreach (var m in moods) { clips.Add("Passive" + m + "_E"); clips.Add("Passive" + m + "_W"); clips.Add(m); clips.Add("Talk" + m); }
+		foreach (var side in new[] { "_E", "_W" }) for (int i = 0; i < 3; i++) { clips.Add("Low_activity_state_" + i + side); clips.Add("High_activity_state_" + i + side); }
 		clips.AddRange(new[] { "Idle", "Talk", "Walk", "Carrying_E" });
 		return clips.ToArray();
 	}
@@ -177,7 +178,8 @@ public static partial class Scenes
 		Add<CharacterScaleZone>(zone, z => { z.farPoint = new Vector2(0f, 3f); z.nearPoint = new Vector2(0f, -5f); z.farScale = 0.5f; z.nearScale = 1f; z.verticalSpeedModifier = 0.5f; });
 
 		var bertram = Character("Bertram", 0f, -2f, false);
-		Character("Gavin", 3f, -2f, true);
+		Character("Gavin", 3f, -2f, false);
+		Character("Robot", 8f, -2f, true);
 
 		var sign = Obj("Sign", null, -4f, 1f);
 		sign.transform.position = new Vector3(-4f, 1f, -1f);
@@ -215,6 +217,52 @@ public static partial class Scenes
 		manager.onStoryEnded += () => Debug.Log("story: ended");
 
 		AddInventory();
+		if (UnityEngine.Object.FindObjectOfType<HighlightManager>() == null) StandInInventory();
+		Add<StoryWatch>(managers, w => w.story = manager);
 		story.SetActive(true);
+	}
+
+	// Only while the inventory area's AddInventory is absent: the least the tap and the highlight event need.
+	static void StandInInventory()
+	{
+		var ring = Host.CreatePrefab("Ring");
+		Add<SpriteRenderer>(Obj("Sprite", ring.transform));
+		var circle = Add<TouchPromptCircle>(ring);
+		var curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 1f));
+		var anim = new HighlightManager.HighlightAnimation { scaleCurve = curve, alphaCurve = curve };
+		var hm = Obj("HighlightManager");
+		hm.SetActive(false);
+		Add<HighlightManager>(hm, h => { h.walkHighlightPrefab = circle; h.standardHighlightCategoryName = "Ring"; foreach (var n in new[] { "Ring", "SpeakInteraction" }) h.highlightCategories.Add(new HighlightManager.HighlightCategory { interactionTypeName = n, highlightPrefab = circle });
+			h.walkAnimation = h.hoverAnimation = h.clickAnimation = h.showAllAnimation = h.hideAllAnimation = h.hideAllHoverAnimation = h.hideAllExitHoverAnimation = anim; });
+		Add<InventoryManager>(hm);
+		Add<InventoryGUI>(hm, g => g.slider = Obj("Slider", hm.transform).transform);
+		hm.SetActive(true);
+	}
+
+	// Prints what the story and the characters do: the story position, and each character's heading, state and stops.
+	class StoryWatch : MonoBehaviour
+	{
+		public StoryEventManager story;
+		int index = -2;
+		readonly Dictionary<Character, string> seen = new Dictionary<Character, string>();
+
+		void LateUpdate()
+		{
+			if (story != null && story.currentIndex != index && story.currentEvent != null)
+			{
+				index = story.currentIndex;
+				Debug.Log("story: event " + index + " " + story.currentEvent.name + " (" + story.currentEvent.GetType().Name + ")");
+			}
+			foreach (var c in FindObjectsOfType<Character>())
+			{
+				var h = c.characterHeading;
+				var a = c.animationController;
+				string state = "heading " + (h != null ? ((CharacterHeading.Heading)h.heading).ToString() : "?") + ", " + (a != null ? typeof(CharacterAnimationController).GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString() : "spine")
+					+ (c.mover.isMoving ? "" : " at " + c.transform.GetPosition2D() + " scale " + c.transform.localScale.y.ToString("0.00"));
+				string last;
+				if (!seen.TryGetValue(c, out last) || last != state) Debug.Log(c.name + ": " + state);
+				seen[c] = state;
+			}
+		}
 	}
 }
