@@ -1,0 +1,135 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 6: story chain, story events, conversation timelines and dialogue, driven in the example's story scene.
+public class StoryTests
+{
+	public StoryTests()
+	{
+		Host.Reset();
+		PlayerPrefs.DeleteAll();
+		Scenes.RegisterAll();
+		Host.LoadSceneNow(Scenes.Story);
+		Host.Step();
+	}
+
+	static void Run(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
+	static bool Logged(string s) { return Host.log.Any(l => l.Contains(s)); }
+	static StoryEventManager Story { get { return Object.FindObjectOfType<StoryEventManager>(); } }
+
+	[Fact]
+	public void StoryRunsEventsInOrderAndEnds()
+	{
+		bool ended = false;
+		Story.onStoryEnded += () => ended = true;
+		Run("seconds 17");
+		Assert.Equal(5, Story.currentIndex);
+		HighlightManager.instance.ShowAllInteractHighlights();
+		Run("seconds 3");
+		Assert.True(Logged("Label: Story_Outro"));
+		Assert.True(ended && Story.finished);
+		var order = Host.log.Where(l => l.StartsWith("story: event")).Select(l => l.Split(' ')[2]).ToList();
+		// events 2 and 4 end in the frame they start, so the watcher sees 0 1 3 5 6
+		Assert.Equal(new[] { "0", "1", "3", "5", "6" }, order);
+	}
+
+	[Fact]
+	public void DialogueShowsEachSentenceAndReportsRunning()
+	{
+		Assert.True(DialogueManager.instance.IsRunningDialouge);
+		Assert.True(TouchManager.instance.InputDisabled);
+		Run("seconds 2.1");
+		Assert.True(Logged("Label: Story_Intro2!"));
+		Assert.Equal("Talking", Host.log.Last(l => l.StartsWith("Bertram:")).Split(' ')[3].TrimEnd(','));
+		Run("seconds 2");
+		Assert.Contains("[label] Label: ", Host.log);
+		Assert.True(Logged("story: event 1"));
+	}
+
+	[Fact]
+	public void SubtitlesOffLeavesLabelEmpty()
+	{
+		DialogueManager.instance.SubtitlesEnabled = false;
+		Run("seconds 4.1");
+		Assert.False(Logged("Label: Story_BertramHello"));
+		Assert.True(DialogueManager.instance.IsRunningDialouge);
+	}
+
+	[Fact]
+	public void ConversationFiresTracksHoldsTokensAndTurnsHeading()
+	{
+		Run("seconds 4.1");
+		Assert.True(TouchManager.instance.InputDisabled);
+		Assert.Equal((int)CharacterHeading.Heading.W, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
+		Run("seconds 1");
+		Assert.True(TokenManager.instance.HasToken("MetGavin"));
+		Run("seconds 3");
+		var lines = Host.log.Where(l => l.Contains("Label: Story_")).ToList();
+		Assert.True(lines.IndexOf("[label] Label: Story_BertramHello") < lines.IndexOf("[label] Label: Story_GavinHello!"));
+		Run("seconds 1");
+		Assert.True(Story.currentIndex >= 3);
+		Assert.Equal((int)CharacterHeading.Heading.S, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
+	}
+
+	[Fact]
+	public void ConditionalTakesTrueBranchWithToken()
+	{
+		Run("seconds 10");
+		Assert.True(Logged("Label: Story_KnowsGavin"));
+		Assert.False(Logged("Label: Story_Stranger"));
+	}
+
+	[Fact]
+	public void ConditionalTakesFalseBranchWithoutToken()
+	{
+		Run("seconds 7");
+		TokenManager.instance.TakeToken("MetGavin");
+		Run("seconds 3");
+		Assert.True(Logged("Label: Story_Stranger"));
+		Assert.False(Logged("Label: Story_KnowsGavin"));
+	}
+
+	[Fact]
+	public void StoryPositionIsSavedAndRestored()
+	{
+		Run("seconds 17");
+		Assert.Equal(5, Story.currentIndex);
+		SerialisationManager.instance.UpdateSaveData();
+		SerialisationManager.instance.SaveFile();
+		Host.log.Clear();
+		Run("scene " + Scenes.Story);
+		Assert.Equal(5, Story.currentIndex);
+		Assert.False(Logged("Label: Story_Intro"));
+		Assert.True(Logged("story: event 5 FindHotspots"));
+	}
+
+	[Fact]
+	public void GoToPreviousAndRewindStepBack()
+	{
+		Run("seconds 17");
+		var current = Story.currentEvent;
+		Story.GoToPreviousEvent(current);
+		// the input-state event 4 runs again and ends at once
+		Assert.Equal(5, Story.currentIndex);
+		Assert.True(TouchManager.instance.inputEnabled);
+		Run("frames 1");
+		Story.Rewind(Story.currentEvent);
+		Assert.Equal(0, Story.currentIndex);
+		Run("seconds 0.2");
+		Assert.True(DialogueManager.instance.IsRunningDialouge);
+	}
+
+	[Fact]
+	public void EventsAtTheSameStartTimeAllFire()
+	{
+		var bertram = CharacterManager.instance.GetCharacter("Bertram");
+		Run("seconds 4.05");
+		// dialogue and heading share start 0 on Bertram's track
+		Assert.True(Logged("Label: Story_BertramHello"));
+		Assert.Equal((int)CharacterHeading.Heading.W, bertram.characterHeading.heading);
+		Run("seconds 4");
+		// Gavin's dialogue and music mood share start 2
+		Assert.True(Logged("Label: Story_GavinHello!"));
+	}
+}
