@@ -1,0 +1,116 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 7: characters walking, heading, perspective, animation state, Spine events and interactions in the example's story scene.
+public class CharacterTests
+{
+	readonly Character bertram;
+
+	public CharacterTests()
+	{
+		Host.Reset();
+		PlayerPrefs.DeleteAll();
+		Scenes.RegisterAll();
+		Host.LoadSceneNow(Scenes.Story);
+		Host.Step();
+		bertram = CharacterManager.instance.GetCharacter("Bertram");
+		Run("seconds 17"); // past the opening dialogue and conversation: input is free
+	}
+
+	static void Run(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
+	static string Last(string who) { return Host.log.Last(l => l.StartsWith(who + ":")); }
+
+	[Fact]
+	public void TapWalksThereTurnsAndGoesIdle()
+	{
+		Run("tap 3 -2", "frames 5");
+		Assert.Contains("Walking", Last("Bertram"));
+		Assert.Equal((int)CharacterHeading.Heading.E, bertram.characterHeading.heading);
+		Run("seconds 3");
+		Assert.Equal(new Vector2(3f, -2f), bertram.transform.GetPosition2D());
+		Assert.Contains("Idle at (3.0, -2.0)", Last("Bertram"));
+	}
+
+	[Fact]
+	public void DoubleTapRunsFaster()
+	{
+		Run("tap 6 -2", "seconds 0.5");
+		float walked = bertram.transform.position.x;
+		Run("tap 0 -2", "seconds 1", "tap 6 -2", "tap 6 -2", "seconds 0.5");
+		Assert.True(bertram.transform.position.x - 0f > walked * 1.5f);
+	}
+
+	[Fact]
+	public void SpineFootstepsPlayWhileWalking()
+	{
+		Host.log.Clear();
+		Run("tap 3 -2", "seconds 1");
+		Assert.Contains("audio: footstep", Host.log);
+	}
+
+	[Fact]
+	public void ScaleFollowsHeightInZone()
+	{
+		Run("tap 0 -4", "seconds 3");
+		Assert.Equal(0.9375f, bertram.transform.localScale.y, 3);
+		Assert.Equal(0.9375f, bertram.perspectiveHandler.currentScale, 3);
+	}
+
+	[Fact]
+	public void ScaleAtZoneEdges()
+	{
+		var zone = Object.FindObjectOfType<CharacterScaleZone>();
+		Assert.Equal(0.5f, zone.GetScale(3f), 3);
+		Assert.Equal(1f, zone.GetScale(-5f), 3);
+	}
+
+	[Fact]
+	public void SpeakInteractionWalksThenSpeaks()
+	{
+		Run("tap -4 1", "frames 5");
+		Assert.DoesNotContain("[label] Label: Sign_Read", Host.log);
+		Run("seconds 4");
+		Assert.Equal(new Vector2(-3f, -1f), bertram.transform.GetPosition2D());
+		Assert.Contains("[label] Label: Sign_Read", Host.log);
+	}
+
+	[Fact]
+	public void ActionThatIsNotInterruptableKeepsRunning()
+	{
+		bertram.stateMachine.RunAction(new MoveToPointCharacterAction(bertram, new Vector2(-5f, -2f), false));
+		Run("tap 5 -2", "seconds 4");
+		Assert.Equal(new Vector2(-5f, -2f), bertram.transform.GetPosition2D());
+	}
+
+	[Theory]
+	[InlineData(22.4f, 0)]
+	[InlineData(22.6f, 1)]
+	[InlineData(67.4f, 1)]
+	[InlineData(112.6f, 3)]
+	[InlineData(157.6f, 4)]
+	[InlineData(-157.6f, 4)]
+	[InlineData(-112.4f, 6)]
+	[InlineData(-67.6f, 7)]
+	[InlineData(-22.6f, 7)]
+	public void HeadingAtDirectionBorders(float degrees, int heading)
+	{
+		float r = degrees * Mathf.Deg2Rad;
+		Vector2 from = bertram.transform.GetPosition2D();
+		bertram.mover.MoveToPoint(from + new Vector2(Mathf.Sin(r), Mathf.Cos(r)) * 2f, null, false);
+		Run("frames 2");
+		Assert.Equal(heading, bertram.characterHeading.heading);
+	}
+
+	[Fact]
+	public void HeadingIsSavedAndRestored()
+	{
+		Run("tap 3 -4", "seconds 3");
+		int heading = bertram.characterHeading.heading;
+		Assert.NotEqual((int)CharacterHeading.Heading.E, heading);
+		SerialisationManager.instance.UpdateSaveData();
+		SerialisationManager.instance.SaveFile();
+		Run("scene " + Scenes.Story);
+		Assert.Equal(heading, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
+	}
+}
