@@ -1,0 +1,200 @@
+// Front end scenes: the main menu (main, load, settings and language panels), the prologue title card, the credits; and the pause menu the story scene holds.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void RegisterFrontEnd()
+	{
+		Host.RegisterScene(MainMenu, BuildMainMenu);
+		Host.RegisterScene(PrologueTitleCard, () => TitleScene(PrologueTitleCard, "Next", Story));
+		Host.RegisterScene(Credits, () => TitleScene("Credits", "Back", MainMenu));
+	}
+
+	static GameObject Go(string name, Transform parent = null)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	// A button whose click runs the calls in order.
+	static GameObject Button(Transform parent, string name, params EventDelegate.Callback[] calls)
+	{
+		var b = Go(name, parent).AddComponent<UIButton>();
+		foreach (var c in calls) b.onClick.Add(new EventDelegate(c));
+		return b.gameObject;
+	}
+
+	static UI2DSprite Check(Transform parent, string name, Action click)
+	{
+		var go = Button(parent, name, () => click());
+		var s = go.AddComponent<UI2DSprite>();
+		s.sprite2D = Blank();
+		return s;
+	}
+
+	static Sprite Blank() { return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); }
+
+	static AnimationCurve Curve(float end, float to) { return AnimationCurve.Linear(0f, 0f, end, to); }
+
+	// The persistent save keepers, made once; scenes built again find them kept.
+	static void Core()
+	{
+		if (SaveGameInfoHandler.instance == null)
+		{
+			var h = Go("SaveGameInfoHandler").AddComponent<SaveGameInfoHandler>();
+			h.levelOrder = new[] { PrologueTitleCard, Story, Chase, MeatTable };
+		}
+		if (SerialisationManager.instance == null) Go("SerialisationManager").AddComponent<SerialisationManager>();
+		Go("LevelLoadManager").AddComponent<LevelLoadManager>();
+	}
+
+	static Camera Cam(string name = "Main Camera")
+	{
+		var c = Go(name).AddComponent<Camera>();
+		c.orthographic = true;
+		c.gameObject.tag = "MainCamera";
+		return c;
+	}
+
+	static void BuildMainMenu()
+	{
+		Core();
+		var cam = Cam();
+		Go("SocialSetup").AddComponent<SocialSetup>();
+		var root = Go("UI Root").transform;
+		var menu = Go("Menu", root).AddComponent<MainMenuController>();
+		menu.cameraTransform = cam.transform;
+		menu.cameraMoveCurve = Curve(0.5f, 2f);
+		menu.panelFadeCurve = Curve(0.25f, 0f);
+		menu.panelFadeCurve.AddKey(0f, 1f);
+		var load = LoadPanel(menu.transform);
+		var settings = SettingsPanel(menu.transform);
+		var main = Go("MainMenuPanel", menu.transform);
+		main.AddComponent<UIPanel>();
+		var mp = main.AddComponent<MainMenuPanel>();
+		mp.loadMenuPanel = load;
+		mp.newGameButton = Button(main.transform, "NewGame", mp.NewGameButtonPressed);
+		mp.continueButton = Button(main.transform, "Continue", mp.ContinueButtonPressed).GetComponent<UIButton>();
+		Button(main.transform, "Load", load.SetupForLoad, menu.OpenSaveGamePanel);
+		Button(main.transform, "Settings", menu.OpenSettingsPanel);
+		mp.quitbutton = Button(main.transform, "Quit", mp.QuitButtonPressed);
+		menu.mainMenuPanel = main;
+		menu.loadMenuPanel = load.gameObject;
+		menu.settingsMenuPanel = settings.gameObject;
+		LanguagePanel(root);
+	}
+
+	// The load/new game panel: Buttons/Slot0..2 (each with SceneName), Buttons/Back, Override/Yes and No.
+	static LoadMenuPanel LoadPanel(Transform parent)
+	{
+		var go = Go("LoadMenuPanel", parent);
+		go.AddComponent<UIPanel>();
+		var p = go.AddComponent<LoadMenuPanel>();
+		p.buttons = Go("Buttons", go.transform).AddComponent<UIWidget>();
+		p.overrideDialogue = Go("Override", go.transform).AddComponent<UIWidget>();
+		EventDelegate.Callback[] slots = { p.Button1Pressed, p.Button2Pressed, p.Button3Pressed };
+		p.saveGameButtons = new UIWidget[3];
+		for (int i = 0; i < 3; i++)
+		{
+			var slot = Button(p.buttons.transform, "Slot" + i, slots[i]);
+			p.saveGameButtons[i] = slot.AddComponent<UIWidget>();
+			var name = Go("SceneName", slot.transform);
+			name.AddComponent<UILabel>();
+			name.AddComponent<UILocalize>();
+		}
+		Button(p.buttons.transform, "Back", p.OnBackButtonPressed);
+		Button(p.overrideDialogue.transform, "Yes", p.OnOverrideYes);
+		Button(p.overrideDialogue.transform, "No", p.OnOverrideNo);
+		return p;
+	}
+
+	static SettingsMenuController SettingsPanel(Transform parent)
+	{
+		var go = Go("SettingsPanel", parent);
+		go.SetActive(false);
+		go.AddComponent<UIPanel>();
+		var s = go.AddComponent<SettingsMenuController>();
+		s.soundEffectsCheckbox = Check(go.transform, "SoundEffects", s.SoundEffectsButtonPressed);
+		s.musicCheckbox = Check(go.transform, "Music", s.MusicButtonPressed);
+		s.subtitlesCheckbox = Check(go.transform, "Subtitles", s.SubtitlesButtonPressed);
+		s.versionNumberLabel = Go("Version", go.transform).AddComponent<UILabel>();
+		Button(go.transform, "Credits", s.CreditsButtonPressed);
+		Button(go.transform, "Website", s.WebsiteButtonPressed);
+		Button(go.transform, "Back", s.BackButtonPressed);
+		return s;
+	}
+
+	// The language chooser: OpenButton shows Selection/Grid, which gets one button a language (English, German).
+	static LocalizationMenuPanel LanguagePanel(Transform parent)
+	{
+		var go = Go("LocalizationPanel", parent);
+		go.SetActive(false);
+		var l = go.AddComponent<LocalizationMenuPanel>();
+		l.selectionWidget = Go("Selection", go.transform).AddComponent<UIPanel>();
+		l.grid = Go("Grid", l.selectionWidget.transform).AddComponent<UIGrid>();
+		l.openButtonFlagSprite = Check(go.transform, "OpenButton", l.OnOpen);
+		var prefab = Host.CreatePrefab("LanguageButton");
+		var b = prefab.AddComponent<LocalizationSelectLanguageButton>();
+		b.flagSprite = prefab.AddComponent<UI2DSprite>();
+		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(b, "OnClicked"));
+		l.buttonPrefab = prefab;
+		l.languages = new[] { Lang("English"), Lang("German") };
+		go.SetActive(true);
+		return l;
+	}
+
+	static LocalizationMenuPanel.Language Lang(string key) { return new LocalizationMenuPanel.Language { localisationKey = key, flag = Blank() }; }
+
+	// A title card: a localised title and one button that jumps to the next scene through a slot.
+	static void TitleScene(string title, string button, string next)
+	{
+		Core();
+		Cam();
+		var root = Go("UI Root").transform;
+		var label = Go("Title", root);
+		label.AddComponent<UILabel>();
+		label.AddComponent<UILocalize>().key = title;
+		var jump = Go(button, root);
+		var g = jump.AddComponent<OnClickGoToScene>();
+		g.sceneName = next;
+		jump.AddComponent<UIButton>().onClick.Add(new EventDelegate(g, "GoToScene"));
+	}
+
+	/// The pause menu of a playing scene: PauseMenu/PauseButton opens PauseMenu/Pause (Resume, Settings, Load, Quit); settings, load and language panels come from prefabs.
+	public static GameObject BuildPauseMenu()
+	{
+		var go = Go("PauseMenu");
+		go.tag = "PauseMenu";
+		var p = go.AddComponent<PauseMenuController>();
+		p.cameraTransform = Go("PauseCamera", go.transform).transform;
+		p.hintCamera = Go("HintCamera", go.transform).AddComponent<Camera>();
+		p.cameraMoveCurve = Curve(0.5f, 2f);
+		p.panelFadeCurve = Curve(0.25f, 0f);
+		p.panelFadeCurve.AddKey(0f, 1f);
+		p.pauseButton = Button(go.transform, "PauseButton", p.Open);
+		p.pauseWidget = Go("Pause", go.transform);
+		p.pauseWidget.AddComponent<UIPanel>();
+		Button(p.pauseWidget.transform, "Resume", p.Close);
+		Button(p.pauseWidget.transform, "Settings", p.SettingsButtonPressed);
+		Button(p.pauseWidget.transform, "Load", p.PauseButtonPressed);
+		Button(p.pauseWidget.transform, "Quit", p.Quit);
+		p.pauseWidget.SetActive(false);
+		p.dialogue = Go("Dialogue", go.transform);
+		p.inventory = Go("Inventory", go.transform);
+		p.loadGamePanelPrefab = Prefab("LoadMenuPanel", t => LoadPanel(t));
+		p.settingsPanelPrefab = Prefab("SettingsPanel", t => SettingsPanel(t).gameObject.SetActive(true));
+		p.localizationPanelPrefab = Prefab("LocalizationPanel", t => LanguagePanel(t));
+		p.cityscapePrefab = Host.CreatePrefab("Cityscape");
+		return go;
+	}
+
+	// A prefab holding what build makes under it, its only child.
+	static GameObject Prefab(string name, Action<Transform> build)
+	{
+		var holder = Host.CreatePrefab(name + "Holder");
+		build(holder.transform);
+		return holder.transform.GetChild(0).gameObject;
+	}
+}
