@@ -50,7 +50,7 @@ public static partial class Scenes
 		Go("LevelLoadManager").AddComponent<LevelLoadManager>();
 	}
 
-	static Camera Cam(string name = "Main Camera")
+	static Camera Cam(string name = "MainCamera")
 	{
 		var c = Go(name).AddComponent<Camera>();
 		c.orthographic = true;
@@ -63,7 +63,7 @@ public static partial class Scenes
 		Core();
 		var cam = Cam();
 		Go("SocialSetup").AddComponent<SocialSetup>();
-		var root = Go("UI Root").transform;
+		var root = Go("UI").transform;
 		var menu = Go("Menu", root).AddComponent<MainMenuController>();
 		menu.cameraTransform = cam.transform;
 		menu.cameraMoveCurve = Curve(0.5f, 2f);
@@ -152,7 +152,7 @@ public static partial class Scenes
 	{
 		Core();
 		Cam();
-		var root = Go("UI Root").transform;
+		var root = Go("UI").transform;
 		var label = Go("Title", root);
 		label.AddComponent<UILabel>();
 		label.AddComponent<UILocalize>().key = title;

@@ -33,8 +33,6 @@ internal static class AchievementManager {
 	// checking live demo and simple stat achievements i.e. count up to number
 	public static void CheckAndUnlockStatAchievement(CounterManager counterManager, string statName)
 	{
-		// Only fetches the current and target counts; nothing here compares them or unlocks
-		// anything.
 		int current = 0;
 		int target = 0;
 
@@ -43,6 +41,10 @@ internal static class AchievementManager {
 		if(comparison != null)
 		{
 			comparison.GetCurrentAndTargetCount(counterManager, out current, out target);
+			if(current >= target)
+			{
+				UnlockAchievement(comparison.AchievementID);
+			}
 		}
 	}
 
@@ -88,10 +90,11 @@ internal static class AchievementManager {
 
 	public static void SynchronizeWithSocialPlatform()
 	{
-		// Walks the unlocked IDs without acting on them.
+		// Reports each unlocked ID as complete.
 		for(int i = 0; i < unlockedAchievementsList.Count; i++)
 		{
 			string achID = unlockedAchievementsList[i];
+			UnityEngine.Social.ReportProgress(achID, 100.0, null);
 		}
 	}
 
@@ -123,15 +126,14 @@ internal static class AchievementManager {
 	}
 
 	/// <summary>
-	/// Clears first so loading replaces rather than merges; an empty saved string yields one empty
-	/// ID.
+	/// Clears first so loading replaces rather than merges.
 	/// </summary>
 	public static void Deserialise() {
 		unlockedAchievementsList.Clear();
 		string valueString;
 		if (!string.IsNullOrEmpty(serialisationGuid)) {
 			if (SerialisationManager.instance.GetSaveString(serialisationGuid, out valueString)) {
-				var acheivementIDs = valueString.Split(serialisationSeparator);
+				var acheivementIDs = valueString.Split(new[] { serialisationSeparator }, System.StringSplitOptions.RemoveEmptyEntries);
 				for (int i = 0; i < acheivementIDs.Length; i++) {
 					unlockedAchievementsList.Add(acheivementIDs[i]);
 				}

@@ -64,6 +64,10 @@ public class LocalizationMenuPanel : MonoBehaviour
         if (localisationKey != "English")
         {
             PlayerPrefs.SetInt("SubtitlesEnabled", 1);
+            if (DialogueManager.instance != null)
+            {
+                DialogueManager.instance.SubtitlesEnabled = true;
+            }
         }
 
         selectionWidget.gameObject.SetActive(false);

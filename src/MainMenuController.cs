@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour
 
         // Leaving the main menu runs the camera forward; returning to it runs the same range
         // backwards.
-        float cameraStartValue = 0f, cameraEndValue = panelFadeCurve.lastTime();
+        float cameraStartValue = 0f, cameraEndValue = cameraMoveCurve.lastTime();
         if (panel == mainMenuPanel)
         {
             cameraStartValue = cameraEndValue;

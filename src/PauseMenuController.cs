@@ -200,7 +200,7 @@ public class PauseMenuController : MonoBehaviour
 		UIPanel newPanel = panel.GetComponent<UIPanel>();
 
 		float cameraStartValue = 0;
-		float cameraEndValue = panelFadeCurve.lastTime();
+		float cameraEndValue = cameraMoveCurve.lastTime();
 
         // Returning to the pause widget runs the camera move in reverse.
         if (panel == pauseWidget)
@@ -259,6 +259,7 @@ public class PauseMenuController : MonoBehaviour
         // Switches immediately, without the fade or camera move.
         pauseWidget.SetActive(false);
         loadMenuPanelInstance.SetActive(true);
+        currentPanelOpened = loadMenuPanelInstance;
     }
 
 	public string mainMenuSceneName = "MainMenu";

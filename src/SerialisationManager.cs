@@ -61,6 +61,7 @@ public class SerialisationManager : MonoBehaviour {
 	private void OnApplicationQuit()
 	{
 		// save the game on quit as well as a pause event (which may not always fire when an app is closed)
+		UpdateSaveData();
 		SaveFile();
 	}
 
