@@ -7,14 +7,6 @@ public static partial class Scenes
 	/// For tests before the story scene exists: adds the same objects into the scene being built.
 	public static void BuildInventoryForTest() { AddInventory(); }
 
-	static GameObject Obj(string name, Transform parent, float x = 0f, float y = 0f)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		return go;
-	}
-
 	static Sprite Art(string name) { var s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
 
 	static SoundSource Sound(string name, Transform parent)
@@ -48,7 +40,7 @@ public static partial class Scenes
 		return item;
 	}
 
-	static AnimationCurve Curve(float a, float b) { return AnimationCurve.Linear(0f, a, 0.3f, b); }
+	static AnimationCurve Fade(float a, float b) { return AnimationCurve.Linear(0f, a, 0.3f, b); }
 
 	static Dialogue Line(string key)
 	{
@@ -109,7 +101,7 @@ public static partial class Scenes
 		var hint = Obj("Hint", null, 2f, 1f).AddComponent<Hint>();
 		hint.serialisationGuid = "Hint-1";
 		hint.hintPrefabTouch = hint.hintPrefabMouse = hintPrefab;
-		hint.fadeCurveIn = Curve(0f, 1f); hint.fadeCurveOut = Curve(1f, 0f);
+		hint.fadeCurveIn = Fade(0f, 1f); hint.fadeCurveOut = Fade(1f, 0f);
 		hint.hideInventory = true;
 		Button("HintOnButton", root, 500f, 250f, hint.Activate);
 		Button("HintOffButton", root, 500f, 200f, hint.Deactivate);
@@ -127,8 +119,8 @@ public static partial class Scenes
 		foreach (var n in new[] { "Interaction", "SwapViewInteraction", "EnterOtherSceneInteraction", "EnterOtherSceneInteraction_left", "EnterOtherSceneInteraction_up", "EnterOtherSceneInteraction_down", "stairs_up", "stairs_down", "SpeakInteraction", "GavinLiftInteraction", "GavinPlaceInteraction", "SelectGavinInteraction", "HiddenInteraction", "AimInteraction" })
 			hm.highlightCategories.Add(new HighlightManager.HighlightCategory { interactionTypeName = n, highlightPrefab = prompt });
 		hm.singleTapClip = new AudioClip { name = "tap" }; hm.singleTapVolume = 1f; hm.showAllHighlightsDelay = 0.05f;
-		var pop = new HighlightManager.HighlightAnimation { scaleCurve = Curve(0f, 1f), alphaCurve = Curve(0f, 1f) };
-		var gone = new HighlightManager.HighlightAnimation { scaleCurve = Curve(1f, 0f), alphaCurve = Curve(1f, 0f) };
+		var pop = new HighlightManager.HighlightAnimation { scaleCurve = Fade(0f, 1f), alphaCurve = Fade(0f, 1f) };
+		var gone = new HighlightManager.HighlightAnimation { scaleCurve = Fade(1f, 0f), alphaCurve = Fade(1f, 0f) };
 		hm.walkAnimation = gone; hm.clickAnimation = gone; hm.hoverAnimation = pop; hm.showAllAnimation = pop;
 		hm.hideAllAnimation = gone; hm.hideAllHoverAnimation = pop; hm.hideAllExitHoverAnimation = pop;
 		Button("ShowAllButton", root, 500f, 150f, hm.ShowAllInteractHighlights);

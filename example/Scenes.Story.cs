@@ -52,7 +52,7 @@ public static partial class Scenes
 		return t;
 	}
 
-	static void Sprite(GameObject go)
+	static void AddSprite(GameObject go)
 	{
 		Add<SpriteRenderer>(go, r => r.sprite = UnityEngine.Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f)));
 		Add<Animator>(go, a => a.runtimeAnimatorController = new RuntimeAnimatorController());
@@ -100,19 +100,19 @@ public static partial class Scenes
 			var head = Obj("CharacterHead", go.transform, 0f, 1f);
 			Spine.Unity.SkeletonAnimation.AddToGameObject(head, Skeleton(clips));
 			Add<SpineBodyAnimator>(head);
-			foreach (var s in new[] { "IdleSprite", "WalkSprite", "TalkSprite" }) Sprite(Obj(s, go.transform));
+			foreach (var s in new[] { "IdleSprite", "WalkSprite", "TalkSprite" }) AddSprite(Obj(s, go.transform));
 			Add<Unigayo.Lipsync2DAnimator>(go.transform.Find("TalkSprite").gameObject);
 		}
 		else
 		{
-			foreach (var s in new[] { "IdleSprite", "WalkSprite" }) Sprite(Obj(s, go.transform));
+			foreach (var s in new[] { "IdleSprite", "WalkSprite" }) AddSprite(Obj(s, go.transform));
 			var body = Obj("Body", go.transform);
 			Spine.Unity.SkeletonAnimation.AddToGameObject(body, Skeleton(clips, "Walk_E", "Walk_W", "Walk_N", "Walk_S", "Run_E", "Run_W"));
 			Add<SpineBodyAnimator>(body);
 			var head = Obj("Head", go.transform, 0f, 1f);
 			Add<FrontBackHead>(head, h => { h.frontHead = Obj("Front", head.transform); h.quarterHead = Obj("Quarter", head.transform); h.backHead = Obj("Back", head.transform); });
 			var talk = Obj("TalkSprite", head.transform);
-			Sprite(talk);
+			AddSprite(talk);
 			Add<Unigayo.Lipsync2DAnimator>(talk);
 		}
 		var foot = Obj("FootCollider", go.transform);
@@ -164,6 +164,7 @@ public static partial class Scenes
 		if (!PlayerPrefs.HasKey(DialogueManager.subtitlesEnabledKey)) dm.SubtitlesEnabled = true;
 		Add<ConversationTimelineManager>(managers);
 
+		BuildPauseMenu();
 		var ui = Obj("UI Root");
 		var gui = Obj("DialogueGUI", ui.transform);
 		Add<DialogueGUI>(gui, g => g.label = Add<UILabel>(Obj("Label", gui.transform)));
@@ -217,26 +218,8 @@ public static partial class Scenes
 		manager.onStoryEnded += () => Debug.Log("story: ended");
 
 		AddInventory();
-		if (UnityEngine.Object.FindObjectOfType<HighlightManager>() == null) StandInInventory();
 		Add<StoryWatch>(managers, w => w.story = manager);
 		story.SetActive(true);
-	}
-
-	// Only while the inventory area's AddInventory is absent: the least the tap and the highlight event need.
-	static void StandInInventory()
-	{
-		var ring = Host.CreatePrefab("Ring");
-		Add<SpriteRenderer>(Obj("Sprite", ring.transform));
-		var circle = Add<TouchPromptCircle>(ring);
-		var curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 1f));
-		var anim = new HighlightManager.HighlightAnimation { scaleCurve = curve, alphaCurve = curve };
-		var hm = Obj("HighlightManager");
-		hm.SetActive(false);
-		Add<HighlightManager>(hm, h => { h.walkHighlightPrefab = circle; h.standardHighlightCategoryName = "Ring"; foreach (var n in new[] { "Ring", "SpeakInteraction" }) h.highlightCategories.Add(new HighlightManager.HighlightCategory { interactionTypeName = n, highlightPrefab = circle });
-			h.walkAnimation = h.hoverAnimation = h.clickAnimation = h.showAllAnimation = h.hideAllAnimation = h.hideAllHoverAnimation = h.hideAllExitHoverAnimation = anim; });
-		Add<InventoryManager>(hm);
-		Add<InventoryGUI>(hm, g => g.slider = Obj("Slider", hm.transform).transform);
-		hm.SetActive(true);
 	}
 
 	// Prints what the story and the characters do: the story position, and each character's heading, state and stops.
