@@ -60,7 +60,7 @@ public class MeatTablePictureUI : MonoBehaviour
 			TweenAlpha tweenAlpha = Toolbox.GetOrAddComponent<TweenAlpha>(fullscreenFlashSprite.gameObject);
 			tweenAlpha.ResetToBeginning();
 			tweenAlpha.PlayForward();
-			tweenAlpha.onFinished.Add(new EventDelegate(FlashFadeOutFinished));
+			EventDelegate.Add(tweenAlpha.onFinished, FlashFadeOutFinished);
 		}
 		else
 		{
@@ -215,11 +215,19 @@ public class MeatTablePictureUI : MonoBehaviour
 		{
 			SaveTexture(saveTexture);
 		}
+		else
+		{
+			Facebook.FB.PostPicture(saveTexture.EncodeToPNG(), socialMessage, OnFacebookPostPicture);
+		}
 	}
 
 	private void SaveTexture(Texture2D texture2D)
 	{
 		byte[] bytes = texture2D.EncodeToPNG();
+		string path = System.IO.Path.Combine(Application.persistentDataPath, "MeatTable_" + System.DateTime.Now.ToString("yyyyMMdd_HHmmss_fff") + ".png");
+		System.IO.File.WriteAllBytes(path, bytes);
+		Debug.Log("Saved picture to " + path);
+		OnSavedPictureToDisk(true);
 	}
 
 	private void OnSavedPictureToDisk(bool success)
