@@ -103,15 +103,23 @@ public static partial class Scenes
 		Button(ui, "NewTrough", game.NewTrough);
 		Button(ui, "NewTable", game.NewTable);
 		game.onEnableChanged += on => { Debug.Log("Meat table: input " + (on ? "enabled" : "disabled")); ui.gameObject.SetActive(on); };
-		Add<MeatPointer>(Obj("MeatPointer"));
+		Add<MeatPointer>(Obj("MeatPointer"), x => x.trough = game.troughTransform.GetComponent<Animation>());
 	}
 
-	// Gives each piece the pointer that turns an NGUI drag of it into the mouse (or two touches) over frames.
+	// Gives each piece the pointer that turns an NGUI drag of it into the mouse (or two touches) over frames; prints trough animations and new pieces.
 	public class MeatPointer : MonoBehaviour
 	{
+		public Animation trough;
+		string playing = "";
+
 		void Update()
 		{
 			foreach (var p in FindObjectsOfType<MeatTablePiece>()) Toolbox.GetOrAddComponent<MeatPiecePointer>(p.gameObject);
+			string now = trough.IsPlaying("MeatTable_clearTrough") ? "MeatTable_clearTrough" : trough.IsPlaying("MeatTable_newTrough") ? "MeatTable_newTrough" : "";
+			if (now != playing && now != "") Debug.Log("Meat table: trough plays " + now);
+			if (now != playing && now == "MeatTable_newTrough")
+				foreach (var p in trough.GetComponentsInChildren<MeatTablePiece>()) Debug.Log("Meat table: " + p.name + " in " + p.transform.parent.name + " shows " + p.SpriteRenderer.sprite.rect.size);
+			playing = now;
 		}
 	}
 
@@ -135,6 +143,7 @@ public static partial class Scenes
 			}
 			else if (twoTouch) Host.SetTouches();
 			else Host.SetMouse(Screen(at), false, button);
+			if (!down) Debug.Log("Meat table: " + name + " at " + transform.position + " turned " + transform.eulerAngles.z.ToString("0") + " in " + transform.parent.name);
 		}
 
 		void OnDrag(Vector2 delta)
