@@ -98,7 +98,7 @@ public static partial class Scenes
 		pui.shareDetailsUI = Add<MeatTableShareDetailsUI>(Obj("ShareDetails", picture.transform));
 		Button(pui.shareDetailsUI.transform, "Post", () => { pui.SetSocialMessage("My meat table"); pui.ShareOnFacebook(); });
 		picture.SetActive(false);
-		creator.onPictureTaken += () => { Debug.Log("Meat table: picture taken"); pui.ShowPicture(); };
+		creator.onPictureTaken += () => { pui.ShowPicture(); Debug.Log("Meat table: picture " + pui.pictureTexture.mainTexture.width + "x" + pui.pictureTexture.mainTexture.height + " shown, achievement06 " + AchievementManager.IsUnlocked("achievement06")); };
 		Button(ui, "TakePicture", game.Disable, pui.Flash, creator.TakePicture);
 		Button(ui, "NewTrough", game.NewTrough);
 		Button(ui, "NewTable", game.NewTable);
