@@ -12,6 +12,9 @@ public static partial class Scenes
 		Host.RegisterScene(MeatTable, BuildMeatTable);
 	}
 
+	// AchievementManager is internal to the game assembly, so it is asked by reflection.
+	public static bool MeatAchieved(string id) { return (bool)typeof(MeatTableGame).Assembly.GetType("AchievementManager").GetMethod("IsUnlocked").Invoke(null, new object[] { id }); }
+
 	static Sprite MeatSprite(int w, int h) { return Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f)); }
 
 	static TweenAlpha MeatFade(GameObject go, float from, float to, float duration)
@@ -98,7 +101,7 @@ public static partial class Scenes
 		pui.shareDetailsUI = Add<MeatTableShareDetailsUI>(Obj("ShareDetails", picture.transform));
 		Button(pui.shareDetailsUI.transform, "Post", () => { pui.SetSocialMessage("My meat table"); pui.ShareOnFacebook(); });
 		picture.SetActive(false);
-		creator.onPictureTaken += () => { pui.ShowPicture(); Debug.Log("Meat table: picture " + pui.pictureTexture.mainTexture.width + "x" + pui.pictureTexture.mainTexture.height + " shown, achievement06 " + AchievementManager.IsUnlocked("achievement06")); };
+		creator.onPictureTaken += () => { pui.ShowPicture(); Debug.Log("Meat table: picture " + pui.pictureTexture.mainTexture.width + "x" + pui.pictureTexture.mainTexture.height + " shown, achievement06 " + MeatAchieved("achievement06")); };
 		Button(ui, "TakePicture", game.Disable, pui.Flash, creator.TakePicture);
 		Button(ui, "NewTrough", game.NewTrough);
 		Button(ui, "NewTable", game.NewTable);
@@ -139,7 +142,8 @@ public static partial class Scenes
 				twoTouch = Input.GetKey(KeyCode.LeftControl);
 				button = Input.GetKey(KeyCode.LeftShift) ? 1 : 0;
 				if (twoTouch) Touches(at + Vector3.right);
-				else { Host.SetMouse(Screen(at), true, button); Host.Step(); }
+				else Host.SetMouse(Screen(at), true, button);
+				Host.Step();
 			}
 			else if (twoTouch) Host.SetTouches();
 			else Host.SetMouse(Screen(at), false, button);

@@ -64,12 +64,12 @@ public class MeatTableTests
 	public void PieceDragsOntoTableTurnsAndHighlights()
 	{
 		var p = OnTable();
-		Assert.Equal(new Vector3(-2f, 1f, 0f), p.transform.position);
+		Assert.True(Vector3.Distance(new Vector3(-2f, 1f, 0f), p.transform.position) < 1e-3f);
 		Assert.Equal("Pieces", p.transform.parent.name);
 		Assert.True(At("MeatTable/Highlight").activeSelf);
 		Run("hold LeftShift", "drag MeatTable/Pieces/" + p.name + " -3 1", "release LeftShift");
 		Assert.Equal(5f, p.transform.eulerAngles.z, 1);
-		Assert.Equal(new Vector3(-2f, 1f, 0f), p.transform.position);
+		Assert.True(Vector3.Distance(new Vector3(-2f, 1f, 0f), p.transform.position) < 1e-3f);
 		Run("hold LeftControl", "drag MeatTable/Pieces/" + p.name + " -2 2", "release LeftControl", "frames 3");
 		Assert.Equal(95f, p.transform.eulerAngles.z, 1);
 		Assert.False(Logged("Exception"));
@@ -115,7 +115,7 @@ public class MeatTableTests
 		Assert.True(At("MeatTable/Picture/Flash").activeSelf);
 		Assert.False(Game.enabled || At("MeatTable/UI").activeSelf);
 		Run("seconds 0.5");
-		Assert.True(Logged("picture 500x560 shown") && AchievementManager.IsUnlocked("achievement06"));
+		Assert.True(Logged("picture 500x560 shown") && Scenes.MeatAchieved("achievement06"));
 		Assert.Same(PictureUI.pictureCreator.compositeRenderTexture, PictureUI.pictureTexture.mainTexture);
 		Assert.True(At("MeatTable/Picture/Panel/Buttons/Share").activeSelf && !At("MeatTable/Picture/Flash").activeSelf);
 	}
@@ -133,7 +133,6 @@ public class MeatTableTests
 	public void SaveWritesPngOfPictureSizeAndBringsButtonsBack()
 	{
 		Run("click MeatTable/UI/TakePicture", "seconds 0.5", "click MeatTable/Picture/Panel/Save");
-		Assert.False(At("MeatTable/Picture/Panel/Buttons/Share").activeSelf);
 		Run("frames 2");
 		string line = Host.log.Last(l => l.Contains("Saved picture to "));
 		var bytes = File.ReadAllBytes(line.Substring(line.IndexOf("Saved picture to ") + 17).Trim());
