@@ -142,12 +142,19 @@ public static partial class Scenes
 				twoTouch = Input.GetKey(KeyCode.LeftControl);
 				button = Input.GetKey(KeyCode.LeftShift) ? 1 : 0;
 				if (twoTouch) Touches(at + Vector3.right);
-				else Host.SetMouse(Screen(at), true, button);
+				Host.SetMouse(Screen(at), true, button);
 				Host.Step();
+				return;
 			}
-			else if (twoTouch) Host.SetTouches();
-			else Host.SetMouse(Screen(at), false, button);
-			if (!down) Debug.Log("Meat table: " + name + " at " + transform.position + " turned " + transform.eulerAngles.z.ToString("0") + " in " + transform.parent.name);
+			if (twoTouch)
+			{
+				// the second finger lifts first; the first one (the mouse) a frame later
+				Host.SetTouches();
+				Host.Step();
+				at = pivot;
+			}
+			Host.SetMouse(Screen(at), false, button);
+			Debug.Log("Meat table: " + name + " at " + transform.position + " turned " + transform.eulerAngles.z.ToString("0") + " in " + transform.parent.name);
 		}
 
 		void OnDrag(Vector2 delta)

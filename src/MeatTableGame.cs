@@ -275,7 +275,7 @@ public class MeatTableGame : MonoBehaviour
 				else if (wasTouchRotating)
 				{
 					print ("rotate deselect");
-					DeselectActivePiece();
+					ResetVariables();
 					wasTouchRotating = false;
 				}
 			}

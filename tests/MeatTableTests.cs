@@ -96,16 +96,36 @@ public class MeatTableTests
 	}
 
 	[Fact]
-	public void TouchRotateEndReleasesPieceAndStopsRotating()
+	public void TouchRotateEndStopsRotatingSoHighlightFadesLater()
 	{
 		var p = OnTable();
-		Run("tap -2 1", "hold LeftControl", "drag MeatTable/Pieces/" + p.name + " -2 2", "release LeftControl", "frames 2");
+		Run("hold LeftControl", "drag MeatTable/Pieces/" + p.name + " -2 2", "release LeftControl", "frames 2");
 		Assert.False(At("MeatTable/Highlight").activeSelf);
-		float z = p.transform.eulerAngles.z;
-		Run("drag MeatTable/Pieces/" + p.name + " -1 1");
-		Assert.Equal(z, p.transform.eulerAngles.z, 3);
-		Assert.Equal(-1f, p.transform.position.x, 3);
+		Run("tap -2 1");
+		Assert.True(At("MeatTable/Highlight").activeSelf);
+		Run("seconds 3");
+		Assert.False(At("MeatTable/Highlight").activeSelf);
+	}
+
+	[Fact]
+	public void SecondFingerLiftingWhileDraggingDropsPieceWithoutError()
+	{
+		var p = PieceIn(0);
+		var cam = Camera.main;
+		Vector3 table = cam.WorldToScreenPoint(new Vector3(-2f, 1f, 0f));
+		Host.SetMouse(cam.WorldToScreenPoint(p.transform.position), true);
+		Run("frames 1");
+		Host.SetMouse(table, true);
+		Run("frames 2");
+		Host.SetTouches(new Touch { position = table }, new Touch { fingerId = 1, position = table + new Vector3(50f, 0f, 0f) });
+		Run("frames 2");
+		Host.SetTouches();
+		Run("frames 2");
 		Assert.False(Logged("Exception"));
+		Assert.False(At("MeatTable/Highlight").activeSelf);
+		Host.SetMouse(table, false);
+		Run("frames 2");
+		Assert.True(Vector3.Distance(new Vector3(-2f, 1f, 0f), p.transform.position) < 1e-3f);
 	}
 
 	[Fact]
