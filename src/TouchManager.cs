@@ -35,7 +35,8 @@ public class TouchManager : MonoBehaviour
 
 	void Update()
 	{
-		bool down = Input.touchCount > 0 || Input.GetMouseButton(0);
+		// A touch in its Ended frame is a release, so a tap right after another is not merged into it.
+		bool down = (Input.touchCount > 0 && Input.GetTouch(0).phase != TouchPhase.Ended && Input.GetTouch(0).phase != TouchPhase.Canceled) || Input.GetMouseButton(0);
 		if (down)
 		{
 			if (!pressed)
