@@ -154,8 +154,9 @@ public static partial class Scenes
 		Add<CameraZoomer>(cam);
 		Add<CameraPanner>(cam);
 
+		// The save manager keeps its own object across loads; a reload's copy destroys its object.
+		Add<SerialisationManager>(Obj("SerialisationManager"));
 		var managers = Obj("Managers");
-		Add<SerialisationManager>(managers);
 		Add<TouchManager>(managers);
 		Add<CharacterManager>(managers);
 		Add<TokenManager>(managers);

@@ -92,4 +92,17 @@ public class CharacterTests
 		Run("frames 2");
 		Assert.Equal(heading, bertram.characterHeading.heading);
 	}
+
+	[Fact]
+	public void HeadingIsSavedAndRestored()
+	{
+		Run("tap -3 -2", "seconds 4");
+		Assert.Equal((int)CharacterHeading.Heading.W, bertram.characterHeading.heading);
+		SerialisationManager.instance.UpdateSaveData();
+		SerialisationManager.instance.SaveFile();
+		Run("scene " + Scenes.Story, "seconds 1");
+		var b = CharacterManager.instance.GetCharacter("Bertram");
+		Assert.Equal((int)CharacterHeading.Heading.W, b.characterHeading.heading);
+		Assert.Equal(1f, Mathf.Abs(b.transform.Find("Body").localRotation.y), 3); // turned 180 about y
+	}
 }
