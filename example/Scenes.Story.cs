@@ -175,7 +175,7 @@ public static partial class Scenes
 		Add<TouchWall>(floor);
 
 		var zone = Obj("ScaleZone", null, 0f, -1f);
-		Add<BoxCollider2D>(zone, b => b.size = new Vector2(40f, 8f));
+		// 3D trigger only: the zone meets the characters' foot colliders (its Reset's Collider2D is editor-only).
 		Add<BoxCollider>(zone, b => { b.size = new Vector3(40f, 8f, 10f); b.isTrigger = true; });
 		Add<CharacterScaleZone>(zone, z => { z.farPoint = new Vector2(0f, 3f); z.nearPoint = new Vector2(0f, -5f); z.farScale = 0.5f; z.nearScale = 1f; z.verticalSpeedModifier = 0.5f; });
 
