@@ -33,6 +33,13 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void DoubleTapRuns()
+	{
+		Run("tap -3 -2", "tap -3 -2", "frames 2");
+		Assert.Contains("Running", Last("Bertram"));
+	}
+
+	[Fact]
 	public void SpineFootstepsPlayWhileWalking()
 	{
 		Host.log.Clear();
