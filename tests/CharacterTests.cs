@@ -33,6 +33,13 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void DoubleTapRuns()
+	{
+		Run("tap -3 -2", "tap -3 -2", "frames 2");
+		Assert.Contains("Running", Last("Bertram"));
+	}
+
+	[Fact]
 	public void SpineFootstepsPlayWhileWalking()
 	{
 		Host.log.Clear();
@@ -91,5 +98,18 @@ public class CharacterTests
 		bertram.mover.MoveToPoint(from + new Vector2(Mathf.Sin(r), Mathf.Cos(r)) * 2f, null, false);
 		Run("frames 2");
 		Assert.Equal(heading, bertram.characterHeading.heading);
+	}
+
+	[Fact]
+	public void HeadingIsSavedAndRestored()
+	{
+		Run("tap -3 -2", "seconds 4");
+		Assert.Equal((int)CharacterHeading.Heading.W, bertram.characterHeading.heading);
+		SerialisationManager.instance.UpdateSaveData();
+		SerialisationManager.instance.SaveFile();
+		Run("scene " + Scenes.Story, "seconds 1");
+		var b = CharacterManager.instance.GetCharacter("Bertram");
+		Assert.Equal((int)CharacterHeading.Heading.W, b.characterHeading.heading);
+		Assert.Equal(1f, Mathf.Abs(b.transform.Find("Body").localRotation.y), 3); // turned 180 about y
 	}
 }
