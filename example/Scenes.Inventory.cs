@@ -25,8 +25,8 @@ public static partial class Scenes
 
 	static GameObject Tagged(string tag, string name)
 	{
-		var go = GameObject.FindGameObjectWithTag(tag);
-		if (go == null) { go = Obj(name, null); go.tag = tag; }
+		var go = GameObject.FindGameObjectWithTag(tag) ?? GameObject.Find("/" + name) ?? Obj(name, null);
+		go.tag = tag;
 		return go;
 	}
 
@@ -54,7 +54,7 @@ public static partial class Scenes
 		// Cameras and the UI root the story scene may already hold.
 		var cam = Tagged("MainCamera", "Main Camera");
 		if (cam.GetComponent<Camera>() == null) { var c = cam.AddComponent<Camera>(); c.orthographic = true; c.orthographicSize = 5f; cam.transform.position = new Vector3(0, 0, -10); }
-		var rootGo = Tagged("UIRoot", "UI Root");
+		var rootGo = Tagged("UIRoot", "UIRoot");
 		if (rootGo.GetComponent<UIRoot>() == null) rootGo.AddComponent<UIRoot>().manualHeight = 720;
 		var uiCam = Tagged("UICamera", "UICamera");
 		if (uiCam.GetComponent<Camera>() == null) { uiCam.transform.parent = rootGo.transform; uiCam.AddComponent<Camera>().orthographic = true; uiCam.AddComponent<UICamera>(); }

@@ -4,34 +4,15 @@ using Xunit;
 
 public class InventoryTests
 {
-	const string Scene = "InventoryTestScene";
+	const string Scene = Scenes.Story;
 
 	public InventoryTests()
 	{
 		Host.Reset();
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Screen.height = 720;
+		PlayerPrefs.DeleteAll();
 		Scenes.RegisterAll();
-		// Stand-in for the story scene until Scenes.Story.cs joins: a character, its managers, two interactions.
-		Host.RegisterScene(Scene, () =>
-		{
-			new GameObject("SerialisationManager").AddComponent<SerialisationManager>();
-			new GameObject("CharacterManager").AddComponent<CharacterManager>();
-			new GameObject("DialogueManager").AddComponent<DialogueManager>();
-			new GameObject("TouchManager").AddComponent<TouchManager>();
-			var bertram = new GameObject("Bertram");
-			bertram.AddComponent<CharacterStateMachine>();
-			bertram.AddComponent<CharacterAnimationController>();
-			bertram.AddComponent<Character>();
-			foreach (var x in new[] { -3f, 3f })
-			{
-				var i = new GameObject("Door" + x);
-				i.transform.position = new Vector3(x, 2f, 0f);
-				i.AddComponent<BoxCollider2D>();
-				i.AddComponent<Interaction>().highlight = Interaction.Highlight.Ring;
-			}
-			Scenes.BuildInventoryForTest();
-		});
 		Host.LoadSceneNow(Scene);
 		Host.Step();
 	}
@@ -44,21 +25,21 @@ public class InventoryTests
 	public void DragOnTabOpensAndClosesAndSelectsItems()
 	{
 		var gui = InventoryGUI.instance;
-		Run("drag UI Root/Inventory/Content/Slider/Tab 3 0", "seconds 0.5");
+		Run("drag UIRoot/Inventory/Content/Slider/Tab 3 0", "seconds 0.5");
 		Assert.True(gui.Opened);
-		Assert.Equal(2, Commands.Find("UI Root/Inventory/Content/Slider/Grid").transform.childCount);
-		Run("click UI Root/Inventory/Content/Slider/Grid/Slot(Clone)");
+		Assert.Equal(2, Commands.Find("UIRoot/Inventory/Content/Slider/Grid").transform.childCount);
+		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.True(InventoryManager.instance.IsItemSelected("Key"));
 		Assert.True(InventoryManager.instance.IsItemOwnedByCharacter("Key", "Bertram"));
 		Assert.False(InventoryManager.instance.IsItemOwnedByCharacter("Gavin", "Bertram"));
-		Run("click UI Root/Inventory/Content/Slider/Grid/Slot(Clone)");
+		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.False(InventoryManager.instance.IsItemSelected("Key"));
-		Run("drag UI Root/Inventory/Content/Slider/Tab -3 0", "seconds 0.5");
+		Run("drag UIRoot/Inventory/Content/Slider/Tab -3 0", "seconds 0.5");
 		Assert.False(gui.Opened);
 		var token = gui.AddHideCounter();
-		Assert.False(Commands.Find("UI Root/Inventory/Content").activeSelf);
+		Assert.False(Commands.Find("UIRoot/Inventory/Content").activeSelf);
 		gui.RemoveHideCounter(token);
-		Assert.True(Commands.Find("UI Root/Inventory/Content").activeSelf);
+		Assert.True(Commands.Find("UIRoot/Inventory/Content").activeSelf);
 	}
 
 	[Fact]
@@ -66,46 +47,46 @@ public class InventoryTests
 	{
 		Screen.height = 1440;
 		Run("frames 1");
-		Assert.Equal(0.5f, Commands.Find("UI Root/Inventory").transform.localScale.x, 3);
-		Assert.Equal(-0.25f, Get<UIAnchor>("UI Root/Inventory").relativeOffset.y, 3);
+		Assert.Equal(0.5f, Commands.Find("UIRoot/Inventory").transform.localScale.x, 3);
+		Assert.Equal(-0.25f, Get<UIAnchor>("UIRoot/Inventory").relativeOffset.y, 3);
 	}
 
 	[Fact]
 	public void InspectShowsItemAndPopupStepsThroughSlides()
 	{
-		Run("drag UI Root/Inventory/Content/Slider/Tab 3 0", "seconds 0.5", "click UI Root/Inventory/Content/Slider/Grid/Slot(Clone)");
-		Assert.Equal("Key", Get<InventoryInspectGUI>("UI Root/Inspect").uiSprite.sprite2D.name);
-		Assert.Equal("Key_Inspect", Get<InventoryInspectGUI>("UI Root/Inspect").descriptionLabel.text);
-		Run("click UI Root/InspectButton");
+		Run("drag UIRoot/Inventory/Content/Slider/Tab 3 0", "seconds 0.5", "click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
+		Assert.Equal("Key", Get<InventoryInspectGUI>("UIRoot/Inspect").uiSprite.sprite2D.name);
+		Assert.Equal("Key_Inspect", Get<InventoryInspectGUI>("UIRoot/Inspect").descriptionLabel.text);
+		Run("click UIRoot/InspectButton");
 		Assert.Contains("audio: InspectOpenSound", Host.log);
-		Run("click UI Root/InspectPopup", "click UI Root/InspectPopup");
+		Run("click UIRoot/InspectPopup", "click UIRoot/InspectPopup");
 		Assert.Equal(2, Host.log.Count(l => l == "audio: InspectSlideSound"));
-		Assert.True(Commands.Find("UI Root/InspectPopup/Slide2").activeSelf);
-		Run("click UI Root/InspectPopup");
-		Assert.False(Commands.Find("UI Root/InspectPopup").activeSelf);
+		Assert.True(Commands.Find("UIRoot/InspectPopup/Slide2").activeSelf);
+		Run("click UIRoot/InspectPopup");
+		Assert.False(Commands.Find("UIRoot/InspectPopup").activeSelf);
 	}
 
 	[Fact]
 	public void HintFadesInAndOut()
 	{
-		Run("click UI Root/HintOnButton", "seconds 0.5");
-		var widget = Commands.Find("UI Root/HintWidget(Clone)").GetComponent<UIWidget>();
+		Run("click UIRoot/HintOnButton", "seconds 0.5");
+		var widget = Commands.Find("UIRoot/HintWidget(Clone)").GetComponent<UIWidget>();
 		Assert.Equal(1f, widget.alpha, 2);
-		Assert.False(Commands.Find("UI Root/Inventory/Content").activeSelf);
-		Run("click UI Root/HintOffButton", "seconds 0.5");
+		Assert.False(Commands.Find("UIRoot/Inventory/Content").activeSelf);
+		Run("click UIRoot/HintOffButton", "seconds 0.5");
 		Assert.Equal(0f, widget.alpha, 2);
-		Assert.True(Commands.Find("UI Root/Inventory/Content").activeSelf);
+		Assert.True(Commands.Find("UIRoot/Inventory/Content").activeSelf);
 	}
 
 	[Fact]
 	public void ActiveHintComesBackAfterSaveAndLoad()
 	{
-		Run("click UI Root/HintOnButton", "seconds 0.5");
+		Run("click UIRoot/HintOnButton", "seconds 0.5");
 		SerialisationManager.instance.UpdateSaveData();
 		SerialisationManager.instance.SaveFile();
 		Run("scene " + Scene, "seconds 0.5");
 		Assert.True(Commands.Find("Hint").GetComponent<Hint>().Activated);
-		Assert.Equal(1f, Commands.Find("UI Root/HintWidget(Clone)").GetComponent<UIWidget>().alpha, 2);
+		Assert.Equal(1f, Commands.Find("UIRoot/HintWidget(Clone)").GetComponent<UIWidget>().alpha, 2);
 	}
 
 	[Fact]
@@ -117,12 +98,12 @@ public class InventoryTests
 		Run("tap 3 2", "frames 2");
 		Assert.Contains("audio: tap", Host.log);
 		Assert.True(Rings().Single(r => r.transform.parent.name == "Door3Highlight").enabled);
-		Run("seconds 0.5", "click UI Root/ShowAllButton", "frames 1");
+		Run("seconds 0.5", "click UIRoot/ShowAllButton", "frames 1");
 		Assert.Equal(1, Rings().Count(r => r.enabled));
 		Run("seconds 0.5");
 		Assert.True(fired);
 		Assert.True(Rings().All(r => r.enabled && r.color.a > 0.9f));
-		Run("click UI Root/HideAllButton", "seconds 0.5");
+		Run("click UIRoot/HideAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => !r.enabled));
 	}
 
@@ -133,9 +114,9 @@ public class InventoryTests
 		var marker = Commands.Find("Highlights/Ring(Clone)").GetComponentInChildren<SpriteRenderer>();
 		Assert.True(marker.enabled);
 		Assert.Equal(-1f, marker.transform.position.y, 2);
-		Run("seconds 0.5", "key H", "click UI Root/ShowAllButton", "seconds 0.5");
+		Run("seconds 0.5", "key H", "click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => !r.enabled));
-		Run("key H", "click UI Root/ShowAllButton", "seconds 0.5");
+		Run("key H", "click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => r.enabled));
 	}
 
@@ -143,11 +124,11 @@ public class InventoryTests
 	public void ShowAllDoesNothingWhileADisableTokenIsHeld()
 	{
 		var token = HighlightManager.instance.AddDisableToken();
-		Run("click UI Root/ShowAllButton", "seconds 0.5");
+		Run("click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => !r.enabled));
 		Assert.False(HighlightManager.instance.highlighted);
 		HighlightManager.instance.RemoveDisableToken(token);
-		Run("click UI Root/ShowAllButton", "seconds 0.5");
+		Run("click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => r.enabled));
 	}
 
