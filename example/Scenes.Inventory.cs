@@ -42,13 +42,6 @@ public static partial class Scenes
 
 	static AnimationCurve Fade(float a, float b) { return AnimationCurve.Linear(0f, a, 0.3f, b); }
 
-	static Dialogue Line(string key)
-	{
-		var d = new Dialogue();
-		d.sentences.Add(new Dialogue.Sentence { localisationKey = key, duration = 1f });
-		return d;
-	}
-
 	static partial void AddInventory()
 	{
 		// Cameras and the UI root the story scene may already hold.
@@ -106,7 +99,10 @@ public static partial class Scenes
 		Button("HintOnButton", root, 500f, 250f, hint.Activate);
 		Button("HintOffButton", root, 500f, 200f, hint.Deactivate);
 
-		// Rings for the scene's interactions, and the show-all / hide-all buttons.
+		// Rings for the scene's interactions (the sign and a door), and the show-all / hide-all buttons.
+		var door = Obj("Door", null, 3f, 2f);
+		door.AddComponent<BoxCollider2D>();
+		door.AddComponent<Interaction>().highlight = Interaction.Highlight.Ring;
 		var ring = Host.CreatePrefab("Ring");
 		ring.AddComponent<TouchPromptCircle>();
 		var ringArt = Obj("Sprite", ring.transform);
@@ -157,7 +153,7 @@ public static partial class Scenes
 			var sprite = go.AddComponent<UI2DSprite>();
 			sprite.sprite2D = Art(name + mount);
 			sprite.enabled = false;
-			maps.Add(new DeadHeadPart.MountSpriteMapping { sprite = sprite, mountName = mount, depth = maps.Count + 1, dialogueOnPlacement = new[] { Line(name + "_On_" + mount), Line(name + "_Fits") } });
+			maps.Add(new DeadHeadPart.MountSpriteMapping { sprite = sprite, mountName = mount, depth = maps.Count + 1, dialogueOnPlacement = new[] { Say(name + "_On_" + mount), Say(name + "_Fits") } });
 		}
 		part.mappings = maps.ToArray();
 	}

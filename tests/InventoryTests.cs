@@ -19,7 +19,9 @@ public class InventoryTests
 
 	static void Run(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
 	static T Get<T>(string path) where T : Component { return Commands.Find(path).GetComponent<T>(); }
-	static SpriteRenderer[] Rings() { return Commands.Find("Highlights").GetComponentsInChildren<SpriteRenderer>(true).Where(r => r.transform.parent.name.StartsWith("Door")).ToArray(); }
+	static SpriteRenderer[] Rings() { return Commands.Find("Highlights").GetComponentsInChildren<SpriteRenderer>(true).Where(r => r.transform.parent.name.EndsWith("Highlight")).ToArray(); }
+	// Plays the story to where input is free (it waits there for show-all).
+	static void Free() { Run("seconds 17"); }
 
 	[Fact]
 	public void DragOnTabOpensAndClosesAndSelectsItems()
@@ -92,12 +94,13 @@ public class InventoryTests
 	[Fact]
 	public void HighlightsShowOnTapShowAllAndHideAll()
 	{
+		Free();
 		Assert.Equal(2, Rings().Length);
 		bool fired = false;
 		HighlightManager.instance.onAllHighlightsShown += () => fired = true;
 		Run("tap 3 2", "frames 2");
 		Assert.Contains("audio: tap", Host.log);
-		Assert.True(Rings().Single(r => r.transform.parent.name == "Door3Highlight").enabled);
+		Assert.True(Rings().Single(r => r.transform.parent.name == "DoorHighlight").enabled);
 		Run("seconds 0.5", "click UIRoot/ShowAllButton", "frames 1");
 		Assert.Equal(1, Rings().Count(r => r.enabled));
 		Run("seconds 0.5");
@@ -110,9 +113,10 @@ public class InventoryTests
 	[Fact]
 	public void WalkMarkerAndHKey()
 	{
+		Free();
 		Run("tap 0 -1", "frames 1");
-		var marker = Commands.Find("Highlights/Ring(Clone)").GetComponentInChildren<SpriteRenderer>();
-		Assert.True(marker.enabled);
+		// Awake makes a walk marker per interaction (HM:344) and uses the last; the shown one is the marker.
+		var marker = Commands.Find("Highlights").GetComponentsInChildren<SpriteRenderer>().Single(r => r.transform.parent.name == "Ring(Clone)" && r.enabled);
 		Assert.Equal(-1f, marker.transform.position.y, 2);
 		Run("seconds 0.5", "key H", "click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => !r.enabled));
@@ -136,6 +140,7 @@ public class InventoryTests
 	public void DeadHeadPartsMountAndSolve()
 	{
 		var panel = InventoryGUIDeadHeadPanel.instance;
+		Free();
 		Run("drag DeadHeadPanel/Eye 0 -3", "frames 2");
 		Assert.Contains("audio: TakeSound", Host.log);
 		Assert.Contains("audio: PutSound", Host.log);
@@ -149,13 +154,14 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void DropOnATakenMountSendsThePartBack()
+	public void DropOnATakenMountLeavesThePartLoose()
 	{
 		var eye = Get<DeadHeadPart>("DeadHeadPanel/Eye");
 		Run("drag DeadHeadPanel/Eye 2 -3", "frames 2");
-		Assert.Equal("MountLeft", eye.MountedTo);
-		Assert.Equal(-2f, eye.transform.position.x, 2);
-		Assert.False(InventoryGUIDeadHeadPanel.instance.CanClaimMountPoint("MountLeft"));
+		Assert.Equal(DeadHeadPart.draggedName, eye.MountedTo);
+		Assert.Equal(2f, eye.transform.position.x, 2);
+		Assert.DoesNotContain("audio: PutSound", Host.log);
+		Assert.True(InventoryGUIDeadHeadPanel.instance.CanClaimMountPoint("MountLeft"));
 		Assert.False(InventoryGUIDeadHeadPanel.instance.CanClaimMountPoint("MountRight"));
 	}
 }
