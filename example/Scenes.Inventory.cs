@@ -4,9 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// For tests before the story scene exists: adds the same objects into the scene being built.
-	public static void BuildInventoryForTest() { AddInventory(); }
-
 	static Sprite Art(string name) { var s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
 
 	static SoundSource Sound(string name, Transform parent)
@@ -135,6 +132,39 @@ public static partial class Scenes
 		}
 		AddPart(panel.transform, "Eye", "MountLeft", "MountMiddle", mounts);
 		AddPart(panel.transform, "Jaw", "MountRight", "MountLeft", mounts);
+		Obj("InventoryWatch").AddComponent<InventoryWatch>();
+	}
+
+	// Prints each change of the inventory, inspect view, popup, hint, rings and dead-head panel.
+	class InventoryWatch : MonoBehaviour
+	{
+		readonly Dictionary<string, string> seen = new Dictionary<string, string>();
+
+		void Show(string topic, string state)
+		{
+			string last;
+			if (!seen.TryGetValue(topic, out last) || last != state) Debug.Log(topic + ": " + state);
+			seen[topic] = state;
+		}
+
+			void LateUpdate()
+		{
+			var gui = InventoryGUI.instance; var im = InventoryManager.instance;
+			Show("inventory", (gui.Opened ? "open" : "closed") + ", " + (gui.content.activeSelf ? "visible" : "hidden") + ", slots " + gui.grid.transform.childCount + ", selected " + (im.SelectedItem ?? "none"));
+			var inspect = gui.inspectGUI;
+			Show("inspect", inspect.gameObject.activeSelf ? inspect.uiSprite.sprite2D.name + " / " + inspect.descriptionLabel.text : "hidden");
+			var popup = FindObjectOfType<InspectPopup>();
+			Show("popup", popup != null ? "slide " + popup.currentSlide : "closed");
+			var hint = FindObjectOfType<Hint>(); var widget = GameObject.Find("/UIRoot/HintWidget(Clone)");
+			Show("hint", (hint.Activated ? "active" : "inactive") + (widget == null ? "" : ", widget alpha " + widget.GetComponent<UIWidget>().alpha.ToString("0")));
+			var rings = GameObject.Find("/Highlights").GetComponentsInChildren<SpriteRenderer>();
+			var shown = new List<string>();
+			foreach (var r in rings) if (r.enabled && r.color.a > 0.5f) shown.Add(r.transform.parent.name == "Ring(Clone)" ? "walk marker at " + r.transform.GetPosition2D() : r.transform.parent.name);
+			Show("rings", shown.Count == 0 ? "none" : string.Join(", ", shown.ToArray()));
+			var panel = InventoryGUIDeadHeadPanel.instance; var parts = new List<string>();
+			foreach (var part in panel.GetComponentsInChildren<DeadHeadPart>()) parts.Add(part.name + " on " + part.MountedTo);
+			Show("deadhead", string.Join(", ", parts.ToArray()) + (panel.Solved ? ", solved" : ""));
+		}
 	}
 
 	// A part starting on start; correct is where it belongs. Its sprites share the part's one trigger collider.
