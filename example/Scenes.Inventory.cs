@@ -4,9 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// For tests before the story scene exists: adds the same objects into the scene being built.
-	public static void BuildInventoryForTest() { AddInventory(); }
-
 	static Sprite Art(string name) { var s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
 
 	static SoundSource Sound(string name, Transform parent)
@@ -25,8 +22,8 @@ public static partial class Scenes
 
 	static GameObject Tagged(string tag, string name)
 	{
-		var go = GameObject.FindGameObjectWithTag(tag);
-		if (go == null) { go = Obj(name, null); go.tag = tag; }
+		var go = GameObject.FindGameObjectWithTag(tag) ?? GameObject.Find("/" + name) ?? Obj(name, null);
+		go.tag = tag;
 		return go;
 	}
 
@@ -42,19 +39,12 @@ public static partial class Scenes
 
 	static AnimationCurve Fade(float a, float b) { return AnimationCurve.Linear(0f, a, 0.3f, b); }
 
-	static Dialogue Line(string key)
-	{
-		var d = new Dialogue();
-		d.sentences.Add(new Dialogue.Sentence { localisationKey = key, duration = 1f });
-		return d;
-	}
-
 	static partial void AddInventory()
 	{
 		// Cameras and the UI root the story scene may already hold.
 		var cam = Tagged("MainCamera", "Main Camera");
 		if (cam.GetComponent<Camera>() == null) { var c = cam.AddComponent<Camera>(); c.orthographic = true; c.orthographicSize = 5f; cam.transform.position = new Vector3(0, 0, -10); }
-		var rootGo = Tagged("UIRoot", "UI Root");
+		var rootGo = Tagged("UIRoot", "UIRoot");
 		if (rootGo.GetComponent<UIRoot>() == null) rootGo.AddComponent<UIRoot>().manualHeight = 720;
 		var uiCam = Tagged("UICamera", "UICamera");
 		if (uiCam.GetComponent<Camera>() == null) { uiCam.transform.parent = rootGo.transform; uiCam.AddComponent<Camera>().orthographic = true; uiCam.AddComponent<UICamera>(); }
@@ -106,7 +96,10 @@ public static partial class Scenes
 		Button("HintOnButton", root, 500f, 250f, hint.Activate);
 		Button("HintOffButton", root, 500f, 200f, hint.Deactivate);
 
-		// Rings for the scene's interactions, and the show-all / hide-all buttons.
+		// Rings for the scene's interactions (the sign and a door), and the show-all / hide-all buttons.
+		var door = Obj("Door", null, 3f, 2f);
+		door.AddComponent<BoxCollider2D>();
+		door.AddComponent<Interaction>().highlight = Interaction.Highlight.Ring;
 		var ring = Host.CreatePrefab("Ring");
 		ring.AddComponent<TouchPromptCircle>();
 		var ringArt = Obj("Sprite", ring.transform);
@@ -139,6 +132,39 @@ public static partial class Scenes
 		}
 		AddPart(panel.transform, "Eye", "MountLeft", "MountMiddle", mounts);
 		AddPart(panel.transform, "Jaw", "MountRight", "MountLeft", mounts);
+		Obj("InventoryWatch").AddComponent<InventoryWatch>();
+	}
+
+	// Prints each change of the inventory, inspect view, popup, hint, rings and dead-head panel.
+	class InventoryWatch : MonoBehaviour
+	{
+		readonly Dictionary<string, string> seen = new Dictionary<string, string>();
+
+		void Show(string topic, string state)
+		{
+			string last;
+			if (!seen.TryGetValue(topic, out last) || last != state) Debug.Log(topic + ": " + state);
+			seen[topic] = state;
+		}
+
+			void LateUpdate()
+		{
+			var gui = InventoryGUI.instance; var im = InventoryManager.instance;
+			Show("inventory", (gui.Opened ? "open" : "closed") + ", " + (gui.content.activeSelf ? "visible" : "hidden") + ", slots " + gui.grid.transform.childCount + ", selected " + (im.SelectedItem ?? "none"));
+			var inspect = gui.inspectGUI;
+			Show("inspect", inspect.gameObject.activeSelf ? inspect.uiSprite.sprite2D.name + " / " + inspect.descriptionLabel.text : "hidden");
+			var popup = FindObjectOfType<InspectPopup>();
+			Show("popup", popup != null ? "slide " + popup.currentSlide : "closed");
+			var hint = FindObjectOfType<Hint>(); var widget = GameObject.Find("/UIRoot/HintWidget(Clone)");
+			Show("hint", (hint.Activated ? "active" : "inactive") + (widget == null ? "" : ", widget alpha " + widget.GetComponent<UIWidget>().alpha.ToString("0")));
+			var rings = GameObject.Find("/Highlights").GetComponentsInChildren<SpriteRenderer>();
+			var shown = new List<string>();
+			foreach (var r in rings) if (r.enabled && r.color.a > 0.5f) shown.Add(r.transform.parent.name == "Ring(Clone)" ? "walk marker at " + r.transform.GetPosition2D() : r.transform.parent.name);
+			Show("rings", shown.Count == 0 ? "none" : string.Join(", ", shown.ToArray()));
+			var panel = InventoryGUIDeadHeadPanel.instance; var parts = new List<string>();
+			foreach (var part in panel.GetComponentsInChildren<DeadHeadPart>()) parts.Add(part.name + " on " + part.MountedTo);
+			Show("deadhead", string.Join(", ", parts.ToArray()) + (panel.Solved ? ", solved" : ""));
+		}
 	}
 
 	// A part starting on start; correct is where it belongs. Its sprites share the part's one trigger collider.
@@ -157,7 +183,7 @@ public static partial class Scenes
 			var sprite = go.AddComponent<UI2DSprite>();
 			sprite.sprite2D = Art(name + mount);
 			sprite.enabled = false;
-			maps.Add(new DeadHeadPart.MountSpriteMapping { sprite = sprite, mountName = mount, depth = maps.Count + 1, dialogueOnPlacement = new[] { Line(name + "_On_" + mount), Line(name + "_Fits") } });
+			maps.Add(new DeadHeadPart.MountSpriteMapping { sprite = sprite, mountName = mount, depth = maps.Count + 1, dialogueOnPlacement = new[] { Say(name + "_On_" + mount), Say(name + "_Fits") } });
 		}
 		part.mappings = maps.ToArray();
 	}
