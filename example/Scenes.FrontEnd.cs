@@ -126,7 +126,7 @@ public static partial class Scenes
 		return s;
 	}
 
-	// The language chooser: OpenButton shows Selection/Grid, which gets one button a language (English, German).
+	// The language chooser: OpenButton shows Selection/Grid, which gets one button a language, named by its key (English, German).
 	static LocalizationMenuPanel LanguagePanel(Transform parent)
 	{
 		var go = Go("LocalizationPanel", parent);
@@ -138,6 +138,7 @@ public static partial class Scenes
 		var prefab = Host.CreatePrefab("LanguageButton");
 		var b = prefab.AddComponent<LocalizationSelectLanguageButton>();
 		b.flagSprite = prefab.AddComponent<UI2DSprite>();
+		prefab.AddComponent<NamedByLanguage>();
 		prefab.AddComponent<UIButton>().onClick.Add(new EventDelegate(b, "OnClicked"));
 		l.buttonPrefab = prefab;
 		l.languages = new[] { Lang("English"), Lang("German") };
@@ -197,4 +198,10 @@ public static partial class Scenes
 		build(holder.transform);
 		return holder.transform.GetChild(0).gameObject;
 	}
+}
+
+// The engine's part: names a language button after its language once it is shown, so `click .../Grid/German` reaches it.
+public class NamedByLanguage : MonoBehaviour
+{
+	void OnEnable() { var b = GetComponent<LocalizationSelectLanguageButton>(); if (b != null && b.localizationKey != null) name = b.localizationKey; }
 }
