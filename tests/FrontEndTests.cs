@@ -1,14 +1,157 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+
+// Issue 5: main menu, save slots, saving, settings, language, pause menu, scene changes, achievements; driven in the example's scenes.
 public class FrontEndTests
 {
-	[Fact]
-	public void Dbg()
+	const string Main = "UI/Menu/MainMenuPanel/", Load = "UI/Menu/LoadMenuPanel/", Set = "UI/Menu/SettingsPanel/";
+
+	public FrontEndTests()
 	{
-		Host.Reset(); PlayerPrefs.DeleteAll(); Scenes.RegisterAll(); Host.LoadSceneNow(Scenes.MainMenu); Host.Step();
-		Commands.Run("click UI/LocalizationPanel/OpenButton");
-		var go = Commands.Find("UI/LocalizationPanel/Selection/Grid/German");
-		try { go.GetComponent<LocalizationSelectLanguageButton>().OnClicked(); } catch (System.Exception e) { System.IO.File.WriteAllText("/tmp/dbg/e.txt", e.ToString()); }
+		Host.Reset();
+		PlayerPrefs.DeleteAll();
+		Scenes.RegisterAll();
+		Ach("Deserialise");
+		Start(Scenes.MainMenu);
+	}
+
+	static void Start(string scene) { Host.LoadSceneNow(scene); Host.Step(); }
+	static void Run(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
+	static bool Logged(string s) { return Host.log.Any(l => l.Contains(s)); }
+	static bool Active(string path) { return Commands.Find(path).activeInHierarchy; }
+	// AchievementManager is internal to the game, so the tests reach it by name.
+	static object Ach(string method, params object[] args) { return typeof(CounterManager).Assembly.GetType("AchievementManager").GetMethod(method).Invoke(null, args); }
+	static bool Unlocked(string id) { return (bool)Ach("IsUnlocked", id); }
+	static void NewGameInSlot(int i) { Run("click " + Main + "NewGame", "seconds 1", "click " + Load + "Buttons/Slot" + i, "seconds 1"); }
+
+	[Fact]
+	public void NewGameStartsInChosenSlotAndAsksBeforeOverwriting()
+	{
+		NewGameInSlot(1);
+		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+		Assert.Equal("UnusedSaveGame1", PlayerPrefs.GetString("currentSaveGame"));
+		Start(Scenes.MainMenu);
+		NewGameInSlot(1);
+		Assert.True(Active(Load + "Override"));
+		Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
+		Run("click " + Load + "Override/Yes", "seconds 1");
+		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ContinueLoadsLastLevelAndEscapeQuits()
+	{
+		NewGameInSlot(2);
+		Run("click UI/Next", "seconds 1");
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+		SaveGameInfoHandler.instance.SerialiseAndDestroy();
+		Start(Scenes.MainMenu);
+		Run("click " + Main + "Continue", "seconds 1");
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+		Start(Scenes.MainMenu);
+		Run("key Escape");
+		Assert.True(Logged("Application.Quit"));
+	}
+
+	[Fact]
+	public void LoadPanelShowsSlotsAndLoadsLastLevel()
+	{
+		NewGameInSlot(0);
+		Start(Scenes.MainMenu);
+		Run("click " + Main + "Load", "seconds 1");
+		Assert.Equal("Prologue", Commands.Find(Load + "Buttons/Slot0/SceneName").GetComponent<UILabel>().text);
+		Assert.Equal("Empty slot", Commands.Find(Load + "Buttons/Slot1/SceneName").GetComponent<UILabel>().text);
+		var info = SaveGameInfoHandler.instance.saveGameInfos[0];
+		Assert.True(info.progress >= 0f);
+		Run("click " + Load + "Buttons/Slot0", "seconds 1");
+		Assert.Equal(info.lastLevel, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SaveRoundTripKeepsAchievementsPerSlot()
+	{
+		NewGameInSlot(0);
+		Ach("UnlockAchievement", "achievement01");
+		SerialisationManager.instance.SaveFile();
+		Assert.Contains("achievement01", PlayerPrefs.GetString("UnusedSaveGame0"));
+		SaveGameInfoHandler.instance.ResetAndLoadNewGame(1);
+		Host.Step();
+		Assert.False(Unlocked("achievement01"));
+		SaveGameInfoHandler.instance.LoadGame("UnusedSaveGame0");
+		Host.Step();
+		Assert.True(Unlocked("achievement01"));
+		Assert.Equal("UnusedSaveGame0", PlayerPrefs.GetString("currentSaveGame"));
+	}
+
+	[Fact]
+	public void SettingsTogglesAreKeptAndButtonsAct()
+	{
+		Run("click " + Main + "Settings", "seconds 1", "click " + Set + "Music", "click " + Set + "Subtitles", "click " + Set + "Website");
+		Assert.Equal(0, PlayerPrefs.GetInt("MusicEnabled", 1));
+		Assert.Equal(1, PlayerPrefs.GetInt("SubtitlesEnabled", 0));
+		Assert.Equal("Version " + CurrentVersionNumber.version, Commands.Find(Set + "Version").GetComponent<UILabel>().text);
+		Assert.True(Logged("OpenURL: www.adventure-game.example"));
+		Run("click " + Set + "Credits", "seconds 1");
+		Assert.Equal(Scenes.Credits, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ChoosingLanguageRelabelsAndIsKept()
+	{
+		Run("click UI/LocalizationPanel/OpenButton", "click UI/LocalizationPanel/Selection/Grid/German");
+		Assert.Equal("German", Localization.instance.currentLanguage);
+		Assert.Equal("German", PlayerPrefs.GetString("Language"));
+		Start(Scenes.PrologueTitleCard);
+		Assert.True(Logged("[label] Title: Prolog"));
+	}
+
+	[Fact]
+	public void PauseMenuPausesResumesOpensPanelsAndQuits()
+	{
+		Start(Scenes.Story);
+		var p = Object.FindObjectOfType<PauseMenuController>();
+		Run("key Escape", "seconds 1");
+		Assert.True(p.opened);
+		Assert.Equal(0f, Time.timeScale);
+		Run("click PauseMenu/Pause/Load", "seconds 1");
+		Assert.True(Active("PauseMenu/LoadMenuPanel(Clone)"));
+		Run("click PauseMenu/LoadMenuPanel(Clone)/Buttons/Back", "seconds 1");
+		Assert.False(Active("PauseMenu/LoadMenuPanel(Clone)"));
+		Assert.True(Active("PauseMenu/Pause"));
+		Run("click PauseMenu/Pause/Resume", "seconds 1");
+		Assert.False(p.opened);
+		Assert.Equal(1f, Time.timeScale);
+		Run("click PauseMenu/PauseButton", "seconds 1", "click PauseMenu/Pause/Quit", "seconds 2");
+		Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TitleCardButtonJumpsToItsScene()
+	{
+		Start(Scenes.PrologueTitleCard);
+		Run("click UI/Next", "seconds 1");
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void StatAchievementUnlocksAtItsTargetAndSyncs()
+	{
+		var counters = new GameObject("Counters").AddComponent<CounterManager>();
+		for (int i = 0; i < 5; i++) counters.IncrementCounter("Tea Machines Used");
+		Assert.False(Unlocked("achievement08"));
+		counters.IncrementCounter("Tea Machines Used");
+		Assert.True(Unlocked("achievement08"));
+		Ach("SynchronizeWithSocialPlatform");
+		Assert.True(Logged("Social.ReportProgress achievement08 100"));
+	}
+
+	[Fact]
+	public void LoadingMissingSaveKeyLogsAndStays()
+	{
+		SaveGameInfoHandler.instance.LoadGame("NoSuchSave");
+		Host.Step();
+		Assert.True(Logged("No save game named NoSuchSave"));
+		Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
 	}
 }
