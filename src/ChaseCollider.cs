@@ -1,6 +1,7 @@
 /*
  * Marks an object as a good or bad chase hit. Its collider can be switched off after a delay.
- * Enabling the object again turns the collider back on and puts the rigidbody to sleep.
+ * Enabling the object again turns the collider back on and puts the rigidbody to sleep. A pickup
+ * the player hit ("OnHitPlayer") is hidden.
  */
 using UnityEngine;
 
@@ -33,6 +34,11 @@ public class ChaseCollider : MonoBehaviour
 		GetComponent<Collider2D>().enabled = false;
 	}
 
+
+	void OnHitPlayer()
+	{
+		gameObject.SetActive(false);
+	}
 
 	void OnEnable()
 	{

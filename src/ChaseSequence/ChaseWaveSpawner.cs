@@ -1,8 +1,10 @@
 /*
  * Spawns a wave of obstacles at its own position every spawnInterval seconds of chase time. The
- * wave is the prefab for the current difficulty, or the last one past the end of waves.
+ * wave is the prefab for the current difficulty, or the last one past the end of waves. Waves
+ * scroll left at scrollSpeed times the chase speed and are removed once past despawnX.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 namespace ChaseSequence{
 	public class ChaseWaveSpawner : MonoBehaviour 
@@ -12,8 +14,11 @@ namespace ChaseSequence{
 		public GameObject[] waves;
 		public float spawnInterval = 3.0f;
 		public int difficulty;
+		public float scrollSpeed = 5.0f;
+		public float despawnX = -20.0f;
 
 		private float timer;
+		private List<GameObject> spawned = new List<GameObject>();
 
 		void Awake()
 		{
@@ -27,10 +32,17 @@ namespace ChaseSequence{
 
 		void Update()
 		{
-			timer += Time.deltaTime * ChaseSpeedController.instance.speed;
+			float step = Time.deltaTime * ChaseSpeedController.instance.speed;
+			spawned.RemoveAll(w => w == null);
+			foreach(GameObject wave in spawned)
+			{
+				wave.transform.Translate(Vector3.left * scrollSpeed * step);
+				if(wave.transform.position.x < despawnX){ Destroy(wave); }
+			}
+			timer += step;
 			if(timer < spawnInterval || waves.Length == 0){ return; }
 			timer = 0.0f;
-			Instantiate(waves[Mathf.Min(difficulty, waves.Length - 1)], transform.position, Quaternion.identity);
+			spawned.Add((GameObject)Instantiate(waves[Mathf.Min(difficulty, waves.Length - 1)], transform.position, Quaternion.identity));
 		}
 	}
 }
