@@ -111,7 +111,7 @@ public class ChaseTests
 		Assert.Equal(0.25f, ChaseSpeedController.instance.speed, 2);
 		Assert.True(Find("Gavin").transform.position.x > 10f);
 		Assert.True(Find("Bertram").transform.position.x < -8.5f);
-		Assert.Equal(1, Count("scene: "));
+		Assert.Equal(1, Count("scene: " + Scenes.ChaseGhost));
 	}
 
 	[Fact]
