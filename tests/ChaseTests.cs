@@ -67,7 +67,7 @@ public class ChaseTests
 		Run("seconds 6.2");
 		Assert.Equal(0.4f, failed, 3);
 		var crate = Find("WaveEasy(Clone)/Crate");
-		Assert.Equal("Collided", crate.transform.Find("Sprite").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Collided") ? "Collided" : "other");
+		Assert.True(crate.transform.Find("Sprite").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Collided"));
 		Assert.True(Logged("audio: crash"));
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 		Assert.False(crate.GetComponent<Collider2D>().enabled);
