@@ -12,8 +12,8 @@ public class FrontEndTests
 		Host.Reset();
 		PlayerPrefs.DeleteAll();
 		Scenes.RegisterAll();
-		Ach("Deserialise");
 		Start(Scenes.MainMenu);
+		Ach("Deserialise");
 	}
 
 	static void Start(string scene) { Host.LoadSceneNow(scene); Host.Step(); }
