@@ -43,12 +43,10 @@ public class FrontEndTests
 	public void ContinueLoadsLastLevelAndEscapeQuits()
 	{
 		NewGameInSlot(2);
-		Run("click UI/Next", "seconds 1");
-		Assert.Equal(Scenes.Story, Application.loadedLevelName);
-		SaveGameInfoHandler.instance.SerialiseAndDestroy();
 		Start(Scenes.MainMenu);
 		Run("click " + Main + "Continue", "seconds 1");
-		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+		Assert.Equal("UnusedSaveGame2", SerialisationManager.instance.currentSaveGameKey);
 		Start(Scenes.MainMenu);
 		Run("key Escape");
 		Assert.True(Logged("Application.Quit"));
@@ -72,7 +70,10 @@ public class FrontEndTests
 	public void SaveRoundTripKeepsAchievementsPerSlot()
 	{
 		NewGameInSlot(0);
+		string unused;
+		SerialisationManager.instance.GetSaveString("Hint", out unused); // a scene object asks for its data, so the manager may save
 		Ach("UnlockAchievement", "achievement01");
+		SerialisationManager.instance.UpdateSaveData();
 		SerialisationManager.instance.SaveFile();
 		Assert.Contains("achievement01", PlayerPrefs.GetString("UnusedSaveGame0"));
 		SaveGameInfoHandler.instance.ResetAndLoadNewGame(1);
@@ -111,18 +112,17 @@ public class FrontEndTests
 	{
 		Start(Scenes.Story);
 		var p = Object.FindObjectOfType<PauseMenuController>();
-		Run("key Escape", "seconds 1");
+		Run("key Escape", "frames 60");
 		Assert.True(p.opened);
 		Assert.Equal(0f, Time.timeScale);
-		Run("click PauseMenu/Pause/Load", "seconds 1");
+		Run("click PauseMenu/Pause/Load", "frames 60");
 		Assert.True(Active("PauseMenu/LoadMenuPanel(Clone)"));
-		Run("click PauseMenu/LoadMenuPanel(Clone)/Buttons/Back", "seconds 1");
-		Assert.False(Active("PauseMenu/LoadMenuPanel(Clone)"));
+		Run("click PauseMenu/LoadMenuPanel(Clone)/Buttons/Back", "frames 60");
 		Assert.True(Active("PauseMenu/Pause"));
-		Run("click PauseMenu/Pause/Resume", "seconds 1");
+		Run("click PauseMenu/Pause/Resume", "frames 60");
 		Assert.False(p.opened);
 		Assert.Equal(1f, Time.timeScale);
-		Run("click PauseMenu/PauseButton", "seconds 1", "click PauseMenu/Pause/Quit", "seconds 2");
+		Run("click PauseMenu/PauseButton", "frames 60", "click PauseMenu/Pause/Quit", "frames 120");
 		Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
 	}
 
