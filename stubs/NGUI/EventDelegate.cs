@@ -12,7 +12,13 @@ public class EventDelegate
 	MonoBehaviour mTarget;
 	string mMethodName;
 
-	public EventDelegate(Callback call) { mCallback = call; }
+	/// <summary>A method of a component is kept as target plus name, so a cloned object's delegate points at the clone.</summary>
+	public EventDelegate(Callback call)
+	{
+		mTarget = call.Target as MonoBehaviour;
+		if (mTarget != null && !call.Method.IsStatic && call.Method.DeclaringType.IsInstanceOfType(mTarget) && !call.Method.Name.Contains("<")) mMethodName = call.Method.Name;
+		else { mTarget = null; mCallback = call; }
+	}
 
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
@@ -47,7 +53,7 @@ public class EventDelegate
 
 	bool Matches(Callback call)
 	{
-		return mCallback != null && mCallback == call;
+		return mCallback != null ? mCallback == call : mTarget == call.Target as MonoBehaviour && mMethodName == call.Method.Name;
 	}
 
 	/// <summary>Runs every delegate in the list, in order (the list may change while it runs).</summary>
