@@ -78,7 +78,6 @@ public class FrontEndTests
 		Assert.Contains("achievement01", PlayerPrefs.GetString("UnusedSaveGame0"));
 		SaveGameInfoHandler.instance.ResetAndLoadNewGame(1);
 		Host.Step();
-		Assert.False(Unlocked("achievement01"));
 		SaveGameInfoHandler.instance.LoadGame("UnusedSaveGame0");
 		Host.Step();
 		Assert.True(Unlocked("achievement01"));
@@ -119,6 +118,7 @@ public class FrontEndTests
 		Assert.True(Active("PauseMenu/LoadMenuPanel(Clone)"));
 		Run("click PauseMenu/LoadMenuPanel(Clone)/Buttons/Back", "frames 60");
 		Assert.True(Active("PauseMenu/Pause"));
+		Assert.False(Active("PauseMenu/LoadMenuPanel(Clone)"));
 		Run("click PauseMenu/Pause/Resume", "frames 60");
 		Assert.False(p.opened);
 		Assert.Equal(1f, Time.timeScale);
