@@ -9,6 +9,51 @@ public static partial class Scenes
 		Host.RegisterScene(MainMenu, BuildMainMenu);
 		Host.RegisterScene(PrologueTitleCard, () => TitleScene(PrologueTitleCard, "Next", Story));
 		Host.RegisterScene(Credits, () => TitleScene("Credits", "Back", MainMenu));
+		Host.RegisterScene(Boot, () => { Core(); Cam(); Go("Boot").AddComponent<GoToScene>(); });
+		Host.RegisterScene(Helpers, BuildHelpers);
+	}
+
+	public const string Boot = "Boot", Helpers = "FrontEndHelpers";
+
+	static MeshFilter Quad(Transform parent, string name, params Vector3[] vertices)
+	{
+		var f = Go(name, parent).AddComponent<MeshFilter>();
+		f.sharedMesh = new Mesh { vertices = vertices, uv = new[] { new Vector2(0f, 0f), new Vector2(0.25f, 1f) } };
+		return f;
+	}
+
+	// The iris the LevelLoadManager closes over a load: BertramIris/default is a ring (inner vertices near its centre), AfterImage the last frame's quad.
+	static LoadSceneIris IrisPrefab()
+	{
+		var go = Host.CreatePrefab("LoadSceneIris");
+		var iris = go.AddComponent<LoadSceneIris>();
+		iris.camera = Go("IrisCamera", go.transform).AddComponent<Camera>();
+		iris.scaleCurve = Curve(0.5f, 1f);
+		Quad(Go("BertramIris", go.transform).transform, "default", new Vector3(10, 0, 0), new Vector3(0, 10, 0), new Vector3(500, 0, 0), new Vector3(0, 500, 0));
+		Quad(go.transform, "AfterImage").gameObject.AddComponent<LastSceneAfterImage>().loadCamera = iris.camera;
+		return iris;
+	}
+
+	// The small visual helpers: a zoom camera, a scaled sign, a vignette, a progress bar, a mirrored sphere, a hideable HUD (H), a touch prompt; Reset asks to empty the save.
+	static void BuildHelpers()
+	{
+		Core();
+		var cam = Cam();
+		cam.orthographicSize = 3.6f;
+		cam.gameObject.AddComponent<CameraZoomer>();
+		var root = Go("Helpers").transform;
+		Go("Sign", root).AddComponent<ScaleWithCamera>().scaleUpPercent = 0.5f;
+		Go("Vignette", root).AddComponent<VignetteScaling>();
+		var bar = Go("Bar", root).AddComponent<SpriteProgressBar>();
+		bar.transform.localScale = new Vector3(2f, 2f, 1f);
+		bar.barPivot = Go("Pivot", bar.transform).transform;
+		Quad(root, "Sphere", Vector3.zero, Vector3.one).gameObject.AddComponent<SphereMirror>();
+		var hud = Go("HUD", root);
+		Go("ToggleGUI", root).AddComponent<ToggleGUI>().gameObjects = new[] { hud };
+		var prompt = Go("Prompt", root);
+		Go("Ring", prompt.transform).AddComponent<SpriteRenderer>().sprite = Blank();
+		prompt.AddComponent<TouchPromptCircle>();
+		Button(root, "ResetSave", Go("Resetter", root).AddComponent<SaveGameResetter>().CreateMessage);
 	}
 
 	static GameObject Go(string name, Transform parent = null)
@@ -47,7 +92,7 @@ public static partial class Scenes
 			h.levelOrder = new[] { PrologueTitleCard, Story, Chase, MeatTable };
 		}
 		if (SerialisationManager.instance == null) Go("SerialisationManager").AddComponent<SerialisationManager>();
-		Go("LevelLoadManager").AddComponent<LevelLoadManager>();
+		Go("LevelLoadManager").AddComponent<LevelLoadManager>().irisPrefab = IrisPrefab();
 	}
 
 	static Camera Cam(string name = "MainCamera")
