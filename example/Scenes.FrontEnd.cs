@@ -22,7 +22,7 @@ public static partial class Scenes
 		return f;
 	}
 
-	// The iris the LevelLoadManager closes over a load: BertramIris/default is a ring (inner vertices near its centre), AfterImage the last frame's quad.
+	// The iris the LevelLoadManager closes over a load: BertramIris/default is a ring (inner vertices near its centre), its own quad the last frame's after-image.
 	static LoadSceneIris IrisPrefab()
 	{
 		var go = Host.CreatePrefab("LoadSceneIris");
@@ -30,7 +30,8 @@ public static partial class Scenes
 		iris.camera = Go("IrisCamera", go.transform).AddComponent<Camera>();
 		iris.scaleCurve = Curve(0.5f, 1f);
 		Quad(Go("BertramIris", go.transform).transform, "default", new Vector3(10, 0, 0), new Vector3(0, 10, 0), new Vector3(500, 0, 0), new Vector3(0, 500, 0));
-		Quad(go.transform, "AfterImage").gameObject.AddComponent<LastSceneAfterImage>().loadCamera = iris.camera;
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<LastSceneAfterImage>().loadCamera = iris.camera;
 		return iris;
 	}
 
