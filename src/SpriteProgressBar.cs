@@ -8,7 +8,7 @@ public class SpriteProgressBar : MonoBehaviour
 
     void Start()
     {
-        startScale = transform.localScale;
+        startScale = barPivot.localScale;
         SetProgress(0);
     }
 

@@ -19,7 +19,7 @@ public class ToggleGUI : MonoBehaviour
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.H) || Input.touchCount == 4)
+		if(Input.GetKeyDown(KeyCode.H) || (Input.touchCount == 4 && Input.GetTouch(3).phase == TouchPhase.Began))
 		{
 			dontShow = !dontShow;
 			foreach(GameObject go in gameObjects)

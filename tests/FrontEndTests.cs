@@ -154,4 +154,52 @@ public class FrontEndTests
 		Assert.True(Logged("No save game named NoSuchSave"));
 		Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
 	}
+
+	static bool Exists(string root) { return Host.Roots().Any(r => r != null && r.name == root); }
+
+	[Fact]
+	public void SceneChangeRunsIrisKeepsAfterImageAndBootGoesToPrologue()
+	{
+		Start(Scenes.Boot);
+		Host.Step();
+		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+		Run("click UI/Next", "frames 2");
+		Assert.NotNull(Commands.Find("LoadSceneIris(Clone)").GetComponent<LastSceneAfterImage>());
+		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+		Run("seconds 0.6");
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+		Assert.True(Exists("LoadSceneIris(Clone)"));
+		Run("seconds 1");
+		Assert.False(Exists("LoadSceneIris(Clone)"));
+	}
+
+	[Fact]
+	public void SaveGameResetterEmptiesTheCurrentSlot()
+	{
+		NewGameInSlot(0);
+		Assert.True(SaveGameInfoHandler.instance.hasCurrentSaveGame);
+		Start(Scenes.Helpers);
+		Run("click Helpers/ResetSave", "frames 2");
+		Assert.True(SaveGameInfoHandler.instance.saveGameInfos[0].progress < 0f);
+		Assert.False(SaveGameInfoHandler.instance.hasCurrentSaveGame);
+	}
+
+	[Fact]
+	public void VisualHelpersScaleToggleAndFill()
+	{
+		Start(Scenes.Helpers);
+		var bar = Commands.Find("Helpers/Bar").GetComponent<SpriteProgressBar>();
+		bar.SetProgress(0.25f);
+		Assert.Equal(0.25f, bar.barPivot.localScale.x, 3);
+		Camera.main.orthographicSize = 5.4f;
+		Screen.width = 1024; Screen.height = 768;
+		Run("frames 1");
+		Screen.width = 1280; Screen.height = 720;
+		Assert.Equal(1.25f, Commands.Find("Helpers/Sign").transform.localScale.x, 3);
+		Assert.Equal(0.75f, Commands.Find("Helpers/Vignette").transform.localScale.x, 3);
+		Run("key H", "frames 2");
+		Assert.False(Active("Helpers/HUD"));
+		Run("key H");
+		Assert.True(Active("Helpers/HUD"));
+	}
 }
