@@ -67,10 +67,10 @@ public class CharacterTests
 	public void SpeakInteractionWalksThenSpeaks()
 	{
 		Run("tap -4 1", "frames 5");
-		Assert.DoesNotContain("[label] Label: Sign_Read", Host.log);
+		Assert.DoesNotContain("[label] Label: The sign says: closed.", Host.log);
 		Run("seconds 4");
 		Assert.True(Vector2.Distance(new Vector2(-3f, -1f), bertram.transform.GetPosition2D()) < 0.01f);
-		Assert.Contains("[label] Label: Sign_Read", Host.log);
+		Assert.Contains("[label] Label: The sign says: closed.", Host.log);
 	}
 
 	[Fact]

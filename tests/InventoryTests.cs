@@ -58,7 +58,7 @@ public class InventoryTests
 	{
 		Run("drag UIRoot/Inventory/Content/Slider/Tab 3 0", "seconds 0.5", "click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.Equal("Key", Get<InventoryInspectGUI>("UIRoot/Inspect").uiSprite.sprite2D.name);
-		Assert.Equal("Key_Inspect", Get<InventoryInspectGUI>("UIRoot/Inspect").descriptionLabel.text);
+		Assert.Equal("A small brass key.", Get<InventoryInspectGUI>("UIRoot/Inspect").descriptionLabel.text);
 		Run("click UIRoot/InspectButton");
 		Assert.Contains("audio: InspectOpenSound", Host.log);
 		Run("click UIRoot/InspectPopup", "click UIRoot/InspectPopup");

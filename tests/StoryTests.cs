@@ -27,7 +27,7 @@ public class StoryTests
 		Assert.Equal(5, Story.currentIndex);
 		HighlightManager.instance.ShowAllInteractHighlights();
 		Run("seconds 3");
-		Assert.True(Logged("Label: Story_Outro"));
+		Assert.True(Logged("Label: That's everything in here."));
 		Assert.True(ended && Story.finished);
 		var order = Host.log.Where(l => l.StartsWith("story: event")).Select(l => l.Split(' ')[2]).ToList();
 		// events 2 and 4 end in the frame they start, so the watcher sees 0 1 3 5 6
@@ -40,7 +40,7 @@ public class StoryTests
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 		Assert.True(TouchManager.instance.InputDisabled);
 		Run("seconds 2.1");
-		Assert.True(Logged("Label: Story_Intro2!"));
+		Assert.True(Logged("Label: Or so I thought!"));
 		Assert.Equal("Talking", Host.log.Last(l => l.StartsWith("Bertram:")).Split(' ')[3].TrimEnd(','));
 		Run("seconds 2");
 		Assert.Contains("[label] Label: ", Host.log);
@@ -52,7 +52,7 @@ public class StoryTests
 	{
 		DialogueManager.instance.SubtitlesEnabled = false;
 		Run("seconds 4.1");
-		Assert.False(Logged("Label: Story_BertramHello"));
+		Assert.False(Logged("Label: Hello, who are you?"));
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 	}
 
@@ -65,8 +65,8 @@ public class StoryTests
 		Run("seconds 1");
 		Assert.True(TokenManager.instance.HasToken("MetGavin"));
 		Run("seconds 3");
-		var lines = Host.log.Where(l => l.Contains("Label: Story_")).ToList();
-		Assert.True(lines.IndexOf("[label] Label: Story_BertramHello") < lines.IndexOf("[label] Label: Story_GavinHello!"));
+		int hello = Host.log.IndexOf("[label] Label: Hello, who are you?");
+		Assert.True(hello >= 0 && hello < Host.log.IndexOf("[label] Label: I'm Gavin!"));
 		Run("seconds 1");
 		Assert.True(Story.currentIndex >= 3);
 		Assert.Equal((int)CharacterHeading.Heading.S, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
@@ -76,8 +76,8 @@ public class StoryTests
 	public void ConditionalTakesTrueBranchWithToken()
 	{
 		Run("seconds 10");
-		Assert.True(Logged("Label: Story_KnowsGavin"));
-		Assert.False(Logged("Label: Story_Stranger"));
+		Assert.True(Logged("Label: Good to see you again, Gavin."));
+		Assert.False(Logged("Label: I don't know this fellow."));
 	}
 
 	[Fact]
@@ -86,8 +86,8 @@ public class StoryTests
 		Run("seconds 7");
 		TokenManager.instance.TakeToken("MetGavin");
 		Run("seconds 3");
-		Assert.True(Logged("Label: Story_Stranger"));
-		Assert.False(Logged("Label: Story_KnowsGavin"));
+		Assert.True(Logged("Label: I don't know this fellow."));
+		Assert.False(Logged("Label: Good to see you again, Gavin."));
 	}
 
 	[Fact]
@@ -100,7 +100,7 @@ public class StoryTests
 		Host.log.Clear();
 		Run("scene " + Scenes.Story);
 		Assert.Equal(5, Story.currentIndex);
-		Assert.False(Logged("Label: Story_Intro"));
+		Assert.False(Logged("Label: Another quiet morning in the shop."));
 		Assert.True(Logged("story: event 5 FindHotspots"));
 	}
 
@@ -126,10 +126,10 @@ public class StoryTests
 		var bertram = CharacterManager.instance.GetCharacter("Bertram");
 		Run("seconds 4.05");
 		// dialogue and heading share start 0 on Bertram's track
-		Assert.True(Logged("Label: Story_BertramHello"));
+		Assert.True(Logged("Label: Hello, who are you?"));
 		Assert.Equal((int)CharacterHeading.Heading.W, bertram.characterHeading.heading);
 		Run("seconds 4");
 		// Gavin's dialogue and music mood share start 2
-		Assert.True(Logged("Label: Story_GavinHello!"));
+		Assert.True(Logged("Label: I'm Gavin!"));
 	}
 }
