@@ -12,12 +12,12 @@ public class EventDelegate
 	MonoBehaviour mTarget;
 	string mMethodName;
 
-	/// <summary>A method of a component is kept as target plus name, so a cloned object's delegate points at the clone.</summary>
+	/// <summary>A method of a component (not a lambda) is kept as target plus name, so a cloned object's delegate points at the clone.</summary>
 	public EventDelegate(Callback call)
 	{
-		mTarget = call.Target as MonoBehaviour;
-		if (mTarget != null && !call.Method.IsStatic && call.Method.DeclaringType.IsInstanceOfType(mTarget) && !call.Method.Name.Contains("<")) mMethodName = call.Method.Name;
-		else { mTarget = null; mCallback = call; }
+		MonoBehaviour target = call.Target as MonoBehaviour;
+		if (target != null && !call.Method.Name.Contains("<")) { mTarget = target; mMethodName = call.Method.Name; }
+		else mCallback = call;
 	}
 
 	public EventDelegate(MonoBehaviour target, string methodName)
