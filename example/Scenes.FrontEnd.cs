@@ -9,7 +9,7 @@ public static partial class Scenes
 		Host.RegisterScene(MainMenu, BuildMainMenu);
 		Host.RegisterScene(PrologueTitleCard, () => TitleScene(PrologueTitleCard, "Next", Story));
 		Host.RegisterScene(Credits, () => TitleScene("Credits", "Back", MainMenu));
-		Host.RegisterScene(Boot, () => { Core(); Cam(); Go("Boot").AddComponent<GoToScene>(); });
+		Host.RegisterScene(Boot, () => { Core(); Cam(); Obj("Boot").AddComponent<GoToScene>(); });
 		Host.RegisterScene(Helpers, BuildHelpers);
 	}
 
@@ -17,7 +17,7 @@ public static partial class Scenes
 
 	static MeshFilter Quad(Transform parent, string name, params Vector3[] vertices)
 	{
-		var f = Go(name, parent).AddComponent<MeshFilter>();
+		var f = Obj(name, parent).AddComponent<MeshFilter>();
 		f.sharedMesh = new Mesh { vertices = vertices, uv = new[] { new Vector2(0f, 0f), new Vector2(0.25f, 1f) } };
 		return f;
 	}
@@ -27,9 +27,9 @@ public static partial class Scenes
 	{
 		var go = Host.CreatePrefab("LoadSceneIris");
 		var iris = go.AddComponent<LoadSceneIris>();
-		iris.camera = Go("IrisCamera", go.transform).AddComponent<Camera>();
+		iris.camera = Obj("IrisCamera", go.transform).AddComponent<Camera>();
 		iris.scaleCurve = Curve(0.5f, 1f);
-		Quad(Go("BertramIris", go.transform).transform, "default", new Vector3(10, 0, 0), new Vector3(0, 10, 0), new Vector3(500, 0, 0), new Vector3(0, 500, 0));
+		Quad(Obj("BertramIris", go.transform).transform, "default", new Vector3(10, 0, 0), new Vector3(0, 10, 0), new Vector3(500, 0, 0), new Vector3(0, 500, 0));
 		go.AddComponent<MeshFilter>();
 		go.AddComponent<LastSceneAfterImage>().loadCamera = iris.camera;
 		return iris;
@@ -42,32 +42,25 @@ public static partial class Scenes
 		var cam = Cam();
 		cam.orthographicSize = 3.6f;
 		cam.gameObject.AddComponent<CameraZoomer>();
-		var root = Go("Helpers").transform;
-		Go("Sign", root).AddComponent<ScaleWithCamera>().scaleUpPercent = 0.5f;
-		Go("Vignette", root).AddComponent<VignetteScaling>();
-		var bar = Go("Bar", root).AddComponent<SpriteProgressBar>();
+		var root = Obj("Helpers").transform;
+		Obj("Sign", root).AddComponent<ScaleWithCamera>().scaleUpPercent = 0.5f;
+		Obj("Vignette", root).AddComponent<VignetteScaling>();
+		var bar = Obj("Bar", root).AddComponent<SpriteProgressBar>();
 		bar.transform.localScale = new Vector3(2f, 2f, 1f);
-		bar.barPivot = Go("Pivot", bar.transform).transform;
+		bar.barPivot = Obj("Pivot", bar.transform).transform;
 		Quad(root, "Sphere", Vector3.zero, Vector3.one).gameObject.AddComponent<SphereMirror>();
-		var hud = Go("HUD", root);
-		Go("ToggleGUI", root).AddComponent<ToggleGUI>().gameObjects = new[] { hud };
-		var prompt = Go("Prompt", root);
-		Go("Ring", prompt.transform).AddComponent<SpriteRenderer>().sprite = Blank();
+		var hud = Obj("HUD", root);
+		Obj("ToggleGUI", root).AddComponent<ToggleGUI>().gameObjects = new[] { hud };
+		var prompt = Obj("Prompt", root);
+		Obj("Ring", prompt.transform).AddComponent<SpriteRenderer>().sprite = Blank();
 		prompt.AddComponent<TouchPromptCircle>();
-		Button(root, "ResetSave", Go("Resetter", root).AddComponent<SaveGameResetter>().CreateMessage);
-	}
-
-	static GameObject Go(string name, Transform parent = null)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		return go;
+		Button(root, "ResetSave", Obj("Resetter", root).AddComponent<SaveGameResetter>().CreateMessage);
 	}
 
 	// A button whose click runs the calls in order.
 	static GameObject Button(Transform parent, string name, params EventDelegate.Callback[] calls)
 	{
-		var b = Go(name, parent).AddComponent<UIButton>();
+		var b = Obj(name, parent).AddComponent<UIButton>();
 		foreach (var c in calls) b.onClick.Add(new EventDelegate(c));
 		return b.gameObject;
 	}
@@ -80,7 +73,7 @@ public static partial class Scenes
 		return s;
 	}
 
-	static Sprite Blank() { return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); }
+	static Sprite Blank(int w = 4, int h = 4) { return Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f)); }
 
 	static AnimationCurve Curve(float end, float to) { return AnimationCurve.Linear(0f, 0f, end, to); }
 
@@ -89,16 +82,16 @@ public static partial class Scenes
 	{
 		if (SaveGameInfoHandler.instance == null)
 		{
-			var h = Go("SaveGameInfoHandler").AddComponent<SaveGameInfoHandler>();
+			var h = Obj("SaveGameInfoHandler").AddComponent<SaveGameInfoHandler>();
 			h.levelOrder = new[] { PrologueTitleCard, Story, Chase, MeatTable };
 		}
-		if (SerialisationManager.instance == null) Go("SerialisationManager").AddComponent<SerialisationManager>();
-		Go("LevelLoadManager").AddComponent<LevelLoadManager>().irisPrefab = IrisPrefab();
+		if (SerialisationManager.instance == null) Obj("SerialisationManager").AddComponent<SerialisationManager>();
+		Obj("LevelLoadManager").AddComponent<LevelLoadManager>().irisPrefab = IrisPrefab();
 	}
 
 	static Camera Cam(string name = "MainCamera")
 	{
-		var c = Go(name).AddComponent<Camera>();
+		var c = Obj(name).AddComponent<Camera>();
 		c.orthographic = true;
 		c.gameObject.tag = "MainCamera";
 		return c;
@@ -108,16 +101,16 @@ public static partial class Scenes
 	{
 		Core();
 		var cam = Cam();
-		Go("SocialSetup").AddComponent<SocialSetup>();
-		var root = Go("UI").transform;
-		var menu = Go("Menu", root).AddComponent<MainMenuController>();
+		Obj("SocialSetup").AddComponent<SocialSetup>();
+		var root = Obj("UI").transform;
+		var menu = Obj("Menu", root).AddComponent<MainMenuController>();
 		menu.cameraTransform = cam.transform;
 		menu.cameraMoveCurve = Curve(0.5f, 2f);
 		menu.panelFadeCurve = Curve(0.25f, 0f);
 		menu.panelFadeCurve.AddKey(0f, 1f);
 		var load = LoadPanel(menu.transform);
 		var settings = SettingsPanel(menu.transform);
-		var main = Go("MainMenuPanel", menu.transform);
+		var main = Obj("MainMenuPanel", menu.transform);
 		main.AddComponent<UIPanel>();
 		var mp = main.AddComponent<MainMenuPanel>();
 		mp.loadMenuPanel = load;
@@ -135,18 +128,18 @@ public static partial class Scenes
 	// The load/new game panel: Buttons/Slot0..2 (each with SceneName), Buttons/Back, Override/Yes and No.
 	static LoadMenuPanel LoadPanel(Transform parent)
 	{
-		var go = Go("LoadMenuPanel", parent);
+		var go = Obj("LoadMenuPanel", parent);
 		go.AddComponent<UIPanel>();
 		var p = go.AddComponent<LoadMenuPanel>();
-		p.buttons = Go("Buttons", go.transform).AddComponent<UIWidget>();
-		p.overrideDialogue = Go("Override", go.transform).AddComponent<UIWidget>();
+		p.buttons = Obj("Buttons", go.transform).AddComponent<UIWidget>();
+		p.overrideDialogue = Obj("Override", go.transform).AddComponent<UIWidget>();
 		EventDelegate.Callback[] slots = { p.Button1Pressed, p.Button2Pressed, p.Button3Pressed };
 		p.saveGameButtons = new UIWidget[3];
 		for (int i = 0; i < 3; i++)
 		{
 			var slot = Button(p.buttons.transform, "Slot" + i, slots[i]);
 			p.saveGameButtons[i] = slot.AddComponent<UIWidget>();
-			var name = Go("SceneName", slot.transform);
+			var name = Obj("SceneName", slot.transform);
 			name.AddComponent<UILabel>();
 			name.AddComponent<UILocalize>();
 		}
@@ -158,14 +151,14 @@ public static partial class Scenes
 
 	static SettingsMenuController SettingsPanel(Transform parent)
 	{
-		var go = Go("SettingsPanel", parent);
+		var go = Obj("SettingsPanel", parent);
 		go.SetActive(false);
 		go.AddComponent<UIPanel>();
 		var s = go.AddComponent<SettingsMenuController>();
 		s.soundEffectsCheckbox = Check(go.transform, "SoundEffects", s.SoundEffectsButtonPressed);
 		s.musicCheckbox = Check(go.transform, "Music", s.MusicButtonPressed);
 		s.subtitlesCheckbox = Check(go.transform, "Subtitles", s.SubtitlesButtonPressed);
-		s.versionNumberLabel = Go("Version", go.transform).AddComponent<UILabel>();
+		s.versionNumberLabel = Obj("Version", go.transform).AddComponent<UILabel>();
 		Button(go.transform, "Credits", s.CreditsButtonPressed);
 		Button(go.transform, "Website", s.WebsiteButtonPressed);
 		Button(go.transform, "Back", s.BackButtonPressed);
@@ -175,11 +168,11 @@ public static partial class Scenes
 	// The language chooser: OpenButton shows Selection/Grid, which gets one button a language, named by its key (English, German).
 	static LocalizationMenuPanel LanguagePanel(Transform parent)
 	{
-		var go = Go("LocalizationPanel", parent);
+		var go = Obj("LocalizationPanel", parent);
 		go.SetActive(false);
 		var l = go.AddComponent<LocalizationMenuPanel>();
-		l.selectionWidget = Go("Selection", go.transform).AddComponent<UIPanel>();
-		l.grid = Go("Grid", l.selectionWidget.transform).AddComponent<UIGrid>();
+		l.selectionWidget = Obj("Selection", go.transform).AddComponent<UIPanel>();
+		l.grid = Obj("Grid", l.selectionWidget.transform).AddComponent<UIGrid>();
 		l.openButtonFlagSprite = Check(go.transform, "OpenButton", l.OnOpen);
 		var prefab = Host.CreatePrefab("LanguageButton");
 		var b = prefab.AddComponent<LocalizationSelectLanguageButton>();
@@ -199,11 +192,11 @@ public static partial class Scenes
 	{
 		Core();
 		Cam();
-		var root = Go("UI").transform;
-		var label = Go("Title", root);
+		var root = Obj("UI").transform;
+		var label = Obj("Title", root);
 		label.AddComponent<UILabel>();
 		label.AddComponent<UILocalize>().key = title;
-		var jump = Go(button, root);
+		var jump = Obj(button, root);
 		var g = jump.AddComponent<OnClickGoToScene>();
 		g.sceneName = next;
 		jump.AddComponent<UIButton>().onClick.Add(new EventDelegate(g, "GoToScene"));
@@ -212,24 +205,24 @@ public static partial class Scenes
 	/// The pause menu of a playing scene: PauseMenu/PauseButton opens PauseMenu/Pause (Resume, Settings, Load, Quit); settings, load and language panels come from prefabs.
 	public static GameObject BuildPauseMenu()
 	{
-		var go = Go("PauseMenu");
+		var go = Obj("PauseMenu");
 		go.tag = "PauseMenu";
 		var p = go.AddComponent<PauseMenuController>();
-		p.cameraTransform = Go("PauseCamera", go.transform).transform;
-		p.hintCamera = Go("HintCamera", go.transform).AddComponent<Camera>();
+		p.cameraTransform = Obj("PauseCamera", go.transform).transform;
+		p.hintCamera = Obj("HintCamera", go.transform).AddComponent<Camera>();
 		p.cameraMoveCurve = Curve(0.5f, 2f);
 		p.panelFadeCurve = Curve(0.25f, 0f);
 		p.panelFadeCurve.AddKey(0f, 1f);
 		p.pauseButton = Button(go.transform, "PauseButton", p.Open);
-		p.pauseWidget = Go("Pause", go.transform);
+		p.pauseWidget = Obj("Pause", go.transform);
 		p.pauseWidget.AddComponent<UIPanel>();
 		Button(p.pauseWidget.transform, "Resume", p.Close);
 		Button(p.pauseWidget.transform, "Settings", p.SettingsButtonPressed);
 		Button(p.pauseWidget.transform, "Load", p.PauseButtonPressed);
 		Button(p.pauseWidget.transform, "Quit", p.Quit);
 		p.pauseWidget.SetActive(false);
-		p.dialogue = Go("Dialogue", go.transform);
-		p.inventory = Go("Inventory", go.transform);
+		p.dialogue = Obj("Dialogue", go.transform);
+		p.inventory = Obj("Inventory", go.transform);
 		p.loadGamePanelPrefab = Prefab("LoadMenuPanel", t => LoadPanel(t));
 		p.settingsPanelPrefab = Prefab("SettingsPanel", t => SettingsPanel(t).gameObject.SetActive(true));
 		p.localizationPanelPrefab = Prefab("LocalizationPanel", t => LanguagePanel(t));

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static Sprite Art(string name) { var s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
+	static Sprite Art(string name) { var s = Blank(); s.name = name; return s; }
 
 	static SoundSource Sound(string name, Transform parent)
 	{

@@ -15,8 +15,6 @@ public static partial class Scenes
 	// AchievementManager is internal to the game assembly, so it is asked by reflection.
 	public static bool MeatAchieved(string id) { return (bool)typeof(MeatTableGame).Assembly.GetType("AchievementManager").GetMethod("IsUnlocked").Invoke(null, new object[] { id }); }
 
-	static Sprite MeatSprite(int w, int h) { return Sprite.Create(new Texture2D(w, h), new Rect(0, 0, w, h), new Vector2(0.5f, 0.5f)); }
-
 	static TweenAlpha MeatFade(GameObject go, float from, float to, float duration)
 	{
 		return Add<TweenAlpha>(go, t => { t.from = from; t.to = to; t.duration = duration; t.enabled = false; });
@@ -55,7 +53,7 @@ public static partial class Scenes
 		game.piecesTransform = Obj("Pieces", root).transform;
 		game.troughTransform = Obj("Trough", game.piecesTransform, 0f, -3.5f).transform;
 		MeatAnim(game.troughTransform.gameObject, 0.5f, "MeatTable_clearTrough", "MeatTable_newTrough");
-		var sprites = new[] { MeatSprite(100, 100), MeatSprite(120, 80), MeatSprite(80, 140) };
+		var sprites = new[] { Blank(100, 100), Blank(120, 80), Blank(80, 140) };
 		for (int i = 0; i < 3; i++) Add<MeatTablePiecePositioner>(Obj("Spot" + i, game.troughTransform, -2f + 2f * i, 0f), p => p.validSprites = sprites);
 		var hl = Obj("Highlight", root);
 		game.pieceHighlight = Add<MeatTablePieceHighlight>(hl, h => h.sprites = new[] { Add<SpriteRenderer>(Obj("Ring0", hl.transform)), Add<SpriteRenderer>(Obj("Ring1", hl.transform)) });

@@ -54,7 +54,7 @@ public static partial class Scenes
 
 	static void AddSprite(GameObject go)
 	{
-		Add<SpriteRenderer>(go, r => r.sprite = UnityEngine.Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f)));
+		Add<SpriteRenderer>(go, r => r.sprite = Blank(8, 8));
 		Add<Animator>(go, a => a.runtimeAnimatorController = new RuntimeAnimatorController());
 	}
 
