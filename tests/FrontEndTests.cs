@@ -67,7 +67,7 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void SaveRoundTripKeepsAchievementsPerSlot()
+	public void SaveRoundTripKeepsAchievements()
 	{
 		NewGameInSlot(0);
 		string unused;
