@@ -73,7 +73,7 @@ public static class Commands
 
 	static void Print(GameObject go)
 	{
-		Host.Print(go.name + " active=" + go.activeInHierarchy + " position=" + go.transform.position);
+		Host.Print(go.name + " active=" + go.activeInHierarchy + " position=" + go.transform.position + " scale=" + go.transform.localScale);
 		foreach (var c in go.GetComponents<Component>())
 		{
 			Host.Print("  " + c.GetType().Name);

@@ -35,7 +35,7 @@ public static partial class Scenes
 		return iris;
 	}
 
-	// The small visual helpers: a zoom camera, a scaled sign, a vignette, a progress bar, a mirrored sphere, a hideable HUD (H), a touch prompt; Reset asks to empty the save.
+	// The small visual helpers: a zoom camera, a scaled sign, a vignette, a progress bar, a mirrored sphere, a hideable HUD (H), a touch prompt; Reset asks to empty the save, JumpToStory jumps through the first slot, ZoomOut zooms the camera out.
 	static void BuildHelpers()
 	{
 		Core();
@@ -55,6 +55,10 @@ public static partial class Scenes
 		Obj("Ring", prompt.transform).AddComponent<SpriteRenderer>().sprite = Blank();
 		prompt.AddComponent<TouchPromptCircle>();
 		Button(root, "ResetSave", Obj("Resetter", root).AddComponent<SaveGameResetter>().CreateMessage);
+		var jump = Obj("Jump", root).AddComponent<OnClickGoToScene>();
+		jump.sceneName = Story;
+		Button(root, "JumpToStory", jump.GoToScene);
+		Button(root, "ZoomOut", () => cam.GetComponent<CameraZoomer>().SetTargetPoint(0.5f, 1f));
 	}
 
 	// A button whose click runs the calls in order.
@@ -65,9 +69,9 @@ public static partial class Scenes
 		return b.gameObject;
 	}
 
-	static UI2DSprite Check(Transform parent, string name, Action click)
+	static UI2DSprite Check(Transform parent, string name, EventDelegate.Callback click)
 	{
-		var go = Button(parent, name, () => click());
+		var go = Button(parent, name, click);
 		var s = go.AddComponent<UI2DSprite>();
 		s.sprite2D = Blank();
 		return s;
@@ -187,7 +191,7 @@ public static partial class Scenes
 
 	static LocalizationMenuPanel.Language Lang(string key) { return new LocalizationMenuPanel.Language { localisationKey = key, flag = Blank() }; }
 
-	// A title card: a localised title and one button that jumps to the next scene through a slot.
+	// A title card: a localised title and one button that goes on to the next scene in the current slot.
 	static void TitleScene(string title, string button, string next)
 	{
 		Core();
@@ -196,10 +200,7 @@ public static partial class Scenes
 		var label = Obj("Title", root);
 		label.AddComponent<UILabel>();
 		label.AddComponent<UILocalize>().key = title;
-		var jump = Obj(button, root);
-		var g = jump.AddComponent<OnClickGoToScene>();
-		g.sceneName = next;
-		jump.AddComponent<UIButton>().onClick.Add(new EventDelegate(g, "GoToScene"));
+		Button(root, button, () => LevelLoadManager.LoadLevel(next, false));
 	}
 
 	/// The pause menu of a playing scene: PauseMenu/PauseButton opens PauseMenu/Pause (Resume, Settings, Load, Quit); settings, load and language panels come from prefabs.

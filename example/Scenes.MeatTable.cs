@@ -42,6 +42,7 @@ public static partial class Scenes
 
 	static void BuildMeatTable()
 	{
+		Core();
 		Cam();
 		Add<MeatTableObjectPool>(Obj("MeatTableObjectPool"), p => p.initSize = 6);
 		var game = Add<MeatTableGame>(Obj("MeatTable"));

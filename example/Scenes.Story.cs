@@ -147,6 +147,7 @@ public static partial class Scenes
 
 	static void BuildStory()
 	{
+		Core();
 		var cam = Obj("Main Camera", null, 0f, 0f);
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
@@ -154,8 +155,6 @@ public static partial class Scenes
 		Add<CameraZoomer>(cam);
 		Add<CameraPanner>(cam);
 
-		// The save manager keeps its own object across loads; a reload's copy destroys its object.
-		Add<SerialisationManager>(Obj("SerialisationManager"));
 		var managers = Obj("Managers");
 		Add<TouchManager>(managers);
 		Add<CharacterManager>(managers);

@@ -16,6 +16,7 @@ public class LevelLoadManager : MonoBehaviour
 
 	// The iris of the load in progress; further loads are ignored until it is gone.
 	static LoadSceneIris activeIris;
+	public static bool loading { get { return activeIris != null; } }
 
 	void Awake()
 	{

@@ -101,6 +101,11 @@ public class SaveGameInfoHandler : MonoBehaviour
 	/// </summary>
 	public void LoadGame(string saveGameName)
 	{
+		// A load that LevelLoadManager would drop changes no save.
+		if (LevelLoadManager.loading)
+		{
+			return;
+		}
 		SaveGameInfo info = GetInfo(saveGameName);
 		if (info == null)
 		{
@@ -117,6 +122,10 @@ public class SaveGameInfoHandler : MonoBehaviour
 	/// </summary>
 	public void ResetAndLoadNewGame(int index)
 	{
+		if (LevelLoadManager.loading)
+		{
+			return;
+		}
 		if (index < 0 || index >= saveGameInfos.Length)
 		{
 			index = Mathf.Max(0, System.Array.IndexOf(saveGameInfos, GetInfo(CurrentSaveGameName)));

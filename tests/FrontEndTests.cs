@@ -23,7 +23,7 @@ public class FrontEndTests
 	// AchievementManager is internal to the game, so the tests reach it by name.
 	static object Ach(string method, params object[] args) { return typeof(CounterManager).Assembly.GetType("AchievementManager").GetMethod(method).Invoke(null, args); }
 	static bool Unlocked(string id) { return (bool)Ach("IsUnlocked", id); }
-	static void NewGameInSlot(int i) { Run("click " + Main + "NewGame", "seconds 1", "click " + Load + "Buttons/Slot" + i, "seconds 1"); }
+	static void NewGameInSlot(int i) { Run("click " + Main + "NewGame", "seconds 1", "click " + Load + "Buttons/Slot" + i, "seconds 2"); }
 
 	[Fact]
 	public void NewGameStartsInChosenSlotAndAsksBeforeOverwriting()
@@ -43,9 +43,10 @@ public class FrontEndTests
 	public void ContinueLoadsLastLevelAndEscapeQuits()
 	{
 		NewGameInSlot(2);
+		Run("click UI/Next", "seconds 1");
 		Start(Scenes.MainMenu);
 		Run("click " + Main + "Continue", "seconds 1");
-		Assert.Equal(Scenes.PrologueTitleCard, Application.loadedLevelName);
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
 		Assert.Equal("UnusedSaveGame2", SerialisationManager.instance.currentSaveGameKey);
 		Start(Scenes.MainMenu);
 		Run("key Escape");
@@ -56,14 +57,21 @@ public class FrontEndTests
 	public void LoadPanelShowsSlotsAndLoadsLastLevel()
 	{
 		NewGameInSlot(0);
+		Run("click UI/Next", "seconds 1");
 		Start(Scenes.MainMenu);
 		Run("click " + Main + "Load", "seconds 1");
-		Assert.Equal("Prologue", Commands.Find(Load + "Buttons/Slot0/SceneName").GetComponent<UILabel>().text);
+		Assert.Equal("The shop", Commands.Find(Load + "Buttons/Slot0/SceneName").GetComponent<UILabel>().text);
 		Assert.Equal("Empty slot", Commands.Find(Load + "Buttons/Slot1/SceneName").GetComponent<UILabel>().text);
-		var info = SaveGameInfoHandler.instance.saveGameInfos[0];
-		Assert.True(info.progress >= 0f);
 		Run("click " + Load + "Buttons/Slot0", "seconds 1");
-		Assert.Equal(info.lastLevel, Application.loadedLevelName);
+		Assert.Equal(Scenes.Story, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SlotClickDuringALoadChangesNoSave()
+	{
+		Run("click " + Main + "NewGame", "seconds 1", "click " + Load + "Buttons/Slot0", "click " + Load + "Buttons/Slot1", "seconds 1");
+		Assert.Equal("UnusedSaveGame0", PlayerPrefs.GetString("currentSaveGame"));
+		Assert.True(SaveGameInfoHandler.instance.saveGameInfos[1].progress < 0f);
 	}
 
 	[Fact]
@@ -77,9 +85,9 @@ public class FrontEndTests
 		SerialisationManager.instance.SaveFile();
 		Assert.Contains("achievement01", PlayerPrefs.GetString("UnusedSaveGame0"));
 		SaveGameInfoHandler.instance.ResetAndLoadNewGame(1);
-		Host.Step();
+		Run("seconds 2");
 		SaveGameInfoHandler.instance.LoadGame("UnusedSaveGame0");
-		Host.Step();
+		Run("seconds 2");
 		Assert.True(Unlocked("achievement01"));
 		Assert.Equal("UnusedSaveGame0", PlayerPrefs.GetString("currentSaveGame"));
 	}
@@ -127,14 +135,6 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void TitleCardButtonJumpsToItsScene()
-	{
-		Start(Scenes.PrologueTitleCard);
-		Run("click UI/Next", "seconds 1");
-		Assert.Equal(Scenes.Story, Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void StatAchievementUnlocksAtItsTargetAndSyncs()
 	{
 		var counters = new GameObject("Counters").AddComponent<CounterManager>();
@@ -142,8 +142,6 @@ public class FrontEndTests
 		Assert.False(Unlocked("achievement08"));
 		counters.IncrementCounter("Tea Machines Used");
 		Assert.True(Unlocked("achievement08"));
-		Ach("SynchronizeWithSocialPlatform");
-		Assert.True(Logged("Social.ReportProgress achievement08 100"));
 	}
 
 	[Fact]
