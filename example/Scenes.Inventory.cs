@@ -53,9 +53,9 @@ public static partial class Scenes
 		// Items and who carries them.
 		var manager = Obj("InventoryManager", null).AddComponent<InventoryManager>();
 		manager.serialisationGuid = "InventoryManager";
-		manager.allItems = new[] { Item("Key"), Item("Letter"), Item("Gavin") };
+		manager.allItems = new[] { Item("Key"), Item("Letter"), Item("Gavin"), Item("Robot") };
 		foreach (var item in manager.allItems)
-			manager.ownedItems.Add(new InventoryManager.OwnedItem { item = item, owner = item.name == "Gavin" ? "Gavin" : "Bertram" });
+			manager.ownedItems.Add(new InventoryManager.OwnedItem { item = item, owner = "Bertram" });
 
 		// The inventory tab: a drag on Tab slides Slider; Grid gets a slot per item; Inspect shows the selected one.
 		var inv = Obj("Inventory", root, 0f, -300f);

@@ -62,7 +62,7 @@ public static partial class Scenes
 	{
 		var data = new Spine.SkeletonData();
 		foreach (var c in clips)
-			if (Array.IndexOf(footstepClips, c) >= 0) data.AddAnimation(c, 1f, (0.25f, "footstep"), (0.75f, "footstep"), (0.5f, "HeadFront"));
+			if (Array.IndexOf(footstepClips, c) >= 0) data.AddAnimation(c, 1f, (0.25f, "footstep"), (0.75f, "footstep"), (0.5f, "SpineHead"), (0.9f, "UnityHead"));
 			else data.AddAnimation(c, 2f);
 		var asset = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
 		asset.skeletonData = data;
@@ -77,7 +77,7 @@ public static partial class Scenes
 		foreach (var dir in new[] { "N", "NE", "E", "S", "SE", "W", "NW", "SW" }) { clips.Add("Walk_" + dir); clips.Add("Run_" + dir); clips.Add("Idle_" + dir); }
 		foreach (var m in moods) { clips.Add("Passive" + m + "_E"); clips.Add("Passive" + m + "_W"); clips.Add(m); clips.Add("Talk" + m); }
 		foreach (var side in new[] { "_E", "_W" }) for (int i = 0; i < 3; i++) { clips.Add("Low_activity_state_" + i + side); clips.Add("High_activity_state_" + i + side); }
-		clips.AddRange(new[] { "Idle", "Talk", "Walk", "Carrying_E" });
+		clips.AddRange(new[] { "Idle", "Talk", "Walk", "Carrying_E", "neutral" });
 		return clips.ToArray();
 	}
 
@@ -129,14 +129,13 @@ public static partial class Scenes
 			Add<SpineIdleStateAnimator>(go);
 			Add<SpineWalkStateAnimator>(go);
 			Add<SpineTalkStateAnimator>(go);
-			Add<SpineCharacterAnimationController>(go);
+			Add<SpineEventPlaySound>(go, p => { p.skelAnim = go.transform.Find("CharacterBody").GetComponent<Spine.Unity.SkeletonAnimation>(); p.SoundEvents = new[] { new SpineEventPlaySound.SpineEvent { eventName = "footstep", soundSource = Sound(go, "robot_step") } }; });
 		}
 		else
 		{
-			Add<IdleStateAnimator>(go, i => { i.Neutral = new[] { new IdleStateAnimator.IdleAnim { Name = "Idle_E", Length = 2f } }; i.Happy = i.Neutral; });
+			Add<IdleStateAnimator>(go, i => { i.usingRandomIdle = true; i.Neutral = new[] { new IdleStateAnimator.IdleAnim { Name = "Idle_E", Length = 2f }, new IdleStateAnimator.IdleAnim { Name = "Low_activity_state_1_E", Length = 2f } }; i.Happy = i.Neutral; });
 			Add<MoveStateAnimator>(go);
 			Add<TalkStateAnimator>(go);
-			Add<CharacterAnimationController>(go);
 			Sound(go, "footstep");
 			Add<SpineEventFootstep>(go, f => f.footstepSource = go.GetComponent<SoundSource>());
 			Add<SpineEventHeadSwap>(go);
@@ -158,7 +157,7 @@ public static partial class Scenes
 		Add<SerialisationManager>(Obj("SerialisationManager"));
 		var managers = Obj("Managers");
 		Add<TouchManager>(managers);
-		Add<CharacterManager>(managers);
+		Add<CharacterManager>(Obj("CharacterManager"));
 		Add<TokenManager>(managers);
 		Add<MusicController>(managers, m => m.moods.Add(new MusicController.Mood { name = "Calm", clip = new AudioClip { name = "calm", length = 60f } }));
 		var dm = Add<DialogueManager>(managers);
@@ -180,8 +179,16 @@ public static partial class Scenes
 		Add<CharacterScaleZone>(zone, z => { z.farPoint = new Vector2(0f, 3f); z.nearPoint = new Vector2(0f, -5f); z.farScale = 0.5f; z.nearScale = 1f; z.verticalSpeedModifier = 0.5f; });
 
 		var bertram = Character("Bertram", 0f, -2f, false);
-		Character("Gavin", 3f, -2f, false);
+		var gavin = Character("Gavin", 3f, -2f, false);
 		Character("Robot", 8f, -2f, true);
+		foreach (var who in new[] { "Gavin", "Robot" })
+		{
+			var select = Obj("Select", GameObject.Find(who).transform);
+			select.transform.localPosition = new Vector3(0f, 1.5f, -1f);
+			Add<BoxCollider2D>(select, b => b.size = new Vector2(1f, 1f));
+			Add<SelectGavinInteraction>(select, s => { s.itemName = who; s.selectDialogue = Say(who + "_Selected"); });
+		}
+		Add<DisableGavinInteractionWhileMoving>(gavin, d => { d.mover = gavin.GetComponent<CharacterMover>(); d.gavinInteraction = gavin.GetComponentInChildren<SelectGavinInteraction>(); });
 
 		var sign = Obj("Sign", null, -4f, 1f);
 		sign.transform.position = new Vector3(-4f, 1f, -1f);
@@ -191,6 +198,9 @@ public static partial class Scenes
 		var trigger = Obj("GavinFollowTrigger", null, 6f, -2f);
 		Add<BoxCollider>(trigger, b => { b.size = new Vector3(1f, 2f, 10f); b.isTrigger = true; });
 		Add<MoveCharacterOnTrigger>(trigger, m => m.destination = new Vector2(5f, -3f));
+		trigger = Obj("RobotFollowTrigger", null, -6f, -2f);
+		Add<BoxCollider>(trigger, b => { b.size = new Vector3(1f, 2f, 10f); b.isTrigger = true; });
+		Add<MoveCharacterOnTrigger>(trigger, m => { m.characterToMove = "Robot"; m.destination = new Vector2(-5f, -3f); });
 
 		var conversation = ScriptableObject.CreateInstance<Conversation>();
 		conversation.timelines.Add(Track("Bertram",
@@ -241,7 +251,7 @@ public static partial class Scenes
 			{
 				var h = c.characterHeading;
 				var a = c.animationController;
-				string state = "heading " + (h != null ? ((CharacterHeading.Heading)h.heading).ToString() : "?") + ", " + (a != null ? typeof(CharacterAnimationController).GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString() : "spine")
+				string state = "heading " + (h != null ? ((CharacterHeading.Heading)h.heading).ToString() : "?") + ", " + (a != null ? a.GetType().GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString() : "spine")
 					+ (c.mover.isMoving ? "" : " at " + c.transform.GetPosition2D() + " scale " + c.transform.localScale.y.ToString("0.00"));
 				string last;
 				if (!seen.TryGetValue(c, out last) || last != state) Debug.Log(c.name + ": " + state);

@@ -145,11 +145,11 @@ public class Character : SerialisationBehaviour
         }
     }
 
-    public TalkStateAnimator talkStateAnimator
+    public CharacterStateAnimator talkStateAnimator
     {
         get
         {
-            return GetComponent<TalkStateAnimator>();
+            return GetComponent<TalkStateAnimator>() ?? (CharacterStateAnimator)GetComponent<SpineTalkStateAnimator>();
         }
     }
 

@@ -68,7 +68,7 @@ public class CharacterAnimationController : MonoBehaviour
 		ChangeState(state, true);
 	}
 
-	public void ChangeState(CharacterAnimationState state, bool changeAtEndOfFrame)
+	public virtual void ChangeState(CharacterAnimationState state, bool changeAtEndOfFrame)
 	{
 		// Only the latest request wins: a pending end-of-frame change is cancelled before a new
 		// one is queued or applied.

@@ -25,6 +25,8 @@ public abstract class CharacterStateAnimator : MonoBehaviour
 	public abstract void OnStateEnter();
 	public abstract void OnStateUpdate();
 	public abstract void OnStateExit();
+	public virtual void SetMood(DialogueMood mood, bool active) {}
+	public virtual void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration) {}
 
 	/// <summary>
 	/// Virtual so subclasses can add setup; overrides must call base.Awake so the shared references

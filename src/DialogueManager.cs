@@ -111,17 +111,11 @@ public class DialogueManager : MonoBehaviour
 		if (speaker != null)
 		{
 			// The mood is set inactive first (face state for the mood), then the lipsync plays in it.
-			TalkStateAnimator talkStateAnimator = speaker.talkStateAnimator;
-			SpineTalkStateAnimator spineTalkStateAnimator = speaker.GetComponent<SpineTalkStateAnimator>();
+			CharacterStateAnimator talkStateAnimator = speaker.talkStateAnimator;
 			if (talkStateAnimator != null)
 			{
 				talkStateAnimator.SetMood(sentence.mood, false);
 				talkStateAnimator.PlayLipsyncSequence(null, sentence.duration);
-			}
-			else if (spineTalkStateAnimator != null)
-			{
-				spineTalkStateAnimator.SetMood(sentence.mood, false);
-				spineTalkStateAnimator.PlayLipsyncSequence(null, sentence.duration);
 			}
 		}
 	}
@@ -146,15 +140,10 @@ public class DialogueManager : MonoBehaviour
 
 		if (speaker != null)
 		{
-			TalkStateAnimator talkStateAnimator = speaker.talkStateAnimator;
-			SpineTalkStateAnimator spineTalkStateAnimator = speaker.GetComponent<SpineTalkStateAnimator>();
+			CharacterStateAnimator talkStateAnimator = speaker.talkStateAnimator;
 			if (talkStateAnimator != null)
 			{
 				talkStateAnimator.SetMood(speakerMood, false);
-			}
-			else if (spineTalkStateAnimator != null)
-			{
-				spineTalkStateAnimator.SetMood(speakerMood, false);
 			}
 		}
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 [RequireComponent(typeof(CharacterHeading))]
 [RequireComponent(typeof(SpineIdleStateAnimator))]
-public class SpineCharacterAnimationController : MonoBehaviour
+public class SpineCharacterAnimationController : CharacterAnimationController
 {
 	private SpineWalkStateAnimator walkStateAnimator;
 	private SpineIdleStateAnimator idleStateAnimator;
@@ -61,7 +61,7 @@ public class SpineCharacterAnimationController : MonoBehaviour
 		}
 	}
 
-	public void ChangeState(CharacterAnimationState state)
+	public override void ChangeState(CharacterAnimationState state, bool changeAtEndOfFrame)
 	{
 		// Started and stopped by name so a new request cancels the pending one; renaming the
 		// coroutine breaks this silently.

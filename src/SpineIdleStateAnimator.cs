@@ -65,13 +65,13 @@ public class SpineIdleStateAnimator : CharacterStateAnimator
 			if(lowClipPlayedCount < lowClipPlayedThresholdCount)
 			{
 				stateName = lowActivityStateName;
-				stateName += "_" + Random.Range(0, lowActivityStateCount - 1);
+				stateName += "_" + Random.Range(0, lowActivityStateCount);
 				lowClipPlayedCount++;
 			}
 			else
 			{
 				stateName = highActivityStateName;
-				stateName += "_" + Random.Range(0, highActivityStateCount - 1);
+				stateName += "_" + Random.Range(0, highActivityStateCount);
 				lowClipPlayedCount = 0;
 			}
 			

@@ -28,7 +28,7 @@ public class SpineTalkStateAnimator : CharacterStateAnimator
         currentMoodeActive = state;
     }
 	
-	public void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration)
+	public override void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration)
 	{
 		currentMoodeActive = true;
 		if(spriteAnimator != null)
@@ -45,7 +45,7 @@ public class SpineTalkStateAnimator : CharacterStateAnimator
 		SetMood(mood, currentMoodeActive);
 	}
 	
-	public void SetMood(DialogueMood mood, bool active)
+	public override void SetMood(DialogueMood mood, bool active)
 	{	
 		currentMood = mood;
 		currentMoodeActive = active;

@@ -58,7 +58,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 		currentMoodeActive = state;
 	}
 	
-	public void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration)
+	public override void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration)
 	{
 		currentMoodeActive = true;
 		if(spriteAnimator != null)
@@ -75,7 +75,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 		SetMood(mood, currentMoodeActive);
 	}
 	
-	public void SetMood(DialogueMood mood, bool active)
+	public override void SetMood(DialogueMood mood, bool active)
 	{	
 		currentMood = mood;
 		currentMoodeActive = active;

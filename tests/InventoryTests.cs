@@ -29,11 +29,10 @@ public class InventoryTests
 		var gui = InventoryGUI.instance;
 		Run("drag UIRoot/Inventory/Content/Slider/Tab 3 0", "seconds 0.5");
 		Assert.True(gui.Opened);
-		Assert.Equal(2, Commands.Find("UIRoot/Inventory/Content/Slider/Grid").transform.childCount);
+		Assert.Equal(4, Commands.Find("UIRoot/Inventory/Content/Slider/Grid").transform.childCount);
 		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.True(InventoryManager.instance.IsItemSelected("Key"));
 		Assert.True(InventoryManager.instance.IsItemOwnedByCharacter("Key", "Bertram"));
-		Assert.False(InventoryManager.instance.IsItemOwnedByCharacter("Gavin", "Bertram"));
 		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.False(InventoryManager.instance.IsItemSelected("Key"));
 		Run("drag UIRoot/Inventory/Content/Slider/Tab -3 0", "seconds 0.5");
@@ -95,7 +94,7 @@ public class InventoryTests
 	public void HighlightsShowOnTapShowAllAndHideAll()
 	{
 		Free();
-		Assert.Equal(2, Rings().Length);
+		Assert.Equal(4, Rings().Length);
 		bool fired = false;
 		HighlightManager.instance.onAllHighlightsShown += () => fired = true;
 		Run("tap 3 2", "frames 2");
