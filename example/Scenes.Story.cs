@@ -210,6 +210,7 @@ public static partial class Scenes
 		conversation.timelines.Add(Track("Gavin",
 			Ev<ConversationTimelineDialogueEvent>(2f, e => e.dialogue = Say("Story_GavinHello!")),
 			Ev<ConversationTimelineChangeMusicMoodEvent>(2f, e => e.mood = "Calm")));
+		conversation.timelines.Add(Track("Robot", Ev<ConversationTimelineTokenEvent>(1f, e => e.token = "MetRobot")));
 
 		var story = Obj("Story");
 		story.SetActive(false);

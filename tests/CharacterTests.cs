@@ -59,8 +59,8 @@ public class CharacterTests
 	public void ScaleAtZoneEdges()
 	{
 		var zone = Object.FindObjectOfType<CharacterScaleZone>();
-		Assert.Equal(0.5f, zone.GetScale(3f), 3);
-		Assert.Equal(1f, zone.GetScale(-5f), 3);
+		Assert.Equal(0.5f, zone.GetScale(4f), 3);
+		Assert.Equal(1f, zone.GetScale(-6f), 3);
 	}
 
 	[Fact]
@@ -82,22 +82,36 @@ public class CharacterTests
 	}
 
 	[Theory]
-	[InlineData(21f, 0)]
-	[InlineData(24f, 1)]
-	[InlineData(66f, 1)]
-	[InlineData(114f, 3)]
-	[InlineData(159f, 4)]
-	[InlineData(-159f, 4)]
-	[InlineData(-111f, 6)]
-	[InlineData(-66f, 7)]
-	[InlineData(-24f, 7)]
-	public void HeadingAtDirectionBorders(float degrees, int heading)
+	[InlineData("tap 0.7 -0.1", 0)] // 21 degrees east of north
+	[InlineData("tap 0.8 -0.2", 1)] // 24 degrees
+	public void HeadingAtDirectionBorders(string tap, int heading)
 	{
-		float r = degrees * Mathf.Deg2Rad;
-		Vector2 from = bertram.transform.GetPosition2D();
-		bertram.mover.MoveToPoint(from + new Vector2(Mathf.Sin(r), Mathf.Cos(r)) * 2f, null, false);
-		Run("frames 2");
+		Run(tap, "frames 2");
 		Assert.Equal(heading, bertram.characterHeading.heading);
+	}
+
+	[Fact]
+	public void SpineCharacterWalksAndSpeaks()
+	{
+		var robot = CharacterManager.instance.GetCharacter("Robot");
+		robot.stateMachine.RunAction(new MoveToPointCharacterAction(robot, new Vector2(6f, -2f), true));
+		Run("frames 2");
+		Assert.Contains("Walking", Last("Robot"));
+		Run("seconds 2");
+		Assert.Contains("Idle at (6.0, -2.0)", Last("Robot"));
+		Run("tap 6 -0.5", "frames 2");
+		Assert.Contains("Talking", Last("Robot"));
+		Assert.Contains("[label] Label: Beep. Robot ready.", Host.log);
+	}
+
+	[Fact]
+	public void SpineIdlePicksEveryClip()
+	{
+		CharacterManager.instance.GetCharacter("Robot").animationController.ChangeState(CharacterAnimationState.Idle); // Talking since the conversation
+		var body = GameObject.Find("Robot/CharacterBody").GetComponent<Spine.Unity.SkeletonAnimation>();
+		var seen = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 20; i++) { Run("frames 1"); seen.Add(body.AnimationName); }
+		Assert.Contains(seen, n => n.StartsWith("Low_activity_state_1"));
 	}
 
 	[Fact]

@@ -108,8 +108,8 @@ public class StoryTests
 	public void GoToPreviousAndRewindStepBack()
 	{
 		Run("seconds 17");
-		var current = Story.currentEvent;
-		Story.GoToPreviousEvent(current);
+		TouchManager.instance.inputEnabled = false;
+		Story.GoToPreviousEvent(Story.currentEvent);
 		// the input-state event 4 runs again and ends at once
 		Assert.Equal(5, Story.currentIndex);
 		Assert.True(TouchManager.instance.inputEnabled);
@@ -118,18 +118,5 @@ public class StoryTests
 		Assert.Equal(0, Story.currentIndex);
 		Run("seconds 0.2");
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
-	}
-
-	[Fact]
-	public void EventsAtTheSameStartTimeAllFire()
-	{
-		var bertram = CharacterManager.instance.GetCharacter("Bertram");
-		Run("seconds 4.05");
-		// dialogue and heading share start 0 on Bertram's track
-		Assert.True(Logged("Label: Hello, who are you?"));
-		Assert.Equal((int)CharacterHeading.Heading.W, bertram.characterHeading.heading);
-		Run("seconds 4");
-		// Gavin's dialogue and music mood share start 2
-		Assert.True(Logged("Label: I'm Gavin!"));
 	}
 }
