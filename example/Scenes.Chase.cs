@@ -1,5 +1,5 @@
 // The chase scene: Bertram runs in three lanes (up/down keys or a tap/click on the upper or lower side) with Gavin fleeing ahead
-// and the ghost behind; the wave spawner sends crates, a moving cart, pickups and direction markers, and at the end the oranges.
+// and the ghost behind; the wave spawner sends crates, a moving cart, pickups and direction markers, and on success the oranges.
 // ChaseGhostScene is the same chase where failure slows it down (ChaseGhostSceneFailure) and success loads the next scene at once.
 using System.Collections.Generic;
 using UnityEngine;
@@ -155,11 +155,8 @@ public static partial class Scenes
 
 		var waves = new List<GameObject>
 		{
-			ChaseWave("WaveEasy", w => { ChaseObstacle(w, 0f, 1); ChasePickupAt(w, 0f, 0); ChaseMarker(w, ChaseFleeingDirection.Direction.Down); }),
-			ChaseWave("WaveMedium", w => { ChaseObstacle(w, 0f, 0); ChaseObstacle(w, 0f, 2); ChasePickupAt(w, 2f, 1); ChaseMarker(w, ChaseFleeingDirection.Direction.Up); }),
-			ChaseWave("WaveHard", w => { ChaseObstacle(w, 0f, 0); ChaseObstacle(w, 4f, 1, 2f); ChaseObstacle(w, 0f, 2); }),
+			ChaseWave("WaveEasy", w => { ChaseObstacle(w, 0f, 1); ChaseObstacle(w, 4f, 2, 2f); ChasePickupAt(w, 0f, 0); ChaseMarker(w, ChaseFleeingDirection.Direction.Down); }),
 		};
-		waves.Add(waves[2]);
 		waves.Add(ChaseWave("WaveEnd", w =>
 		{
 			var oranges = Obj("Oranges", w, 0f, 0f);

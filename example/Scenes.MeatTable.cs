@@ -52,7 +52,8 @@ public static partial class Scenes
 		game.workAreaCollider2D = Add<BoxCollider2D>(Obj("Table", root, 0f, 1f), b => b.size = new Vector2(8f, 5f));
 		game.piecesTransform = Obj("Pieces", root).transform;
 		game.troughTransform = Obj("Trough", game.piecesTransform, 0f, -3.5f).transform;
-		MeatAnim(game.troughTransform.gameObject, 0.5f, "MeatTable_clearTrough", "MeatTable_newTrough");
+		var trough = MeatAnim(game.troughTransform.gameObject, 0.5f, "MeatTable_clearTrough", "MeatTable_newTrough");
+		trough.clip = trough["MeatTable_clearTrough"].clip;
 		var sprites = new[] { Blank(100, 100), Blank(120, 80), Blank(80, 140) };
 		for (int i = 0; i < 3; i++) Add<MeatTablePiecePositioner>(Obj("Spot" + i, game.troughTransform, -2f + 2f * i, 0f), p => p.validSprites = sprites);
 		var hl = Obj("Highlight", root);
@@ -99,7 +100,7 @@ public static partial class Scenes
 		pui.shareDetailsUI = Add<MeatTableShareDetailsUI>(Obj("ShareDetails", picture.transform));
 		Button(pui.shareDetailsUI.transform, "Post", () => { pui.SetSocialMessage("My meat table"); pui.ShareOnFacebook(); });
 		picture.SetActive(false);
-		creator.onPictureTaken += () => { pui.ShowPicture(); Debug.Log("Meat table: picture " + pui.pictureTexture.mainTexture.width + "x" + pui.pictureTexture.mainTexture.height + " shown, achievement06 " + MeatAchieved("achievement06")); };
+		creator.onPictureTaken += () => Debug.Log("Meat table: picture " + creator.compositeRenderTexture.width + "x" + creator.compositeRenderTexture.height + " taken");
 		Button(ui, "TakePicture", game.Disable, pui.Flash, creator.TakePicture);
 		Button(ui, "NewTrough", game.NewTrough);
 		Button(ui, "NewTable", game.NewTable);

@@ -394,7 +394,7 @@ public class MeatTableGame : MonoBehaviour
 
 		Animation troughClearAnimation = troughTransform.GetComponent<Animation>();
 		troughClearAnimation.Play("MeatTable_clearTrough");
-		yield return new WaitForSeconds(troughClearAnimation["MeatTable_clearTrough"].length);
+		yield return new WaitForSeconds(troughClearAnimation.clip.length);
 
 		yield return new WaitForSeconds(0.1f);
 
@@ -429,7 +429,7 @@ public class MeatTableGame : MonoBehaviour
 		Animation newTroughAnimation = troughTransform.GetComponent<Animation>();
 		newTroughAnimation.Play("MeatTable_newTrough");
 		PlaySound(slideInMeatAudioClip, 1f, 1f);
-		yield return new WaitForSeconds(newTroughAnimation["MeatTable_newTrough"].length);
+		yield return new WaitForSeconds(newTroughAnimation.clip.length);
 
 		canInput = true;
 	}

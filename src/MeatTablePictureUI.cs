@@ -27,6 +27,11 @@ public class MeatTablePictureUI : MonoBehaviour
 	private Texture2D saveTexture;
 	private string socialMessage = string.Empty;
 
+	void Awake()
+	{
+		pictureCreator.onPictureTaken += ShowPicture;
+	}
+
 	/// <summary>
 	/// Shows a full-alpha flash and hides every button and popup. ShowPicture later fades the flash
 	/// out.

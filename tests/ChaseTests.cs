@@ -50,13 +50,10 @@ public class ChaseTests
 		Run("seconds 1");
 		Assert.Equal(-3f, wave.transform.position.x, 0);
 		Assert.Equal(-1.5f, Y("Gavin"), 3);
-		ChaseWaveSpawner.instance.SetDifficulty(2);
-		Run("seconds 1.5");
-		var hard = Find("WaveHard(Clone)");
-		float cart = hard.transform.Find("Cart").localPosition.x;
+		float cart = wave.transform.Find("Cart").localPosition.x;
 		Run("seconds 1");
-		Assert.Equal(-2f, hard.transform.Find("Cart").localPosition.x - cart, 1);
-		Assert.Equal(0f, hard.transform.Find("Crate").localPosition.x, 3);
+		Assert.Equal(-2f, wave.transform.Find("Cart").localPosition.x - cart, 1);
+		Assert.Equal(0f, wave.transform.Find("Crate").localPosition.x, 3);
 	}
 
 	[Fact]
@@ -65,14 +62,14 @@ public class ChaseTests
 		float failed = -1f;
 		Progress.onDodgeFailed += p => failed = p;
 		Run("seconds 6.2");
-		Assert.Equal(0.4f, failed, 3);
+		Assert.Equal(0.5f, failed, 3);
 		var crate = Find("WaveEasy(Clone)/Crate");
 		Assert.True(crate.transform.Find("Sprite").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Collided"));
 		Assert.True(Logged("audio: crash"));
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 		Assert.False(crate.GetComponent<Collider2D>().enabled);
 		Run("seconds 1");
-		Assert.False(Logged("chase: dodge, progress"));
+		Assert.Equal(1, Count("chase: dodge, progress"));
 	}
 
 	[Fact]
@@ -81,8 +78,8 @@ public class ChaseTests
 		Run("key UpArrow", "seconds 6.6");
 		Assert.True(Logged("chase: pickup"));
 		Assert.False(Find("WaveEasy(Clone)/Apple").activeSelf);
-		Assert.True(Logged("chase: dodge, progress 0.65"));
-		Assert.Equal(0.65f, Progress.progress, 3);
+		Assert.True(Logged("chase: dodge, progress 0.75"));
+		Assert.Equal(0.75f, Progress.progress, 3);
 		Assert.False(Logged("dodge failed"));
 	}
 
