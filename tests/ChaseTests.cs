@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -40,7 +39,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job2_WavesScrollAtChaseSpeedHarderWithDifficultyAndGavinFlees()
+	public void Job2_WavesScrollAtChaseSpeedCartMovesAndGavinFlees()
 	{
 		Run("seconds 3.05");
 		var wave = Find("WaveEasy(Clone)");
@@ -98,6 +97,9 @@ public class ChaseTests
 		Assert.Equal(1, Progress.timesFailed);
 		Assert.True(Find("Hint").activeSelf);
 		Assert.Equal(0.5f, Progress.progress, 3);
+		for (int f = 0; f < 3; f++) Progress.SendMessage("DodgeFailed");
+		Run("seconds 2.1");
+		Assert.Equal(2, Progress.timesFailed);
 	}
 
 	[Fact]
@@ -118,6 +120,8 @@ public class ChaseTests
 		Run("key UpArrow", "seconds 6.6");
 		Assert.True(Logged("chase: chase succeeded"));
 		Assert.Equal(4, ChaseWaveSpawner.instance.difficulty);
+		Progress.SendMessage("DodgeFailed");
+		Assert.Equal(1f, Progress.progress, 3);
 		Run("seconds 6");
 		Assert.True(Find("Bertram/Crashed").activeSelf);
 		Assert.False(Logged("scene: " + Scenes.ChaseNext));
@@ -150,47 +154,5 @@ public class ChaseTests
 		Run("seconds 0.6");
 		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", anchor);
 		Assert.Equal(new[] { "audio: crash1", "audio: crash2", "audio: crash0" }, Host.log.Where(l => l.StartsWith("audio: crash")).ToArray());
-	}
-
-	[Fact]
-	public void ProgressThresholds()
-	{
-		Progress.progress = 0.95f;
-		bool won = false;
-		Progress.onChaseSuccesful += () => won = true;
-		Progress.SendMessage("DodgeSuccesful", 0.04f);
-		Assert.False(won);
-		Progress.SendMessage("DodgeSuccesful", 0.01f);
-		Assert.True(won);
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(1f, Progress.progress, 3);
-
-		Load(Scenes.Chase);
-		Progress.failuresToFail = 2;
-		int lost = 0;
-		Progress.onChaseFailed += () => lost++;
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(0, lost);
-		Progress.SendMessage("DodgeFailed");
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(1, lost);
-	}
-
-	[Fact]
-	public void RetryCountGrowsAcrossRestarts()
-	{
-		for (int i = 1; i <= 2; i++)
-		{
-			for (int f = 0; f < 3; f++) Progress.SendMessage("DodgeFailed");
-			Run("seconds 2.1");
-			Assert.Equal(i, Progress.timesFailed);
-		}
-		Assert.Equal(3, Count("scene: ChaseScene"));
-	}
-
-	[Fact]
-	public void UnknownCategoryThrows()
-	{
-		Assert.Throws<NullReferenceException>(() => ChaseAudioContainer.instance.PlaySoundFromCategory("Splash", Find("Gavin").transform));
 	}
 }

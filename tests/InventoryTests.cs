@@ -147,7 +147,7 @@ public class InventoryTests
 		Assert.Equal("MountMiddle", Get<DeadHeadPart>("DeadHeadPanel/Eye").MountedTo);
 		Assert.False(panel.CanClaimMountPoint("MountMiddle"));
 		Assert.True(panel.CanClaimMountPoint("MountLeft"));
-		Assert.Contains(Host.log, l => l.Contains("Eye_"));
+		Assert.Contains(Host.log, l => l.Contains("The eye"));
 		Assert.False(panel.Solved);
 		Run("seconds 2", "drag DeadHeadPanel/Jaw -2 -3", "frames 2");
 		Assert.True(panel.Solved);
