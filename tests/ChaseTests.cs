@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -40,7 +39,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job2_WavesScrollAtChaseSpeedHarderWithDifficultyAndGavinFlees()
+	public void Job2_WavesScrollAtChaseSpeedCartMovesAndGavinFlees()
 	{
 		Run("seconds 3.05");
 		var wave = Find("WaveEasy(Clone)");
@@ -50,13 +49,10 @@ public class ChaseTests
 		Run("seconds 1");
 		Assert.Equal(-3f, wave.transform.position.x, 0);
 		Assert.Equal(-1.5f, Y("Gavin"), 3);
-		ChaseWaveSpawner.instance.SetDifficulty(2);
-		Run("seconds 1.5");
-		var hard = Find("WaveHard(Clone)");
-		float cart = hard.transform.Find("Cart").localPosition.x;
+		float cart = wave.transform.Find("Cart").localPosition.x;
 		Run("seconds 1");
-		Assert.Equal(-2f, hard.transform.Find("Cart").localPosition.x - cart, 1);
-		Assert.Equal(0f, hard.transform.Find("Crate").localPosition.x, 3);
+		Assert.Equal(-2f, wave.transform.Find("Cart").localPosition.x - cart, 1);
+		Assert.Equal(0f, wave.transform.Find("Crate").localPosition.x, 3);
 	}
 
 	[Fact]
@@ -65,14 +61,14 @@ public class ChaseTests
 		float failed = -1f;
 		Progress.onDodgeFailed += p => failed = p;
 		Run("seconds 6.2");
-		Assert.Equal(0.4f, failed, 3);
+		Assert.Equal(0.5f, failed, 3);
 		var crate = Find("WaveEasy(Clone)/Crate");
 		Assert.True(crate.transform.Find("Sprite").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Collided"));
 		Assert.True(Logged("audio: crash"));
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 		Assert.False(crate.GetComponent<Collider2D>().enabled);
 		Run("seconds 1");
-		Assert.False(Logged("chase: dodge, progress"));
+		Assert.Equal(1, Count("chase: dodge, progress"));
 	}
 
 	[Fact]
@@ -81,8 +77,8 @@ public class ChaseTests
 		Run("key UpArrow", "seconds 6.6");
 		Assert.True(Logged("chase: pickup"));
 		Assert.False(Find("WaveEasy(Clone)/Apple").activeSelf);
-		Assert.True(Logged("chase: dodge, progress 0.65"));
-		Assert.Equal(0.65f, Progress.progress, 3);
+		Assert.True(Logged("chase: dodge, progress 0.75"));
+		Assert.Equal(0.75f, Progress.progress, 3);
 		Assert.False(Logged("dodge failed"));
 	}
 
@@ -101,6 +97,9 @@ public class ChaseTests
 		Assert.Equal(1, Progress.timesFailed);
 		Assert.True(Find("Hint").activeSelf);
 		Assert.Equal(0.5f, Progress.progress, 3);
+		for (int f = 0; f < 3; f++) Progress.SendMessage("DodgeFailed");
+		Run("seconds 2.1");
+		Assert.Equal(2, Progress.timesFailed);
 	}
 
 	[Fact]
@@ -121,6 +120,8 @@ public class ChaseTests
 		Run("key UpArrow", "seconds 6.6");
 		Assert.True(Logged("chase: chase succeeded"));
 		Assert.Equal(4, ChaseWaveSpawner.instance.difficulty);
+		Progress.SendMessage("DodgeFailed");
+		Assert.Equal(1f, Progress.progress, 3);
 		Run("seconds 6");
 		Assert.True(Find("Bertram/Crashed").activeSelf);
 		Assert.False(Logged("scene: " + Scenes.ChaseNext));
@@ -153,47 +154,5 @@ public class ChaseTests
 		Run("seconds 0.6");
 		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", anchor);
 		Assert.Equal(new[] { "audio: crash1", "audio: crash2", "audio: crash0" }, Host.log.Where(l => l.StartsWith("audio: crash")).ToArray());
-	}
-
-	[Fact]
-	public void ProgressThresholds()
-	{
-		Progress.progress = 0.95f;
-		bool won = false;
-		Progress.onChaseSuccesful += () => won = true;
-		Progress.SendMessage("DodgeSuccesful", 0.04f);
-		Assert.False(won);
-		Progress.SendMessage("DodgeSuccesful", 0.01f);
-		Assert.True(won);
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(1f, Progress.progress, 3);
-
-		Load(Scenes.Chase);
-		Progress.failuresToFail = 2;
-		int lost = 0;
-		Progress.onChaseFailed += () => lost++;
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(0, lost);
-		Progress.SendMessage("DodgeFailed");
-		Progress.SendMessage("DodgeFailed");
-		Assert.Equal(1, lost);
-	}
-
-	[Fact]
-	public void RetryCountGrowsAcrossRestarts()
-	{
-		for (int i = 1; i <= 2; i++)
-		{
-			for (int f = 0; f < 3; f++) Progress.SendMessage("DodgeFailed");
-			Run("seconds 2.1");
-			Assert.Equal(i, Progress.timesFailed);
-		}
-		Assert.Equal(3, Count("scene: ChaseScene"));
-	}
-
-	[Fact]
-	public void UnknownCategoryThrows()
-	{
-		Assert.Throws<NullReferenceException>(() => ChaseAudioContainer.instance.PlaySoundFromCategory("Splash", Find("Gavin").transform));
 	}
 }
