@@ -86,6 +86,7 @@ public static partial class Scenes
 
 	static void BuildChase(bool ghost)
 	{
+		Core();
 		var cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
@@ -95,7 +96,6 @@ public static partial class Scenes
 		for (int i = 0; i < chaseLanes.Length; i++) Obj("Lane" + i, lanes.transform, 0f, chaseLanes[i]);
 
 		var managers = Obj("Managers");
-		Add<LevelLoadManager>(managers);
 		Add<ChaseSpeedController>(managers, s => s.speed = 1f);
 		var dm = Add<DialogueManager>(managers);
 		dm.DialogueNotPausingGame = true;

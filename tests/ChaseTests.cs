@@ -92,13 +92,13 @@ public class ChaseTests
 		Assert.True(failed);
 		Assert.True(Find("Bertram/Fail").activeSelf);
 		Assert.Equal(1, ChaseFailureMessage.GetMessage().timesFailed);
-		Run("seconds 2");
+		Run("seconds 3");
 		Assert.True(Logged("scene: ChaseScene"));
 		Assert.Equal(1, Progress.timesFailed);
 		Assert.True(Find("Hint").activeSelf);
 		Assert.Equal(0.5f, Progress.progress, 3);
 		for (int f = 0; f < 3; f++) Progress.SendMessage("DodgeFailed");
-		Run("seconds 2.1");
+		Run("seconds 3.1");
 		Assert.Equal(2, Progress.timesFailed);
 	}
 
