@@ -191,7 +191,7 @@ public static partial class Scenes
 			for (int i = 0; i < mover.lanes.Length; i++)
 				if (i != lane && Mathf.Abs(mover.transform.position.y - mover.lanes[i].position.y) < 0.001f) { lane = i; Debug.Log("chase: lane " + i); }
 			foreach (var root in Host.Roots())
-				if (root.name.EndsWith("(Clone)") && seen.Add(root)) Debug.Log("chase: " + root.name + " spawned, speed " + ChaseSpeedController.instance.speed);
+				if (root.name.StartsWith("Wave") && root.name.EndsWith("(Clone)") && seen.Add(root)) Debug.Log("chase: " + root.name + " spawned, speed " + ChaseSpeedController.instance.speed);
 		}
 	}
 }
