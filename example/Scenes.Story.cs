@@ -209,7 +209,7 @@ public static partial class Scenes
 		conversation.timelines.Add(Track("Gavin",
 			Ev<ConversationTimelineDialogueEvent>(2f, e => e.dialogue = Say("Story_GavinHello!")),
 			Ev<ConversationTimelineChangeMusicMoodEvent>(2f, e => e.mood = "Calm")));
-		conversation.timelines.Add(Track("Robot", Ev<ConversationTimelineTokenEvent>(1f, e => e.token = "MetRobot")));
+		conversation.timelines.Add(Track("Robot", Ev<ConversationTimelineTokenEvent>(1f, e => e.token = "MetRobot"), Ev<ConversationTimelineChangeMoodEvent>(1f, e => e.mood = DialogueMood.Happy)));
 
 		var story = Obj("Story");
 		story.SetActive(false);

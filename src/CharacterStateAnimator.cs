@@ -25,6 +25,7 @@ public abstract class CharacterStateAnimator : MonoBehaviour
 	public abstract void OnStateEnter();
 	public abstract void OnStateUpdate();
 	public abstract void OnStateExit();
+	public virtual void SetMood(DialogueMood mood) {}
 	public virtual void SetMood(DialogueMood mood, bool active) {}
 	public virtual void PlayLipsyncSequence(Unigayo.LipsyncSequence sequence, float duration) {}
 

@@ -19,7 +19,7 @@ public class ConversationTimelineChangeMoodEvent : ConversationTimelineEvent
         moodString = mood.ToString();
 
         // Changes the face mood animation
-        character.GetComponent<TalkStateAnimator>().SetMood(mood);
+        character.talkStateAnimator.SetMood(mood);
 
         // Changes the body mood animation
         if (body == true)

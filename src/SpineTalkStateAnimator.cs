@@ -40,7 +40,7 @@ public class SpineTalkStateAnimator : CharacterStateAnimator
 		lipsyncAnimator.Play(sequence, duration, currentMood.ToString());
 	}
 	
-	public void SetMood(DialogueMood mood)
+	public override void SetMood(DialogueMood mood)
 	{
 		SetMood(mood, currentMoodeActive);
 	}

@@ -70,7 +70,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 		lipsyncAnimator.Play(sequence, duration, currentMood.ToString());
 	}
 	
-	public void SetMood(DialogueMood mood)
+	public override void SetMood(DialogueMood mood)
 	{
 		SetMood(mood, currentMoodeActive);
 	}

@@ -64,6 +64,7 @@ public class StoryTests
 		Assert.Equal((int)CharacterHeading.Heading.W, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
 		Run("seconds 1");
 		Assert.True(TokenManager.instance.HasToken("MetGavin"));
+		Assert.StartsWith("PassiveHappy_", CharacterManager.instance.GetCharacter("Robot").talkStateAnimator.GetCurrentAnimationStateName());
 		Run("seconds 3");
 		int hello = Host.log.IndexOf("[label] Label: Hello, who are you?");
 		Assert.True(hello >= 0 && hello < Host.log.IndexOf("[label] Label: I'm Gavin!"));
