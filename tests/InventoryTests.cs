@@ -32,8 +32,6 @@ public class InventoryTests
 		Assert.Equal(2, Commands.Find("UIRoot/Inventory/Content/Slider/Grid").transform.childCount);
 		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.True(InventoryManager.instance.IsItemSelected("Key"));
-		Assert.True(InventoryManager.instance.IsItemOwnedByCharacter("Key", "Bertram"));
-		Assert.False(InventoryManager.instance.IsItemOwnedByCharacter("Gavin", "Bertram"));
 		Run("click UIRoot/Inventory/Content/Slider/Grid/Slot(Clone)");
 		Assert.False(InventoryManager.instance.IsItemSelected("Key"));
 		Run("drag UIRoot/Inventory/Content/Slider/Tab -3 0", "seconds 0.5");

@@ -6,8 +6,6 @@ namespace Facebook
 {
 	public static class FB
 	{
-		public static bool IsLoggedIn { get { return false; } }
-
 		/// Logs the photo it would post and calls done(false).
 		public static void PostPicture(byte[] png, string message, Action<bool> done)
 		{

@@ -56,8 +56,6 @@ public class Localization
 	/// <summary>One TextAsset per language column, named after the language.</summary>
 	public TextAsset[] languages { get { return mLanguageAssets; } }
 
-	public string[] knownLanguages { get { return mLanguages; } }
-
 	/// <summary>The pref "Language" if it names a known language, else the first language of the file.</summary>
 	public string currentLanguage
 	{
@@ -77,12 +75,6 @@ public class Localization
 			PlayerPrefs.SetString(languagePref, value);
 			foreach (UILocalize loc in UILocalize.active.ToArray()) loc.Localize();
 		}
-	}
-
-	public string language
-	{
-		get { return currentLanguage; }
-		set { currentLanguage = value; }
 	}
 
 	/// <summary>The key's text in the current language; an empty cell falls back to the first language, a missing key gives the key.</summary>

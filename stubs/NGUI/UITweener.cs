@@ -18,9 +18,6 @@ public abstract class UITweener : MonoBehaviour
 	bool mStarted;
 	float mDelayLeft;
 
-	/// <summary>How far along the tween is (0 start, 1 end).</summary>
-	public float tweenFactor { get { return mFactor; } }
-
 	protected void Update()
 	{
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

@@ -16,7 +16,6 @@ namespace Spine
 		public bool Loop { get; set; }
 		public float Time { get; set; }
 		public float TimeScale { get; set; } = 1f;
-		public float EndTime { get { return Animation.duration; } }
 
 		public override string ToString() { return Animation.name; }
 	}

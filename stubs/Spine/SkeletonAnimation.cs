@@ -75,32 +75,6 @@ namespace Spine.Unity
 			return skeletonAnimation;
 		}
 
-		/// Track 0's animation; set before Awake it is the one started by Initialize.
-		public string AnimationName
-		{
-			get
-			{
-				TrackEntry entry = state == null ? null : state.GetCurrent(0);
-				return state == null ? _animationName : (entry == null ? null : entry.Animation.name);
-			}
-			set
-			{
-				_animationName = value;
-				if (state == null)
-				{
-					return;
-				}
-				if (string.IsNullOrEmpty(value))
-				{
-					state.ClearTrack(0);
-				}
-				else
-				{
-					state.SetAnimation(0, value, loop);
-				}
-			}
-		}
-
 		public override void Initialize(bool overwrite)
 		{
 			if (valid && !overwrite)

@@ -42,7 +42,6 @@ namespace Spine
 	public class Skeleton
 	{
 		internal SkeletonData data;
-		public SkeletonData Data { get { return data; } }
 
 		public Skeleton(SkeletonData data)
 		{
@@ -56,7 +55,6 @@ namespace Spine
 		internal float duration;
 		internal List<Event> timeline;
 		public string Name { get { return name; } }
-		public float Duration { get { return duration; } }
 
 		public Animation(string name, List<Event> timeline, float duration)
 		{
@@ -69,7 +67,6 @@ namespace Spine
 	public class EventData
 	{
 		internal string name;
-		public string Name { get { return name; } }
 
 		public EventData(string name)
 		{
@@ -84,7 +81,6 @@ namespace Spine
 		internal EventData data;
 		internal float time;
 		public EventData Data { get { return data; } }
-		public float Time { get { return time; } }
 
 		public Event(float time, EventData data)
 		{

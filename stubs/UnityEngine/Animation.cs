@@ -22,11 +22,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal AnimationClipState Copy() { return (AnimationClipState)MemberwiseClone(); }
 	}
@@ -53,14 +48,6 @@ namespace UnityEngine
 			s.wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : wrapMode;
 			if (this.clip == null) this.clip = clip;
 		}
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationClipState s = this[name];
-			return s != null ? s.clip : null;
-		}
-
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 
 		public bool IsPlaying(string name)
 		{
@@ -89,18 +76,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// No blending here: the same as Play.
-		public void CrossFade(string name, float fadeLength = 0.3f) { Play(name); }
-
 		public void Stop() { states.ForEach(Reset); }
-
-		public void Stop(string name)
-		{
-			AnimationClipState s = this[name];
-			if (s != null) Reset(s);
-		}
-
-		public void Rewind() { states.ForEach(s => s.time = 0f); }
 
 		static void Reset(AnimationClipState s)
 		{
@@ -212,14 +188,6 @@ namespace UnityEngine
 			float length = StateLength(s);
 			return new AnimatorStateInfo(s, length > 0f ? stateTime / length : 0f, length);
 		}
-
-		public void SetTrigger(string name) { parameters[name] = 1f; }
-		public void SetBool(string name, bool value) { parameters[name] = value ? 1f : 0f; }
-		public bool GetBool(string name) { return GetFloat(name) != 0f; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { float v; return parameters.TryGetValue(name, out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return (int)GetFloat(name); }
 
 		protected internal override Component CloneComponent()
 		{

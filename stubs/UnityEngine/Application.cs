@@ -14,9 +14,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
 		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return Host.loadedLevelName; } }
-		public static int loadedLevel { get { return Host.loadedLevel; } }
 
 		public static string persistentDataPath
 		{
@@ -29,9 +27,6 @@ namespace UnityEngine
 		}
 
 		public static void LoadLevel(string name) { Host.RequestLoad(name, false); }
-		public static void LoadLevel(int index) { Host.RequestLoad(Host.SceneName(index), false); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLoad(name, false); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Host.RequestLoad(Host.SceneName(index), false); }
 
 		public static void OpenURL(string url) { Host.Print("OpenURL: " + url); }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 
 	public static class AudioListener
 	{
-		public static float volume = 1f;
 		/// While true no audio source advances.
 		public static bool pause;
 	}
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		/// Playback position of clip in seconds.
 		public float time;
 		bool playing, paused;
@@ -58,8 +56,6 @@ namespace UnityEngine
 		}
 
 		public void Pause() { paused = true; }
-
-		public void UnPause() { paused = false; }
 
 		/// Plays clip from a temporary object at position, destroyed when the clip ends.
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)

@@ -25,11 +25,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		/// Viewport part of the screen (or target texture) drawn to, 0..1.
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture;
@@ -75,11 +71,6 @@ namespace UnityEngine
 		{
 			get { return aspectSet > 0f ? aspectSet : pixelWidth / (float)Mathf.Max(1, pixelHeight); }
 			set { aspectSet = value; }
-		}
-
-		public void ResetAspect()
-		{
-			aspectSet = -1f;
 		}
 
 		// Half the view height at distance z in front of the camera.

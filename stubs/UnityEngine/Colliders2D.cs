@@ -9,8 +9,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector2 offset;
 
-		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-
 		/// World axis-aligned box of the shape; z is the transform's, depth 0.
 		public Bounds bounds
 		{
@@ -44,17 +42,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal override Shape2D Shape()
-		{
-			Vector3 s = PhysicsWorld.LossyScale(transform);
-			return Shape2D.Circle(transform, offset, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)));
-		}
-	}
-
 	public class PolygonCollider2D : Collider2D
 	{
 		// Local paths; none yet means the outline is taken from the sprite shown (its box) once there is one, as Unity does when the collider is added.
@@ -68,43 +55,6 @@ namespace UnityEngine
 			Bounds b = sr.sprite.bounds;
 			paths = new List<Vector2[]> { new Vector2[] { new Vector2(b.min.x, b.min.y), new Vector2(b.max.x, b.min.y), new Vector2(b.max.x, b.max.y), new Vector2(b.min.x, b.max.y) } };
 			return paths;
-		}
-
-		public int pathCount
-		{
-			get { return Paths().Count; }
-			set
-			{
-				List<Vector2[]> p = Paths();
-				paths = p;
-				while (p.Count > value) p.RemoveAt(p.Count - 1);
-				while (p.Count < value) p.Add(new Vector2[0]);
-			}
-		}
-
-		/// Path 0.
-		public Vector2[] points
-		{
-			get { return pathCount > 0 ? GetPath(0) : new Vector2[0]; }
-			set { paths = new List<Vector2[]> { (Vector2[])value.Clone() }; }
-		}
-
-		public Vector2[] GetPath(int index)
-		{
-			return (Vector2[])Paths()[index].Clone();
-		}
-
-		public void SetPath(int index, Vector2[] points)
-		{
-			if (index >= pathCount) pathCount = index + 1;
-			paths[index] = (Vector2[])points.Clone();
-		}
-
-		public int GetTotalPointCount()
-		{
-			int n = 0;
-			foreach (Vector2[] p in Paths()) n += p.Length;
-			return n;
 		}
 
 		internal override Shape2D Shape()
@@ -129,44 +79,10 @@ namespace UnityEngine
 		Vector2 v, force, moveTo;
 		bool sleeping, moving;
 
-		public Vector2 velocity
-		{
-			get { return v; }
-			set { v = value; sleeping = false; }
-		}
-
 		public void Sleep()
 		{
 			sleeping = true;
 			v = Vector2.zero;
-		}
-
-		public void WakeUp()
-		{
-			sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return sleeping;
-		}
-
-		public bool IsAwake()
-		{
-			return !sleeping;
-		}
-
-		public void AddForce(Vector2 f)
-		{
-			force += f;
-			sleeping = false;
-		}
-
-		/// Put there at the next physics step.
-		public void MovePosition(Vector2 position)
-		{
-			moveTo = position;
-			moving = true;
 		}
 
 		internal void Simulate(float dt)
@@ -192,9 +108,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Collider2D otherCollider;
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct RaycastHit2D
@@ -203,12 +116,5 @@ namespace UnityEngine
 		public Vector2 point;
 		public Vector2 normal;
 		public float distance;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
-		}
 	}
 }

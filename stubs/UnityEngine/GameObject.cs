@@ -16,7 +16,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components) : this(name, true)
 		{
 			foreach (Type t in components) AddComponent(t);
@@ -42,7 +41,6 @@ namespace UnityEngine
 				return p == null ? !isPrefab : p.go.activeInHierarchy;
 			}
 		}
-		public Scene scene { get { return keepOnLoad ? new Scene("DontDestroyOnLoad", -1) : SceneManager.GetActiveScene(); } }
 
 		public void SetActive(bool value)
 		{
@@ -118,11 +116,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() { return Typed<T>(GetComponents(typeof(T))); }
 		public Component[] GetComponents(Type type) { return Collect(type, false, false).ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
@@ -132,7 +125,6 @@ namespace UnityEngine
 			return all.Count > 0 ? all[0] : null;
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Typed<T>(Collect(typeof(T), true, includeInactive).ToArray()); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect(type, true, includeInactive).ToArray(); }
 		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
 		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
@@ -162,34 +154,12 @@ namespace UnityEngine
 			return a;
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = mTransform; t != null; t = t.parentT) any |= t.go.Deliver(methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		bool Broadcast(string methodName, object value)
-		{
-			if (!activeInHierarchy) return false;
-			bool any = Deliver(methodName, value);
-			foreach (Transform child in mTransform.children.ToArray()) any |= child.go.Broadcast(methodName, value);
-			return any;
 		}
 
 		// Calls the named method (any visibility, inherited too) on every MonoBehaviour here; true when one had it.
@@ -221,7 +191,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			GameObject[] all = FindGameObjectsWithTag(tag);

@@ -27,12 +27,10 @@ namespace UnityEngine
 		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static bool touchSupported { get; set; }
 		public static int touchCount { get { return current.Length; } }
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && mouseUp[button]; }

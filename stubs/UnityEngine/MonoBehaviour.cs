@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnabled;
-		public bool useGUILayout = true;
 
 		internal void ResetLifecycle() { awoken = started = onEnabled = false; }
 
@@ -146,37 +145,31 @@ namespace UnityEngine
 			return Coroutine.Start(this, routine, methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine) { Coroutine.StopWhere(c => c.owner == this && c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Coroutine.StopWhere(c => c == routine && c.owner == this); }
 		public void StopCoroutine(string methodName) { Coroutine.StopWhere(c => c.owner == this && c.methodName == methodName); }
 		public void StopAllCoroutines() { Coroutine.StopWhere(c => c.owner == this); }
 
-		// Invoke and InvokeRepeating: run on game time after Update, whether or not the behaviour is enabled.
+		// Invoke: runs on game time after Update, whether or not the behaviour is enabled.
 		internal class Invocation
 		{
 			internal MonoBehaviour owner;
 			internal string method;
-			internal float due, repeat;
+			internal float due;
 		}
 		internal static readonly List<Invocation> invocations = new List<Invocation>();
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		public void Invoke(string methodName, float time)
 		{
-			invocations.Add(new Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
+			invocations.Add(new Invocation { owner = this, method = methodName, due = Time.time + time });
 		}
 		public void CancelInvoke() { invocations.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return invocations.Exists(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return invocations.Exists(i => i.owner == this && i.method == methodName); }
 
 		internal static void RunInvocations()
 		{
 			foreach (Invocation i in invocations.ToArray())
 			{
 				if (!invocations.Contains(i) || Time.time < i.due) continue;
-				if (i.repeat > 0f) i.due += i.repeat;
-				else invocations.Remove(i);
+				invocations.Remove(i);
 				if (i.owner.destroyed) continue;
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
 				if (m != null && m.GetParameters().Length == 0) i.owner.Call(m, null);

@@ -33,12 +33,10 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Instantiate(original, null, position, rotation, true);
 		}
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, Vector3.zero, Quaternion.identity, false); }
 		public static Object Instantiate(Object original) { return Instantiate(original, null, Vector3.zero, Quaternion.identity, false); }
 
 		// A copy of a GameObject's whole hierarchy (or of a component's object, returning the copied component); other objects are cloned shallowly.

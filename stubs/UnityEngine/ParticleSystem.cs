@@ -7,7 +7,5 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
-
-		public void Stop() { isPlaying = false; }
 	}
 }

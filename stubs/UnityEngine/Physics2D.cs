@@ -12,12 +12,6 @@ namespace UnityEngine
 		public static Vector2 gravity = new Vector2(0f, -9.81f);
 		public static bool queriesHitTriggers = true;
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);
-			return hits.Length > 0 ? hits[0] : new RaycastHit2D();
-		}
-
 		/// Hits nearest first (then smallest z). A zero direction tests the origin point only.
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -42,27 +36,6 @@ namespace UnityEngine
 			return n;
 		}
 
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-		{
-			return OverlapPointAll(point, layerMask).FirstOrDefault();
-		}
-
-		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers)
-		{
-			return Live(layerMask, queriesHitTriggers).Where(c => c.Shape().Contains(point)).OrderBy(c => c.transform.position.z).ToArray();
-		}
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			return OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
-		}
-
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			Shape2D circle = new Shape2D { center = point, radius = radius, min = point - new Vector2(radius, radius), max = point + new Vector2(radius, radius) };
-			return Live(layerMask, queriesHitTriggers).Where(c => Shape2D.Overlap(circle, c.Shape())).OrderBy(c => c.transform.position.z).ToArray();
-		}
-
 		/// Enabled 2D colliders on active objects in the mask's layers.
 		internal static List<Collider2D> Live(int layerMask, bool withTriggers)
 		{
@@ -82,12 +55,6 @@ namespace UnityEngine
 		public List<Vector2[]> paths;
 		public Vector2 min, max;
 		public float z;
-
-		internal static Shape2D Circle(Transform t, Vector2 offset, float r)
-		{
-			Vector3 c = PhysicsWorld.ToWorld(t, new Vector3(offset.x, offset.y, 0f));
-			return new Shape2D { center = c, radius = r, min = new Vector2(c.x - r, c.y - r), max = new Vector2(c.x + r, c.y + r), z = t.position.z };
-		}
 
 		internal static Shape2D Polygons(Transform t, Vector2 offset, List<Vector2[]> local)
 		{

@@ -99,14 +99,6 @@ namespace UnityEngine
 			return v + c * (2f * q.w) + cc * 2f;
 		}
 
-		internal static Vector3 LossyScale(Transform t)
-		{
-			Vector3 s = new Vector3(1f, 1f, 1f);
-			for (; t != null; t = t.parent)
-				s = new Vector3(s.x * t.localScale.x, s.y * t.localScale.y, s.z * t.localScale.z);
-			return s;
-		}
-
 		/// World axis-aligned box around a local box of t.
 		internal static Bounds WorldBox(Transform t, Vector3 min, Vector3 max)
 		{

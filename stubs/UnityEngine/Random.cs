@@ -8,9 +8,6 @@ namespace UnityEngine
 		static int s_Seed = Environment.TickCount;
 		static System.Random s_Rng = new System.Random(s_Seed);
 
-		public static void InitState(int seed) { s_Seed = seed; s_Rng = new System.Random(seed); }
-		public static int seed { get { return s_Seed; } set { InitState(value); } }
-
 		/// 0..1, both ends included.
 		public static float value { get { return (float)(s_Rng.Next(0x1000001) / (double)0x1000000); } }
 
@@ -22,14 +19,5 @@ namespace UnityEngine
 		}
 
 		public static float Range(float min, float max) { return min + (max - min) * value; }
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double a = s_Rng.NextDouble() * 2.0 * Math.PI, r = Math.Sqrt(s_Rng.NextDouble());
-				return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)));
-			}
-		}
 	}
 }

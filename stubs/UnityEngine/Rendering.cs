@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		/// World axis-aligned bounds; a point at the transform for a plain renderer.
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -52,7 +51,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 
 		public override Bounds bounds
 		{
@@ -104,12 +102,10 @@ namespace UnityEngine
 	{
 		Vector3[] mVertices = new Vector3[0];
 		Vector2[] mUv = new Vector2[0];
-		int[] mTriangles = new int[0];
 
 		// Like Unity, the getters hand out copies.
 		public Vector3[] vertices { get { return (Vector3[])mVertices.Clone(); } set { mVertices = (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])mUv.Clone(); } set { mUv = (Vector2[])value.Clone(); } }
-		public int[] triangles { get { return (int[])mTriangles.Clone(); } set { mTriangles = (int[])value.Clone(); } }
 
 		/// Local bounds of the vertices.
 		public Bounds bounds

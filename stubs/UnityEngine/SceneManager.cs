@@ -8,15 +8,11 @@ namespace UnityEngine.SceneManagement
 		public string name { get; private set; }
 		public int buildIndex { get; private set; }
 		internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
-		public bool isLoaded { get { return name == Host.loadedLevelName; } }
-		public bool IsValid() { return !string.IsNullOrEmpty(name); }
 	}
 
 	public static class SceneManager
 	{
 		public static Scene GetActiveScene() { return new Scene(Host.loadedLevelName, Host.loadedLevel); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Host.RequestLoad(sceneName, mode == LoadSceneMode.Additive); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene(Host.SceneName(sceneBuildIndex), mode); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Host.RequestLoad(sceneName, mode == LoadSceneMode.Additive); }
 	}
 }

@@ -7,9 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
-		void Authenticate(Action<bool> callback);
 	}
 }
 
@@ -19,15 +16,7 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
-			public string userName { get { return "local"; } }
-			public string id { get { return "0"; } }
-			public void Authenticate(Action<bool> callback)
-			{
-				Host.Print("Social.localUser.Authenticate");
-				authenticated = true;
-				if (callback != null) callback(true);
-			}
+			public bool authenticated { get; }
 		}
 
 		public static ILocalUser localUser { get; } = new LocalUser();
@@ -38,7 +27,5 @@ namespace UnityEngine
 			Host.Print("Social.ReportProgress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			if (callback != null) callback(localUser.authenticated);
 		}
-
-		public static void ShowAchievementsUI() { Host.Print("Social.ShowAchievementsUI"); }
 	}
 }

@@ -38,23 +38,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, width - 1);
-			y = Mathf.Clamp(y, 0, height - 1);
-			return pixels[y * width + x];
-		}
-
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
 		}
-
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-
-		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
-
-		public void Apply() { }
 
 		/// Copies a rect of the active render target to (destX, destY); nothing is drawn here, so it reads white.
 		public void ReadPixels(Rect source, int destX, int destY)
@@ -161,7 +148,5 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 
 		public TextAsset(string text) { this.text = text; }
-
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 }
