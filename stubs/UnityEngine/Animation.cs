@@ -149,7 +149,6 @@ namespace UnityEngine
 		public float speed = 1f;
 		string state;
 		float stateTime;
-		Dictionary<string, float> parameters = new Dictionary<string, float>();
 
 		// The state played last, else the controller's first.
 		string current
@@ -187,13 +186,6 @@ namespace UnityEngine
 			string s = current;
 			float length = StateLength(s);
 			return new AnimatorStateInfo(s, length > 0f ? stateTime / length : 0f, length);
-		}
-
-		protected internal override Component CloneComponent()
-		{
-			Animator a = (Animator)base.CloneComponent();
-			a.parameters = new Dictionary<string, float>(parameters);
-			return a;
 		}
 
 		internal override void EngineUpdate(float dt)

@@ -75,9 +75,8 @@ namespace UnityEngine
 	{
 		public bool isKinematic;
 		public float gravityScale = 1f;
-		public float mass = 1f;
-		Vector2 v, force, moveTo;
-		bool sleeping, moving;
+		Vector2 v;
+		bool sleeping;
 
 		public void Sleep()
 		{
@@ -88,17 +87,11 @@ namespace UnityEngine
 		internal void Simulate(float dt)
 		{
 			Vector3 p = transform.position;
-			if (moving)
-			{
-				p = new Vector3(moveTo.x, moveTo.y, p.z);
-				moving = false;
-			}
 			if (!sleeping)
 			{
-				if (!isKinematic) v += (Physics2D.gravity * gravityScale + force * (1f / mass)) * dt;
+				if (!isKinematic) v += Physics2D.gravity * gravityScale * dt;
 				p += new Vector3(v.x, v.y, 0f) * dt;
 			}
-			force = Vector2.zero;
 			if (p != transform.position) transform.position = p;
 		}
 	}
