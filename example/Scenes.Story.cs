@@ -138,6 +138,10 @@ public static partial class Scenes
 			Add<TalkStateAnimator>(go);
 			Sound(go, "footstep");
 			Add<SpineEventFootstep>(go, f => f.footstepSource = go.GetComponent<SoundSource>());
+			// Bertram's sprite walk clip, the default state of WalkSprite's Animator (so it plays all along, as nothing switches it), sends PlayFootstep halfway through.
+			var walk = go.transform.Find("WalkSprite").gameObject;
+			if (name == "Bertram") walk.GetComponent<Animator>().runtimeAnimatorController.animationClips = new[] { new AnimationClip { name = "Walk_sprite", events = new[] { new AnimationEvent { time = 0.5f, functionName = "PlayFootstep" } } } };
+			Add<FootstepContainer>(walk, f => f.footstepSource = Sound(Obj("FootstepSound", walk.transform), "sprite_step"));
 			Add<SpineEventHeadSwap>(go);
 		}
 		go.SetActive(true);

@@ -8,6 +8,14 @@ namespace UnityEngine
 		/// Length in seconds.
 		public float length = 1f;
 		public WrapMode wrapMode = WrapMode.Default;
+		/// Methods sent to the playing object when the clip's time passes theirs.
+		public AnimationEvent[] events = new AnimationEvent[0];
+	}
+
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	// Unity calls this AnimationState; renamed because src files importing both UnityEngine and Spine mean Spine's AnimationState.
@@ -161,12 +169,18 @@ namespace UnityEngine
 			}
 		}
 
-		float StateLength(string name)
+		AnimationClip Clip(string name)
 		{
 			if (runtimeAnimatorController != null)
 				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
-					if (c != null && c.name == name) return c.length;
-			return 1f;
+					if (c != null && c.name == name) return c;
+			return null;
+		}
+
+		float StateLength(string name)
+		{
+			AnimationClip c = Clip(name);
+			return c != null ? c.length : 1f;
 		}
 
 		/// Switches to stateName; a state already playing goes on unless a normalizedTime is given.
@@ -188,9 +202,16 @@ namespace UnityEngine
 			return new AnimatorStateInfo(s, length > 0f ? stateTime / length : 0f, length);
 		}
 
+		// The state loops; each pass sends the clip's events whose time this frame passed.
 		internal override void EngineUpdate(float dt)
 		{
+			float before = stateTime;
 			stateTime += dt * speed;
+			AnimationClip clip = Clip(current);
+			if (clip == null || clip.length <= 0f) return;
+			foreach (AnimationEvent e in clip.events)
+				for (float t = e.time + Mathf.Floor(before / clip.length) * clip.length; t <= stateTime; t += clip.length)
+					if (t > before) SendMessage(e.functionName);
 		}
 	}
 }
