@@ -57,6 +57,17 @@ public class MeatTableTests
 	}
 
 	[Fact]
+	public void RefilledPiecePicksByItsNewSpriteSize()
+	{
+		var wide = Sprite.Create(new Texture2D(300, 60), new Rect(0, 0, 300, 60), new Vector2(0.5f, 0.5f));
+		foreach (var spot in Object.FindObjectsOfType<MeatTablePiecePositioner>()) spot.validSprites = new[] { wide };
+		Run("click MeatTable/UI/NewTrough", "seconds 2");
+		var p = OnTable();
+		Run("seconds 3", "tap " + (p.SpriteRenderer.bounds.max.x - 0.1f) + " 1");
+		Assert.True(At("MeatTable/Highlight").activeSelf);
+	}
+
+	[Fact]
 	public void PieceDragsOntoTableTurnsAndHighlights()
 	{
 		var p = OnTable();
