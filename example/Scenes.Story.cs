@@ -139,9 +139,12 @@ public static partial class Scenes
 			Sound(go, "footstep");
 			Add<SpineEventFootstep>(go, f => f.footstepSource = go.GetComponent<SoundSource>());
 			// Bertram's sprite walk clip, the default state of WalkSprite's Animator (so it plays all along, as nothing switches it), sends PlayFootstep halfway through.
-			var walk = go.transform.Find("WalkSprite").gameObject;
-			if (name == "Bertram") walk.GetComponent<Animator>().runtimeAnimatorController.animationClips = new[] { new AnimationClip { name = "Walk_sprite", events = new[] { new AnimationEvent { time = 0.5f, functionName = "PlayFootstep" } } } };
-			Add<FootstepContainer>(walk, f => f.footstepSource = Sound(Obj("FootstepSound", walk.transform), "sprite_step"));
+			if (name == "Bertram")
+			{
+				var walk = go.transform.Find("WalkSprite").gameObject;
+				walk.GetComponent<Animator>().runtimeAnimatorController.animationClips = new[] { new AnimationClip { name = "Walk_sprite", events = new[] { new AnimationEvent { time = 0.5f, functionName = "PlayFootstep" } } } };
+				Add<FootstepContainer>(walk, f => f.footstepSource = Sound(Obj("FootstepSound", walk.transform), "sprite_step"));
+			}
 			Add<SpineEventHeadSwap>(go);
 		}
 		go.SetActive(true);
@@ -255,7 +258,7 @@ public static partial class Scenes
 			{
 				var h = c.characterHeading;
 				var a = c.animationController;
-				string state = "heading " + (h != null ? ((CharacterHeading.Heading)h.heading).ToString() : "?") + ", " + (a != null ? a.GetType().GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString() : "spine")
+				string state = "heading " + (h != null ? ((CharacterHeading.Heading)h.heading).ToString() : "?") + ", " + (a != null ? a.GetType().GetField("currentState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a).ToString() : "?")
 					+ (c.mover.isMoving ? "" : " at " + c.transform.GetPosition2D() + " scale " + c.transform.localScale.y.ToString("0.00"));
 				string last;
 				if (!seen.TryGetValue(c, out last) || last != state) Debug.Log(c.name + ": " + state);
