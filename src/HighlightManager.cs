@@ -340,11 +340,11 @@ public class HighlightManager : MonoBehaviour
 
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
-
-                walkHighlight = Instantiate(walkHighlightPrefab);
-                walkHighlight.transform.parent = parent;
             }
         }
+
+        walkHighlight = Instantiate(walkHighlightPrefab);
+        walkHighlight.transform.parent = parent;
     }
 
     /// <summary>
@@ -425,10 +425,10 @@ public class HighlightManager : MonoBehaviour
             Interaction interact = hit.collider.GetComponent<Interaction>(); //If we are hovering over the interaction
 
             if (interact != null) {
-                // A hover ring starts only while show-all is active and the primary button is
-                // held. Because the first match sets hoveredInteraction, later hits in the same
+                // A hover ring starts only while show-all is active, the primary button is held
+                // and the interaction has a ring. Because the first match sets hoveredInteraction, later hits in the same
                 // frame start nothing.
-                if (hoveredInteraction == null && Input.GetMouseButton(0) && showingAllHighlights) {
+                if (hoveredInteraction == null && Input.GetMouseButton(0) && showingAllHighlights && GetTouchCircleForInteraction(interact) != null) {
                     ShowHoverInteractHighlight(interact);
                 }
             }
@@ -599,9 +599,8 @@ public class HighlightManager : MonoBehaviour
     /// </summary>
     public void DisableAllHighlights()
     {
-        // StopAllCoroutines also ends the CheckForInput loop started in Start, not only the
-        // show-all pass.
-        StopAllCoroutines(); //Stop the showAllCoroutine, if we're in the middle of the invoking that coroutine
+        // Only the show-all pass is stopped; the CheckForInput loop started in Start keeps running.
+        StopCoroutine("AnimateShowAllHighlights"); //Stop the showAllCoroutine, if we're in the middle of the invoking that coroutine
         foreach (HighlightPair highlightPair in interactHighlightPairs) {
             // Rings are hidden at once by switching off their renderers, with no animation.
             highlightPair.highlight.GetSpriteRenderer().enabled = false;

@@ -53,10 +53,12 @@ public class Hint : SerialisationBehaviour {
 		GameObject root = GameObject.FindGameObjectWithTag("UIRoot");
 		guiHeight = root.GetComponent<UIRoot>().manualHeight;
 
-        GameObject newGo = NGUITools.AddChild(root, hintPrefabTouch.gameObject); 
+		if (widget == null) {
+			GameObject newGo = NGUITools.AddChild(root, hintPrefabTouch.gameObject);
 
-		widget = newGo.GetComponent<UIWidget>();
-        widget.gameObject.layer = 20;
+			widget = newGo.GetComponent<UIWidget>();
+			widget.gameObject.layer = 20;
+		}
 
 		camera = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<Camera> ();
 		guiCamera = GameObject.FindGameObjectWithTag ("UICamera").GetComponent<Camera> ();
@@ -126,7 +128,7 @@ public class Hint : SerialisationBehaviour {
 
 	IEnumerator Fade(AnimationCurve curve){
 
-		yield return StartCoroutine(pTween.To(fadeCurveIn.lastTime(), 0f, fadeCurveIn.lastTime(),
+		yield return StartCoroutine(pTween.To(curve.lastTime(), 0f, curve.lastTime(),
 			delegate (float t) {
 				widget.alpha = curve.Evaluate(t);
 		}));

@@ -26,7 +26,7 @@ public class InventoryInspectGUI : MonoBehaviour
 		}
 		else
 		{
-			if(currentResourceSprite != null)
+			if(currentResourceSprite != null && currentResourceSprite != resourceSprite)
 			{
 				// Unload the previous Resources sprite so only one is held at a time.
 				Resources.UnloadAsset(currentResourceSprite);

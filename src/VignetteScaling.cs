@@ -49,6 +49,7 @@ public class VignetteScaling : MonoBehaviour
         else if (currentAspect > aspect)
         {
             float ratio = (aspect / currentAspect);
+            transform.localScale = startScale;
         }
     }
 }

@@ -200,4 +200,40 @@ public class FrontEndTests
 		Run("key H");
 		Assert.True(Active("Helpers/HUD"));
 	}
+
+	[Fact]
+	public void VignetteGoesBackToItsScaleWhenTheWindowWidens()
+	{
+		Start(Scenes.Helpers);
+		Screen.width = 1024; Screen.height = 768;
+		Run("frames 1");
+		Screen.width = 1920; Screen.height = 720;
+		Run("frames 1");
+		Screen.width = 1280;
+		Assert.Equal(1f, Commands.Find("Helpers/Vignette").transform.localScale.x, 3);
+	}
+
+	[Fact]
+	public void FourFingersHeldToggleTheHudOnce()
+	{
+		Start(Scenes.Helpers);
+		var down = new Touch { phase = TouchPhase.Stationary };
+		Host.SetTouches(down, down, down, new Touch { phase = TouchPhase.Began });
+		Run("frames 1");
+		Host.SetTouches(down, down, down, down);
+		Run("frames 5");
+		Host.SetTouches();
+		Assert.False(Active("Helpers/HUD"));
+		Run("key H");
+		Assert.True(Active("Helpers/HUD"));
+	}
+
+	[Fact]
+	public void MenuCameraRunsItsWholeCurveOutAndBack()
+	{
+		Run("click " + Main + "Settings", "seconds 1");
+		Assert.Equal(2f, Camera.main.transform.localPosition.y, 3);
+		Run("click " + Set + "Back", "seconds 1");
+		Assert.Equal(0f, Camera.main.transform.localPosition.y, 3);
+	}
 }

@@ -79,6 +79,15 @@ public class InventoryTests
 	}
 
 	[Fact]
+	public void HintFadesOutOverTheOutCurvesLength()
+	{
+		var hint = Commands.Find("Hint").GetComponent<Hint>();
+		hint.fadeCurveOut = AnimationCurve.Linear(0f, 1f, 0.6f, 0f);
+		Run("click UIRoot/HintOnButton", "seconds 0.5", "click UIRoot/HintOffButton", "seconds 1");
+		Assert.Equal(0f, Commands.Find("UIRoot/HintWidget(Clone)").GetComponent<UIWidget>().alpha, 2);
+	}
+
+	[Fact]
 	public void ActiveHintComesBackAfterSaveAndLoad()
 	{
 		Run("click UIRoot/HintOnButton", "seconds 0.5");
@@ -113,13 +122,30 @@ public class InventoryTests
 	{
 		Free();
 		Run("tap 0 -1", "frames 1");
-		// Awake makes a walk marker per interaction (HM:344) and uses the last; the shown one is the marker.
+		// Awake makes one walk marker for the scene, whatever the number of interactions.
+		Assert.Single(Commands.Find("Highlights").GetComponentsInChildren<SpriteRenderer>(true), r => r.transform.parent.name == "Ring(Clone)");
 		var marker = Commands.Find("Highlights").GetComponentsInChildren<SpriteRenderer>().Single(r => r.transform.parent.name == "Ring(Clone)" && r.enabled);
 		Assert.Equal(-1f, marker.transform.position.y, 2);
 		Run("seconds 0.5", "key H", "click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => !r.enabled));
 		Run("key H", "click UIRoot/ShowAllButton", "seconds 0.5");
 		Assert.True(Rings().All(r => r.enabled));
+	}
+
+	[Fact]
+	public void HeldMouseOverARinglessInteractionDuringShowAllThrowsNothing()
+	{
+		// An interaction that draws its own highlights gets no ring.
+		var own = new GameObject("OwnHighlights");
+		own.transform.position = new Vector3(-6f, 2f, 0f);
+		own.AddComponent<BoxCollider2D>();
+		own.AddComponent<Interaction>().hideModularHighlight = true;
+		Free();
+		Run("click UIRoot/ShowAllButton", "seconds 3");
+		Host.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(-6f, 2f, 0f)), true);
+		Run("frames 3");
+		Host.SetMouse(Vector3.zero, false);
+		Assert.DoesNotContain(Host.log, l => l.Contains("NullReferenceException"));
 	}
 
 	[Fact]
