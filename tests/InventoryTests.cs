@@ -135,7 +135,7 @@ public class InventoryTests
 	[Fact]
 	public void HeldMouseOverARinglessInteractionDuringShowAllThrowsNothing()
 	{
-		// An interaction that draws its own highlights gets no ring.
+		// Added after the manager woke, and drawing its own highlights, it gets no ring.
 		var own = new GameObject("OwnHighlights");
 		own.transform.position = new Vector3(-6f, 2f, 0f);
 		own.AddComponent<BoxCollider2D>();
