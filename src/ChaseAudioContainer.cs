@@ -39,11 +39,11 @@ public class ChaseAudioContainer : MonoBehaviour
 
 		if(category.isPlaying){ return; }
 
-		category.isPlaying = true;
-
 		AudioPlayer player;
 		if(AudioPool.GetAudioPlayer(out player, "Default"))
 		{
+			category.isPlaying = true;
+
 			AudioClip clip = GetSequentialClip(categoryName);
 			float volume = Random.Range(category.minVolume, category.maxVolume);
 			player.Play(clip, volume, 1.0f);
@@ -60,7 +60,8 @@ public class ChaseAudioContainer : MonoBehaviour
 
 		while(player.GetComponent<AudioSource>().isPlaying)
 		{
-			playerTransform.position = anchor.position;
+			// a destroyed anchor leaves the player where it last was
+			if(anchor != null){ playerTransform.position = anchor.position; }
 			yield return 0;
 		}
 

@@ -1,6 +1,6 @@
 /*
- * Carries a failure count across scene loads. Each CreateMessage call makes a new object that
- * survives loading, and GetMessage returns the latest one, or null before any exists.
+ * Carries a failure count across scene loads. Each CreateMessage call replaces the previous object
+ * with a new one that survives loading, and GetMessage returns it, or null before any exists.
  */
 using UnityEngine;
 
@@ -12,6 +12,11 @@ public class ChaseFailureMessage : MonoBehaviour
 
 	public static void CreateMessage(int timesFailed)
 	{
+		if (message != null)
+		{
+			Destroy(message.gameObject);
+		}
+
 		GameObject holder = new GameObject("ChaseFailureMessage");
 		
 		message = holder.AddComponent<ChaseFailureMessage>();

@@ -275,6 +275,10 @@ public class MeatTableGame : MonoBehaviour
 				else if (wasTouchRotating)
 				{
 					print ("rotate deselect");
+					if (!piecesOnTableList.Contains(activePiece))
+					{
+						piecesOnTableList.Add(activePiece);
+					}
 					ResetVariables();
 					wasTouchRotating = false;
 				}
@@ -285,6 +289,8 @@ public class MeatTableGame : MonoBehaviour
 				if (Input.GetMouseButtonUp(1))
 				{
 					rotating = false;
+					// a right-button selection ends here; a piece still held by the left button stays selected
+					isPieceSelected = Input.GetMouseButton(0);
 					if (!piecesOnTableList.Contains(activePiece))
 					{
 						piecesOnTableList.Add(activePiece);
@@ -377,6 +383,7 @@ public class MeatTableGame : MonoBehaviour
 	private void DeselectActivePiece()
 	{
 		deselectTimer = 0f;
+		rotating = false;
 		activePiece = null;
 		pieceHighlight.Hide();
 	}

@@ -155,4 +155,15 @@ public class ChaseTests
 		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", anchor);
 		Assert.Equal(new[] { "audio: crash1", "audio: crash2", "audio: crash0" }, Host.log.Where(l => l.StartsWith("audio: crash")).ToArray());
 	}
+
+	[Fact]
+	public void Job6_CategoryAskedWhilePoolIsBusyPlaysWhenAPlayerFrees()
+	{
+		var busy = new AudioClip { name = "busy", length = 0.3f };
+		for (int i = 0; i < AudioPool.maxPlayersPerCategory; i++) AudioPool.PlayAudio(busy, Vector3.zero, 1f);
+		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", Find("Gavin").transform);
+		Run("seconds 0.5");
+		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", Find("Gavin").transform);
+		Assert.Equal(new[] { "audio: crash1" }, Host.log.Where(l => l.StartsWith("audio: crash")).ToArray());
+	}
 }

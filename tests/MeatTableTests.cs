@@ -115,6 +115,29 @@ public class MeatTableTests
 	}
 
 	[Fact]
+	public void TouchRotatedPieceStaysOnTableListSoNewTableClearsIt()
+	{
+		var p = OnTable();
+		Run("seconds 3", "hold LeftControl", "drag MeatTable/Pieces/" + p.name + " -2 2", "release LeftControl", "frames 2");
+		Run("click MeatTable/UI/NewTable", "seconds 3");
+		Assert.False(p.gameObject.activeSelf && p.transform.parent.name == "Pieces");
+	}
+
+	[Fact]
+	public void RotationCutShortByNewTroughStillLetsLaterSelectionFade()
+	{
+		var p = OnTable();
+		Vector3 at = Camera.main.WorldToScreenPoint(p.transform.position);
+		Host.SetMouse(at, true, 1);
+		Run("frames 2", "click MeatTable/UI/NewTrough", "seconds 2");
+		Host.SetMouse(at, false, 1);
+		Run("frames 1", "tap -2 1");
+		Assert.True(At("MeatTable/Highlight").activeSelf);
+		Run("seconds 3");
+		Assert.False(At("MeatTable/Highlight").activeSelf);
+	}
+
+	[Fact]
 	public void SecondFingerLiftingWhileDraggingDropsPieceWithoutError()
 	{
 		var p = PieceIn(0);
