@@ -12,12 +12,14 @@ public class ConversationTimelineEvent : ScriptableObject, IComparable
     {
         ConversationTimelineEvent compareEvent = obj as ConversationTimelineEvent;
 
-        // Never returns 0, so equal start times sort in no stable order; events sharing a start
-        // time can fire in any order.
+        // Equal start times return 0; the sort is not stable, so events sharing a start time can
+        // fire in any order.
         if (compareEvent.startTime > this.startTime)
             return -1;
-        else
+        else if (compareEvent.startTime < this.startTime)
             return 1;
+        else
+            return 0;
     }
 
     public virtual float duration { get { return 0f; } }

@@ -72,7 +72,17 @@ public class ConversationTimelinePlayCharacterAnimationEvent : ConversationTimel
         }
 
         spineBodyAnimator.animateCharacter(animLayer, clipToPlay, loop);
+        spineBodyAnimator.skeletonAnim.state.Complete += OnSpineComplete;
     }
+
+	// The first completion of the clip's layer ends the event.
+	void OnSpineComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+	{
+		if (trackIndex != animLayer)
+			return;
+		state.Complete -= OnSpineComplete;
+		OnAnimationEnded();
+	}
 
     public override void OnConversationInterupted(string characterName)
     {
@@ -89,7 +99,10 @@ public class ConversationTimelinePlayCharacterAnimationEvent : ConversationTimel
 		running = false;
 		
 		character = CharacterManager.instance.GetCharacter(cachedName);		
-		character.RemoveHideToken(characterHideToken);	
+		// This event takes no hide token; removing none would still move the character back to
+		// lastActivePosition.
+		if (characterHideToken != null)
+			character.RemoveHideToken(characterHideToken);	
 		
 		if(teleportCharacterAfter)
 		{

@@ -37,8 +37,8 @@ public class DialogueStoryEvent : StoryEvent {
 	}
 
 	/// <summary>
-	/// Looks the character up by name (the assigned character's, when set); an unknown name makes
-	/// the action run on null.
+	/// Looks the character up by name (the assigned character's, when set); an unknown name logs an
+	/// error and ends the event.
 	/// </summary>
 	public override void OnEventEnter() {
 		if (this.character != null) {
@@ -60,6 +60,12 @@ public class DialogueStoryEvent : StoryEvent {
 		if (!canBeInterupted) {
 			// Tell d-manager to not pause game on dialogue for this dialogue. (DO NOT USE SETTINGS to imitate this)
 			DialogueManager.instance.DialogueNotPausingGame = true;
+		}
+
+		if (character == null) {
+			Debug.LogError("DialogueStoryEvent \"" + name + "\": no character named " + characterName);
+			EndEvent();
+			return;
 		}
 
 		// EndEvent runs when the speak action reports done. A character busy with an action that

@@ -110,6 +110,7 @@ public class IdleStateAnimator : CharacterStateAnimator
 	{
 		currentMood = mood;
 
+		StopAllCoroutines();
 		FindNextAnim();
 	}
 
@@ -225,9 +226,8 @@ public class IdleStateAnimator : CharacterStateAnimator
 				AnimLength = newDur;
 
 
-				// Example: a 2 s clip at timeScale 0.5 waits 1 s; WaitForSeconds is already
-				// scaled, so this shortens waits in slow motion.
-				yield return new WaitForSeconds(AnimLength * Time.timeScale);
+				// WaitForSeconds is already scaled, so the clip plays through at any time scale.
+				yield return new WaitForSeconds(AnimLength);
 				
 				// Int Random.Range gives 5 to 9 whole seconds.
 				currentLength = Random.Range(5, 10);
@@ -243,14 +243,14 @@ public class IdleStateAnimator : CharacterStateAnimator
 				else
 				{
 					currentAnimList = Neutral;
-					currentAnimName = currentAnimList[0].Name;
+					currentAnimName = currentAnimList.Length != 0 ? currentAnimList[0].Name : "Idle_E";
 				}
 
 				lastAnim = currentAnimName;
 				spineBodyAnimator.skeletonAnim.state.ClearTracks();
 				spineBodyAnimator.animateCharacter(0, currentAnimName, true);
 				
-				yield return new WaitForSeconds(currentLength* Time.timeScale);
+				yield return new WaitForSeconds(currentLength);
 				FindNextAnim();
 
 			}

@@ -80,8 +80,8 @@ public class SpineIdleStateAnimator : CharacterStateAnimator
 			currentAnimationStateName = stateName;
 			spineBodyanim.animateCharacter(0, stateName, true);
 			
-			// Waits one frame, so a new clip is requested every frame.
-			yield return 0;
+			// Waits for the clip to play through before the next pick.
+			yield return new WaitForSeconds(spineBodyanim.skeletonAnim.skeleton.data.FindAnimation(stateName).duration);
 		}
 	}
 	

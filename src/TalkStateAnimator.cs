@@ -101,7 +101,6 @@ public class TalkStateAnimator : CharacterStateAnimator
 		else
 		{
 			lipsyncAnimator.SetMood(currentMood.ToString());
-			checkMood();
 		}
 	}
 	

@@ -120,4 +120,80 @@ public class StoryTests
 		Run("seconds 0.2");
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 	}
+	static Character Get(string who) { return CharacterManager.instance.GetCharacter(who); }
+	static Spine.AnimationState BodyState(string who) { return Get(who).transform.Find("Body").GetComponent<Spine.Unity.SkeletonAnimation>().state; }
+
+	[Fact]
+	public void DialogueEventForUnknownCharacterEndsAndStoryGoesOn()
+	{
+		Run("seconds 17");
+		((DialogueStoryEvent)Story.events[6]).characterName = "Nobody";
+		HighlightManager.instance.ShowAllInteractHighlights();
+		Run("seconds 1");
+		Assert.True(Story.finished);
+	}
+
+	[Fact]
+	public void MoodChangeWhileLipsyncingKeepsTheNewMood()
+	{
+		Run("seconds 1");
+		var ev = ScriptableObject.CreateInstance<ConversationTimelineChangeMoodEvent>();
+		ev.mood = DialogueMood.Sad;
+		ev.Execute("Bertram", null);
+		Assert.Equal("Sad", Get("Bertram").GetComponent<TalkStateAnimator>().currentMoodString);
+	}
+
+	[Fact]
+	public void CharacterAnimationEventTeleportsAfterTheClip()
+	{
+		var ev = ScriptableObject.CreateInstance<ConversationTimelinePlayCharacterAnimationEvent>();
+		ev.clipToPlay = "Talk";
+		ev.partsToAnimate = ConversationTimelinePlayCharacterAnimationEvent.PartsToAnimate.torso;
+		ev.length = 2f;
+		ev.teleportCharacterAfter = true;
+		ev.teleportDestination = new Vector2(2f, -3f);
+		var track = ScriptableObject.CreateInstance<ConversationTimeline>();
+		track.characterName = "Gavin";
+		track.events.Add(ev);
+		var conversation = ScriptableObject.CreateInstance<Conversation>();
+		conversation.timelines.Add(track);
+		ConversationTimelineManager.instance.RunConversation(conversation);
+		Run("seconds 3");
+		Assert.Equal(new Vector2(2f, -3f), Get("Gavin").transform.GetPosition2D());
+	}
+
+	[Fact]
+	public void SpineIdleClipPlaysThrough()
+	{
+		var idle = Get("Robot").GetComponent<SpineIdleStateAnimator>();
+		string first = idle.GetCurrentAnimationStateName();
+		for (int i = 0; i < 60; i++)
+		{
+			Run("frames 1");
+			Assert.Equal(first, idle.GetCurrentAnimationStateName());
+		}
+	}
+
+	[Fact]
+	public void MoodChangeWhileIdlingRunsOneCycle()
+	{
+		Run("seconds 1");
+		var idle = Get("Gavin").GetComponent<IdleStateAnimator>();
+		idle.Neutral = idle.Happy = new[] { new IdleStateAnimator.IdleAnim { Name = "Low_activity_state_1_E", Length = 2f } };
+		idle.SetBodyMood("Neutral");
+		Run("seconds 1.5");
+		// the new pick is still playing through, not cut by the old cycle's loop
+		Assert.False(BodyState("Gavin").GetCurrent(0).Loop);
+	}
+
+	[Fact]
+	public void IdleWithNoClipsKeepsCycling()
+	{
+		var idle = Get("Gavin").GetComponent<IdleStateAnimator>();
+		idle.Neutral = idle.Happy = new IdleStateAnimator.IdleAnim[0];
+		idle.SetBodyMood("Neutral");
+		Run("seconds 2.5");
+		Assert.False(Logged("IndexOutOfRange"));
+		Assert.Equal("Idle_E", BodyState("Gavin").GetCurrent(0).ToString());
+	}
 }
