@@ -92,6 +92,7 @@ public class Character : SerialisationBehaviour
             return;
         }
 
+        visible = state;
 		setMeshState();
 		
 		if(characterSkeleton != null)
@@ -107,7 +108,6 @@ public class Character : SerialisationBehaviour
             lastActivePosition = transform.position;
             transform.position = transform.position + disabledPosition;
         }
-        visible = state;
     }
 
     /// <summary>

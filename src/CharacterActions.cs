@@ -63,15 +63,16 @@ public class FollowPathCharacterAction : CharacterAction
             return;
         }
              
-        // The Idle switch is hooked only on the walking path, so it fires when the path ends.
-        onDoneEvent += OnReachedDestination ;
+        // The Idle switch runs only on the walking path, when the path ends and before OnDone
+        // lets a listener start the next action.
         character.animationController.ChangeState(CharacterAnimationState.Walking);
-        character.mover.FollowHardcodedPath(path, OnDone);	
+        character.mover.FollowHardcodedPath(path, OnReachedDestination);	
     }
 
     private void OnReachedDestination()
     {
         character.animationController.ChangeState(CharacterAnimationState.Idle);
+        OnDone();
     }
 }
 
@@ -237,7 +238,13 @@ public class SequentialCharacterAction : CharacterAction
         {
             action.onDoneEvent += OnActionDone;
         }
-        // The first action starts inside the constructor; an empty list throws here.
+    }
+
+    /// <summary>
+    /// The first action starts here, once listeners are hooked; an empty list throws here.
+    /// </summary>
+    public override void Execute()
+    {
         character.stateMachine.RunAction(actions[currentActionIndex]);
     }
 

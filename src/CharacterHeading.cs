@@ -21,7 +21,6 @@ public class CharacterHeading : SerialisationBehaviour
 		Right
 	}
 
-	[HideInInspector]
 	public enum VerticalHeading
 	{
 		North,
@@ -75,7 +74,7 @@ public class CharacterHeading : SerialisationBehaviour
 	{
 		get
 		{
-			return (heading == 0 || heading == 1 || heading == 8) ? VerticalHeading.North : VerticalHeading.South;
+			return (heading == 0 || heading == 1 || heading == 7) ? VerticalHeading.North : VerticalHeading.South;
 		}
 	}
 
@@ -118,7 +117,7 @@ public class CharacterHeading : SerialisationBehaviour
 			if (bodyAnimator != null)
 			{
 				bodyAnimTransform.localRotation = Quaternion.Euler(new Vector3(cachedBodyRotation.x, 0, cachedBodyRotation.z));
-				cachedBodyRotation = new Vector3(bodyAnimTransform.localRotation.x, bodyAnimTransform.localRotation.y, bodyAnimTransform.localRotation.y);
+				cachedBodyRotation = bodyAnimTransform.localRotation.eulerAngles;
 
 				if (frontBackHead != null)
 				{
@@ -138,12 +137,12 @@ public class CharacterHeading : SerialisationBehaviour
 			if (bodyAnimator != null)
 			{
 				bodyAnimTransform.localRotation = Quaternion.Euler(new Vector3(cachedBodyRotation.x, 180, cachedBodyRotation.z));
-				cachedBodyRotation = new Vector3(bodyAnimTransform.localRotation.x, bodyAnimTransform.localRotation.y, bodyAnimTransform.localRotation.y);
+				cachedBodyRotation = bodyAnimTransform.localRotation.eulerAngles;
 				if (frontBackHead != null && frontBackHead.usingLayeredHeads)
 				{
 					frontBackHead.swapHeadZ(true);
 				}
-				if (headTransform.localRotation.y < 0)
+				if (frontBackHead != null && headTransform.localRotation.y <= 0)
 				{
 					flipHead();
 				}
@@ -165,7 +164,7 @@ public class CharacterHeading : SerialisationBehaviour
 		if (bodyAnimator != null)
 		{
 			bodyAnimTransform = bodyAnimator.gameObject.GetComponent<Transform>();
-			cachedBodyRotation = new Vector3(bodyAnimTransform.localRotation.x, bodyAnimTransform.localRotation.y, bodyAnimTransform.localRotation.y);
+			cachedBodyRotation = bodyAnimTransform.localRotation.eulerAngles;
 		}
 
 		if (transform.Find("Head"))

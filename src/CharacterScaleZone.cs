@@ -24,7 +24,7 @@ public class CharacterScaleZone : MonoBehaviour
 	void Reset()
 	{
 		gameObject.layer = 14;
-		GetComponent<Collider2D>().isTrigger = true;
+		GetComponent<Collider>().isTrigger = true;
 	}
 
 	void Start () 
@@ -56,7 +56,7 @@ public class CharacterScaleZone : MonoBehaviour
 			if(col.CompareTag(tag))
 			{
 				CharacterPerspectiveHandler pHandler = col.transform.parent.GetComponent<CharacterPerspectiveHandler>();
-				if(pHandler != null)
+				if(pHandler != null && pHandler.currentScaleZone == this)
 				{
 					pHandler.currentScaleZone = null;
 				}

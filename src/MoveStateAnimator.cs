@@ -64,7 +64,7 @@ public class MoveStateAnimator : CharacterStateAnimator
 		if (bodyAnimTransform != null)
 		{
 			cachedBodyTransform = new Vector3(bodyAnimTransform.localScale.x, bodyAnimTransform.localScale.y, bodyAnimTransform.localScale.z);
-			cachedBodyRotation = new Vector3(bodyAnimTransform.localScale.x, bodyAnimTransform.localScale.y, bodyAnimTransform.localScale.z);
+			cachedBodyRotation = bodyAnimTransform.localRotation.eulerAngles;
 		}
 
 		HeadSwap = GetComponent<SpineEventHeadSwap>();
@@ -193,7 +193,7 @@ public class MoveStateAnimator : CharacterStateAnimator
 					{
 						frontBackHead.swapHeadZ(true);
 					}
-					if (headTransform.localRotation.y < 0)
+					if (headTransform.localRotation.y <= 0)
 					{
 						flipHead();
 					}

@@ -11,9 +11,18 @@ public class SpineEventListener : MonoBehaviour
 	void Start () 
 	{
 		skelAnim = GetComponentInChildren<SkeletonAnimation>();
-        // This subscribes once, to the state that exists at Start.
-        skelAnim.state.Event += OnEvent;
+        // A state built or rebuilt after Start is subscribed when the skeleton reports the rebuild.
+        skelAnim.OnAnimationRebuild += OnSkelRebuild;
+        if (skelAnim.state != null)
+        {
+            skelAnim.state.Event += OnEvent;
+        }
 	}
+
+    private void OnSkelRebuild(SkeletonRenderer skeletonRenderer)
+    {
+        skelAnim.state.Event += OnEvent;
+    }
 	
 	// Update is called once per frame
 	void Update () {

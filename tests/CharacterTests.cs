@@ -126,4 +126,96 @@ public class CharacterTests
 		Assert.Equal((int)CharacterHeading.Heading.W, b.characterHeading.heading);
 		Assert.Equal(1f, Mathf.Abs(b.transform.Find("Body").localRotation.y), 3); // turned 180 about y
 	}
+
+	[Fact]
+	public void SetActiveHidesAndShowsTheMesh()
+	{
+		var body = bertram.transform.Find("Body").gameObject;
+		var mesh = body.AddComponent<MeshRenderer>();
+		bertram.meshStateHandler = body.AddComponent<MeshStateHandler>();
+		bertram.SetActive(false);
+		Assert.False(mesh.enabled);
+		bertram.SetActive(true);
+		Assert.True(mesh.enabled);
+	}
+
+	[Fact]
+	public void ScaleZoneResetMakesItsColliderATrigger()
+	{
+		var zone = Object.FindObjectOfType<CharacterScaleZone>();
+		zone.GetComponent<Collider>().isTrigger = false;
+		zone.gameObject.SendMessage("Reset");
+		Assert.True(zone.GetComponent<Collider>().isTrigger);
+	}
+
+	[Fact]
+	public void WalkingIntoAnAdjacentZoneKeepsIt()
+	{
+		var go = new GameObject("NearZone");
+		go.transform.position = new Vector3(0f, -7f, 0f);
+		go.AddComponent<BoxCollider>().size = new Vector3(40f, 4f, 10f);
+		go.GetComponent<BoxCollider>().isTrigger = true;
+		var near = go.AddComponent<CharacterScaleZone>();
+		bertram.stateMachine.RunAction(new MoveToPointCharacterAction(bertram, new Vector2(0f, -7f), true));
+		Run("seconds 5");
+		Assert.Same(near, bertram.perspectiveHandler.currentScaleZone);
+	}
+
+	[Fact]
+	public void FlippingTurnsBodyAndHeadCleanly()
+	{
+		Run("tap 3 -2", "frames 5");
+		Assert.Equal(Quaternion.identity, bertram.transform.Find("Body").localRotation);
+		Run("tap -3 -2", "frames 5");
+		Assert.Equal(Quaternion.Euler(0f, 180f, 0f), bertram.transform.Find("Body").localRotation);
+		Assert.Equal(1f, Mathf.Abs(bertram.transform.Find("Head").localRotation.y), 3); // head mirrored too
+	}
+
+	[Fact]
+	public void NorthWestCountsAsNorth()
+	{
+		Run("tap -1 -1", "frames 2");
+		Assert.Equal((int)CharacterHeading.Heading.NW, bertram.characterHeading.heading);
+		Assert.Equal(CharacterHeading.VerticalHeading.North, bertram.characterHeading.verticalHeading);
+	}
+
+	[Fact]
+	public void LeftHeadingIsRestoredWithoutAHead()
+	{
+		var robot = CharacterManager.instance.GetCharacter("Robot");
+		robot.stateMachine.RunAction(new MoveToPointCharacterAction(robot, new Vector2(5f, -2f), true));
+		Run("seconds 3");
+		SerialisationManager.instance.UpdateSaveData();
+		SerialisationManager.instance.SaveFile();
+		Host.log.Clear();
+		Run("scene " + Scenes.Story, "seconds 1");
+		Assert.DoesNotContain(Host.log, l => l.StartsWith("Error"));
+		Assert.Equal(1f, Mathf.Abs(GameObject.Find("Robot/CharacterBody").transform.localRotation.y), 3);
+	}
+
+	[Fact]
+	public void PathWalkThenSpeakEndsTalking()
+	{
+		var say = new Dialogue();
+		say.sentences.Clear();
+		say.sentences.Add(new Dialogue.Sentence { localisationKey = "Sign_Read", duration = 5f });
+		var seq = new SequentialCharacterAction(bertram, new System.Collections.Generic.List<CharacterAction> {
+			new FollowPathCharacterAction(bertram, new[] { bertram.transform.GetPosition2D(), new Vector2(1f, -2f) }),
+			new SpeakCharacterAction(bertram, say) });
+		bertram.stateMachine.RunAction(seq);
+		Run("seconds 2");
+		Assert.Contains("Talking", Last("Bertram"));
+	}
+
+	[Fact]
+	public void SequenceOfTeleportsReportsDone()
+	{
+		bool done = false;
+		var seq = new SequentialCharacterAction(bertram, new System.Collections.Generic.List<CharacterAction> {
+			new TeleportCharacterAction(bertram, new Vector2(1f, -2f)), new TeleportCharacterAction(bertram, new Vector2(2f, -2f)) });
+		seq.onDoneEvent += () => done = true;
+		bertram.stateMachine.RunAction(seq);
+		Assert.True(done);
+		Assert.Equal(new Vector2(2f, -2f), bertram.transform.GetPosition2D());
+	}
 }
