@@ -31,8 +31,8 @@ public class ConversationTimelineFaceTargetEvent : ConversationTimelineEvent
 			}
 			if(body == true)
 			{
-				// flipBody toggles, so it is called only when the current heading is the wrong
-				// side.
+				// flipBody turns the body to the current heading, so it is called only when that
+				// heading looks toward the target.
 				if(character.GetComponent<CharacterHeading>().horizontalHeading == CharacterHeading.HorizontalHeading.Left)
 				{
 					character.GetComponent<MoveStateAnimator>().flipBody();

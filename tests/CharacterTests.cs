@@ -110,7 +110,7 @@ public class CharacterTests
 		CharacterManager.instance.GetCharacter("Robot").animationController.ChangeState(CharacterAnimationState.Idle); // Talking since the conversation
 		var body = GameObject.Find("Robot/CharacterBody").GetComponent<Spine.Unity.SkeletonAnimation>();
 		var seen = new System.Collections.Generic.HashSet<string>();
-		for (int i = 0; i < 20; i++) { Run("frames 1"); seen.Add(body.state.GetCurrent(0).Animation.Name); }
+		for (int i = 0; i < 20; i++) { Run("seconds 2.1"); seen.Add(body.state.GetCurrent(0).Animation.Name); } // each clip plays through (2 s)
 		Assert.Contains(seen, n => n.StartsWith("Low_activity_state_1"));
 	}
 
