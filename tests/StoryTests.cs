@@ -120,6 +120,7 @@ public class StoryTests
 		Run("seconds 0.2");
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 	}
+
 	static Character Get(string who) { return CharacterManager.instance.GetCharacter(who); }
 	static Spine.AnimationState BodyState(string who) { return Get(who).transform.Find("Body").GetComponent<Spine.Unity.SkeletonAnimation>().state; }
 
