@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: characters walking, heading, perspective, animation state, Spine events and interactions in the example's story scene.
+// Characters walking, heading, perspective, animation state, Spine events and interactions in the example's story scene.
 public class CharacterTests
 {
 	readonly Character bertram;

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using ChaseSequence;
 
-// Issue 9: the chase minigame, driven in the example's chase scenes on typed commands.
+// The chase minigame, driven in the example's chase scenes on typed commands.
 public class ChaseTests
 {
 	public ChaseTests()
@@ -23,7 +23,7 @@ public class ChaseTests
 	static ChaseProgressManager Progress { get { return ChaseProgressManager.instance; } }
 
 	[Fact]
-	public void Job1_KeysClickAndTapMoveOneLaneWithSound()
+	public void KeysClickAndTapMoveOneLaneWithSound()
 	{
 		Run("key UpArrow", "seconds 0.5");
 		Assert.Equal(1.5f, Y("Bertram"), 3);
@@ -39,7 +39,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job2_WavesScrollAtChaseSpeedCartMovesAndGavinFlees()
+	public void WavesScrollAtChaseSpeedCartMovesAndGavinFlees()
 	{
 		Run("seconds 3.05");
 		var wave = Find("WaveEasy(Clone)");
@@ -56,7 +56,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job3_HitFailsDodgeWithAnimationSoundDialogueAndCollider()
+	public void HitFailsDodgeWithAnimationSoundDialogueAndCollider()
 	{
 		float failed = -1f;
 		Progress.onDodgeFailed += p => failed = p;
@@ -72,7 +72,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job3_PassedObstacleIsADodgeAndPickupIsPickedUp()
+	public void PassedObstacleIsADodgeAndPickupIsPickedUp()
 	{
 		Run("key UpArrow", "seconds 6.6");
 		Assert.True(Logged("chase: pickup"));
@@ -83,7 +83,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job4_FailuresFailTheChaseCountRetryAndShowHint()
+	public void FailuresFailTheChaseCountRetryAndShowHint()
 	{
 		Assert.False(Find("Hint").activeSelf);
 		bool failed = false;
@@ -103,7 +103,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job4_GhostFailureSlowsChaseAndDriftsMovers()
+	public void GhostFailureSlowsChaseAndDriftsMovers()
 	{
 		Load(Scenes.ChaseGhost);
 		Run("seconds 12.3", "seconds 3");
@@ -114,7 +114,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job5_FullProgressEndsChaseAndOrangesLoadNextScene()
+	public void FullProgressEndsChaseAndOrangesLoadNextScene()
 	{
 		Progress.progress = 0.85f;
 		Run("key UpArrow", "seconds 6.6");
@@ -130,7 +130,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job5_GhostSceneLoadsNextSceneOnSuccess()
+	public void GhostSceneLoadsNextSceneOnSuccess()
 	{
 		Load(Scenes.ChaseGhost);
 		Progress.progress = 0.85f;
@@ -139,7 +139,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job6_CategoryPlaysClipsInTurnOneAtATimeFollowingAnchor()
+	public void CategoryPlaysClipsInTurnOneAtATimeFollowingAnchor()
 	{
 		var anchor = Find("Gavin").transform;
 		ChaseAudioContainer.instance.PlaySoundFromCategory("Crash", anchor);
@@ -157,7 +157,7 @@ public class ChaseTests
 	}
 
 	[Fact]
-	public void Job6_CategoryAskedWhilePoolIsBusyPlaysWhenAPlayerFrees()
+	public void CategoryAskedWhilePoolIsBusyPlaysWhenAPlayerFrees()
 	{
 		var busy = new AudioClip { name = "busy", length = 0.3f };
 		for (int i = 0; i < AudioPool.maxPlayersPerCategory; i++) AudioPool.PlayAudio(busy, Vector3.zero, 1f);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: main menu, save slots, saving, settings, language, pause menu, scene changes, achievements; driven in the example's scenes.
+// Main menu, save slots, saving, settings, language, pause menu, scene changes, achievements; driven in the example's scenes.
 public class FrontEndTests
 {
 	const string Main = "UI/Menu/MainMenuPanel/", Load = "UI/Menu/LoadMenuPanel/", Set = "UI/Menu/SettingsPanel/";

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the meat table minigame, driven in the example's meat table scenes.
+// The meat table minigame, driven in the example's meat table scenes.
 public class MeatTableTests
 {
 	public MeatTableTests()

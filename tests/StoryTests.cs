@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: story chain, story events, conversation timelines and dialogue, driven in the example's story scene.
+// Story chain, story events, conversation timelines and dialogue, driven in the example's story scene.
 public class StoryTests
 {
 	public StoryTests()
