@@ -162,10 +162,7 @@ public class MeatTablePictureUI : MonoBehaviour
 
 	private void ShowShareButton()
 	{	
-		bool showShareButton = false;
-		showShareButton = true;
-
-		NGUITools.SetActive(shareButton.gameObject, showShareButton);
+		NGUITools.SetActive(shareButton.gameObject, true);
 	}
 
 	private void OnShareFinished()
