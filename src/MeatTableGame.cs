@@ -555,7 +555,7 @@ public class MeatTableGame : MonoBehaviour
 	{
 		// this piece is in the work area if its centre is contained by the
 		// workAreaCollider2D
-		Vector2 pieceCenter = (Vector2)piece.Collider2D.bounds.center;
+		Vector2 pieceCenter = piece.Collider2D.bounds.center;
 		Bounds collBounds = workAreaCollider2D.bounds;
 		return (pieceCenter.x > collBounds.min.x && pieceCenter.x < collBounds.max.x &&
 		        pieceCenter.y > collBounds.min.y && pieceCenter.y < collBounds.max.y);
