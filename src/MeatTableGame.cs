@@ -306,8 +306,8 @@ public class MeatTableGame : MonoBehaviour
 					// Horizontal travel since the right-button press sets the angle. Moving 2
 					// units left at speed 5 adds 10 degrees.
 					Vector3 delta = inputPosition - rotateStartPosition;
-					float delta1 = -delta.x * mouseRotationSpeed;
-					activePiece.transform.rotation = Quaternion.Euler(0f, 0f, startRotation + delta1);
+					float angleOffset = -delta.x * mouseRotationSpeed;
+					activePiece.transform.rotation = Quaternion.Euler(0f, 0f, startRotation + angleOffset);
 				}
 			}
 			else
@@ -414,9 +414,9 @@ public class MeatTableGame : MonoBehaviour
 		StartCoroutine(NewTroughCoroutine(true));
 	}
 
-	private IEnumerator NewTroughCoroutine(bool clearTable)
+	private IEnumerator NewTroughCoroutine(bool clearTrough)
 	{
-		if (clearTable)
+		if (clearTrough)
 		{
 			yield return StartCoroutine(ClearTroughCoroutine());
 		}
