@@ -28,8 +28,8 @@ public class MeatTablePieceHighlight : MonoBehaviour
 		Sprite pieceSprite = piece.SpriteRenderer.sprite;
 		// Scaled to the sprite's larger side plus padding. A 300x200 sprite with padding 150 gives
 		// 450 / 600 = 0.75.
-		float size = (pieceSprite.rect.size.x > pieceSprite.rect.size.y ? pieceSprite.rect.size.x : pieceSprite.rect.size.y) + padding;
-		float scale = size / MeatTablePieceHighlight.size;
+		float paddedSize = (pieceSprite.rect.size.x > pieceSprite.rect.size.y ? pieceSprite.rect.size.x : pieceSprite.rect.size.y) + padding;
+		float scale = paddedSize / size;
 		transform.localScale = new Vector3(scale, scale);
 	}
 
