@@ -45,7 +45,7 @@ public class ChaseGhostSceneFailure : MonoBehaviour
 		if(!hasBeenHit)
 		{
 			Destroy(ChaseProgressManager.instance);
-			StartCoroutine(WaitThenGotoNextScene());
+			StartCoroutine(SlowDownChase());
 
 			foreach(string tag in tagsOfmoversToSpeedUp)
 			{
@@ -66,7 +66,7 @@ public class ChaseGhostSceneFailure : MonoBehaviour
 	}
 
 
-	IEnumerator WaitThenGotoNextScene()
+	IEnumerator SlowDownChase()
 	{
 			// The starting speed is read once, so every tween step scales the same value.
 			float speed = ChaseSpeedController.instance.speed; 
