@@ -306,8 +306,8 @@ public class MeatTableGame : MonoBehaviour
 					// Horizontal travel since the right-button press sets the angle. Moving 2
 					// units left at speed 5 adds 10 degrees.
 					Vector3 delta = inputPosition - rotateStartPosition;
-					float delta1 = -delta.x * mouseRotationSpeed;
-					activePiece.transform.rotation = Quaternion.Euler(0f, 0f, startRotation + delta1);
+					float angleOffset = -delta.x * mouseRotationSpeed;
+					activePiece.transform.rotation = Quaternion.Euler(0f, 0f, startRotation + angleOffset);
 				}
 			}
 			else
@@ -414,9 +414,9 @@ public class MeatTableGame : MonoBehaviour
 		StartCoroutine(NewTroughCoroutine(true));
 	}
 
-	private IEnumerator NewTroughCoroutine(bool clearTable)
+	private IEnumerator NewTroughCoroutine(bool clearTrough)
 	{
-		if (clearTable)
+		if (clearTrough)
 		{
 			yield return StartCoroutine(ClearTroughCoroutine());
 		}
@@ -555,7 +555,7 @@ public class MeatTableGame : MonoBehaviour
 	{
 		// this piece is in the work area if its centre is contained by the
 		// workAreaCollider2D
-		Vector2 pieceCenter = (Vector2)piece.Collider2D.bounds.center;
+		Vector2 pieceCenter = piece.Collider2D.bounds.center;
 		Bounds collBounds = workAreaCollider2D.bounds;
 		return (pieceCenter.x > collBounds.min.x && pieceCenter.x < collBounds.max.x &&
 		        pieceCenter.y > collBounds.min.y && pieceCenter.y < collBounds.max.y);
