@@ -96,7 +96,7 @@ public class LoadSceneIris : MonoBehaviour
 				}
 			}
 		} else {
-			SetPosition ((Vector2)new Vector2 (Screen.width, Screen.height) * 0.5f);
+			SetPosition (new Vector2 (Screen.width, Screen.height) * 0.5f);
 		}
 		StartCoroutine (OpenIris ());
 	}

@@ -32,7 +32,7 @@ public class VignetteScaling : MonoBehaviour
     void FixAspect()
     {
         float aspect = aspectWidth / aspectHeight;
-        float currentAspect = ((float)Screen.width) / ((float)Screen.height);
+        float currentAspect = ((float)Screen.width) / Screen.height;
 
         if (Mathf.Approximately(aspect, currentAspect))
         {
