@@ -59,8 +59,7 @@ public static class SerialisationUtility {
 		var v1 = DeserialiseFloat(splitVector3[0]);
 		var v2 = DeserialiseFloat(splitVector3[1]);
 		var v3 = DeserialiseFloat(splitVector3[2]);
-		Vector3 outVal = new Vector3(v1, v2, v3);
-		return outVal;
+		return new Vector3(v1, v2, v3);
 	}
 
     public static string Serialise(Vector2 value)
@@ -79,8 +78,7 @@ public static class SerialisationUtility {
         var splitVector2 = value.Split(spliter);
         var v1 = DeserialiseFloat(splitVector2[0]);
         var v2 = DeserialiseFloat(splitVector2[1]);
-		Vector2 outVal = new Vector2(v1, v2);
-        return outVal;
+        return new Vector2(v1, v2);
     }
 
     public static string Serialise(float value) {
