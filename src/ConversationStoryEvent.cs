@@ -10,8 +10,7 @@ public class ConversationStoryEvent : StoryEvent {
 	{
 		get
 		{
-			// The cast uses UnityEngine.Object's name, as this file imports no System.
-			return ((Object)conversation).name;
+			return conversation.name;
 		}
 	}
 

@@ -30,7 +30,7 @@ public class ConversationTimelinePlayCharacterAnimationOnTheSpotEvent : Conversa
 		// spawn animation at current characters pos
         Character character = CharacterManager.instance.GetCharacter(characterName);
 
-		transformInstance = (Transform)GameObject.Instantiate(animationPrefab);
+		transformInstance = GameObject.Instantiate(animationPrefab);
         animationInstance = transformInstance.GetComponent<SpriteAnimator>();
 		if (animationInstance == null)
 		{
