@@ -26,8 +26,7 @@ public class ConversationTimelineFaceTargetEvent : ConversationTimelineEvent
 		{
 			if(head == true)
 			{
-				// Heading 6 looks left and 2 looks right, as the side comments say.
-				character.GetComponent<CharacterHeading>().SetHeading(6);	// let character look left
+				character.GetComponent<CharacterHeading>().SetHeading((int)CharacterHeading.Heading.W);	// let character look left
 			}
 			if(body == true)
 			{
@@ -43,7 +42,7 @@ public class ConversationTimelineFaceTargetEvent : ConversationTimelineEvent
 		{
 			if(head == true)
 			{
-				character.GetComponent<CharacterHeading>().SetHeading(2);	// let character look right
+				character.GetComponent<CharacterHeading>().SetHeading((int)CharacterHeading.Heading.E);	// let character look right
 			}
 			if(body == true)
 			{
@@ -60,7 +59,7 @@ public class ConversationTimelineFaceTargetEvent : ConversationTimelineEvent
 			{
 				if(head == true)
 				{
-					target.GetComponent<CharacterHeading>().SetHeading(2);	// let target look right
+					target.GetComponent<CharacterHeading>().SetHeading((int)CharacterHeading.Heading.E);	// let target look right
 				}
 				if(body == true)
 				{
@@ -74,7 +73,7 @@ public class ConversationTimelineFaceTargetEvent : ConversationTimelineEvent
 			{
 				if(head == true)
 				{
-					target.GetComponent<CharacterHeading>().SetHeading(6);	// let target look left
+					target.GetComponent<CharacterHeading>().SetHeading((int)CharacterHeading.Heading.W);	// let target look left
 				}
 				if(body == true)
 				{
