@@ -107,7 +107,7 @@ public class ConversationTimelinePlayCharacterAnimationEvent : ConversationTimel
 		if(teleportCharacterAfter)
 		{
 			TeleportCharacterAction teleportCharacter = new TeleportCharacterAction(character, teleportDestination);
-			teleportCharacter.onDoneEvent += new System.Action(AfterTeleport);
+			teleportCharacter.onDoneEvent += AfterTeleport;
 			character.stateMachine.RunAction(teleportCharacter);
 		}
 		else
