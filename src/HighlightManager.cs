@@ -527,8 +527,7 @@ public class HighlightManager : MonoBehaviour
         // Find returns null for an interaction with no pair, and reading highlight then throws, so
         // callers must pass interactions that got a ring in Awake. GetTouchCircleForInteraction is
         // the form that returns null instead.
-        TouchPromptCircle prompt = interactHighlightPairs.Find((HighlightPair h) => h.interaction == interaction).highlight;
-        return prompt;
+        return interactHighlightPairs.Find((HighlightPair h) => h.interaction == interaction).highlight;
     }
 
     private void PlayTapSound()
