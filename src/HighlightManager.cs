@@ -259,9 +259,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.Speech) {
-                    var inspectInteractionHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SpeakInteraction");
+                    var speechHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SpeakInteraction");
 
-                    var newHighlight = Instantiate(inspectInteractionHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(speechHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -279,9 +279,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.GavinPlace) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "GavinPlaceInteraction");
+                    var gavinPlaceHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "GavinPlaceInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(gavinPlaceHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -289,9 +289,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.GavinClick) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SelectGavinInteraction");
+                    var gavinClickHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SelectGavinInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(gavinClickHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -311,9 +311,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.Aim) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "AimInteraction");
+                    var aimHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "AimInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(aimHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name;
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
