@@ -469,8 +469,8 @@ public class HighlightManager : MonoBehaviour
             return;
         }
         // The tap response plays the click animation and sound even while show-all is on.
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
-        touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), clickAnimation);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
+        highlight.ShowPrompt(interaction.transform.GetPosition2D(), clickAnimation);
         // Clearing the hover stops Update from playing an exit animation over the click animation
         // on the next frame.
         hoveredInteraction = null;
@@ -486,12 +486,12 @@ public class HighlightManager : MonoBehaviour
         if (!hideTokens.Empty) {
             return;
         }
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
         hoveredInteraction = interaction;
         if (showingAllHighlights) {
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hideAllHoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hideAllHoverAnimation);
         } else {
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hoverAnimation);
         }
     }
 
@@ -504,13 +504,13 @@ public class HighlightManager : MonoBehaviour
         if (hoveredInteraction == null) {
             return;
         }
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
         hoveredInteraction = null;
         if (showingAllHighlights) {
             // In show-all mode the ring animates back to its show-all state instead of going away.
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hideAllExitHoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hideAllExitHoverAnimation);
         } else {
-            touchPromptType.OnHoverExitPrompt(interaction.transform.GetPosition2D());
+            highlight.OnHoverExitPrompt(interaction.transform.GetPosition2D());
         }
     }
 
