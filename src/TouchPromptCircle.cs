@@ -5,7 +5,7 @@ public class TouchPromptCircle : MonoBehaviour
 {
     public float onHoverExitFadeTime = 0.5f;
 
-    private Vector3 startScale;
+    private Vector3 baseScale;
 
     private SpriteRenderer spriteRenderer;
     public SpriteRenderer GetSpriteRenderer() { return spriteRenderer; }
@@ -15,7 +15,7 @@ public class TouchPromptCircle : MonoBehaviour
         spriteRenderer = GetComponentInChildren<SpriteRenderer>();
         spriteRenderer.enabled = false;
         // Curves scale from two thirds of the authored size: an authored 1.5 gives a base of 1.
-        startScale = spriteRenderer.transform.localScale / 1.5f;
+        baseScale = spriteRenderer.transform.localScale / 1.5f;
     }
 
     public void ShowPrompt(Vector2 worldPos, HighlightManager.HighlightAnimation highlightAnimation)
@@ -61,7 +61,7 @@ public class TouchPromptCircle : MonoBehaviour
             // Scaled time: the prompt freezes while timeScale is 0.
             t += Time.deltaTime;
 
-            spriteRenderer.transform.localScale = startScale * highlightAnimation.scaleCurve.Evaluate(t);
+            spriteRenderer.transform.localScale = baseScale * highlightAnimation.scaleCurve.Evaluate(t);
             spriteRenderer.color = new Color(1, 1, 1, highlightAnimation.alphaCurve.Evaluate(t));
 
             yield return 0;
@@ -86,7 +86,7 @@ public class TouchPromptCircle : MonoBehaviour
         Color startColor = spriteRenderer.color;
 
 		Vector3 startScale = spriteRenderer.transform.localScale;
-		Vector3 endScale = this.startScale;
+		Vector3 endScale = baseScale;
 
         while (t < 1)
         {
