@@ -259,9 +259,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.Speech) {
-                    var inspectInteractionHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SpeakInteraction");
+                    var speechHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SpeakInteraction");
 
-                    var newHighlight = Instantiate(inspectInteractionHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(speechHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -279,9 +279,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.GavinPlace) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "GavinPlaceInteraction");
+                    var gavinPlaceHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "GavinPlaceInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(gavinPlaceHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -289,9 +289,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.GavinClick) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SelectGavinInteraction");
+                    var gavinClickHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "SelectGavinInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(gavinClickHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name + "Highlight";
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -311,9 +311,9 @@ public class HighlightManager : MonoBehaviour
                     interactHighlightPairs.Add(new HighlightPair(interaction, newHighlight));
                 }
                 if (interaction.highlight == Interaction.Highlight.Aim) {
-                    var gavinLiftHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "AimInteraction");
+                    var aimHighlightCategory = highlightCategories.Find((HighlightCategory c) => c.interactionTypeName == "AimInteraction");
 
-                    var newHighlight = Instantiate(gavinLiftHighlightCategory.highlightPrefab);
+                    var newHighlight = Instantiate(aimHighlightCategory.highlightPrefab);
                     newHighlight.name = interaction.name;
                     newHighlight.transform.parent = parent;
                     newHighlight.GetSpriteRenderer().color = new Color(1, 1, 1, 0);
@@ -469,8 +469,8 @@ public class HighlightManager : MonoBehaviour
             return;
         }
         // The tap response plays the click animation and sound even while show-all is on.
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
-        touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), clickAnimation);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
+        highlight.ShowPrompt(interaction.transform.GetPosition2D(), clickAnimation);
         // Clearing the hover stops Update from playing an exit animation over the click animation
         // on the next frame.
         hoveredInteraction = null;
@@ -486,12 +486,12 @@ public class HighlightManager : MonoBehaviour
         if (!hideTokens.Empty) {
             return;
         }
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
         hoveredInteraction = interaction;
         if (showingAllHighlights) {
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hideAllHoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hideAllHoverAnimation);
         } else {
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hoverAnimation);
         }
     }
 
@@ -504,13 +504,13 @@ public class HighlightManager : MonoBehaviour
         if (hoveredInteraction == null) {
             return;
         }
-        TouchPromptCircle touchPromptType = DetermineHighlightType(interaction);
+        TouchPromptCircle highlight = DetermineHighlightType(interaction);
         hoveredInteraction = null;
         if (showingAllHighlights) {
             // In show-all mode the ring animates back to its show-all state instead of going away.
-            touchPromptType.ShowPrompt(interaction.transform.GetPosition2D(), hideAllExitHoverAnimation);
+            highlight.ShowPrompt(interaction.transform.GetPosition2D(), hideAllExitHoverAnimation);
         } else {
-            touchPromptType.OnHoverExitPrompt(interaction.transform.GetPosition2D());
+            highlight.OnHoverExitPrompt(interaction.transform.GetPosition2D());
         }
     }
 
@@ -527,8 +527,7 @@ public class HighlightManager : MonoBehaviour
         // Find returns null for an interaction with no pair, and reading highlight then throws, so
         // callers must pass interactions that got a ring in Awake. GetTouchCircleForInteraction is
         // the form that returns null instead.
-        TouchPromptCircle prompt = interactHighlightPairs.Find((HighlightPair h) => h.interaction == interaction).highlight;
-        return prompt;
+        return interactHighlightPairs.Find((HighlightPair h) => h.interaction == interaction).highlight;
     }
 
     private void PlayTapSound()
