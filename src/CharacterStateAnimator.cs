@@ -36,10 +36,10 @@ public abstract class CharacterStateAnimator : MonoBehaviour
 	public virtual void Awake()
 	{
 		animationController = GetComponent<CharacterAnimationController>();
-		string idleSpritePath = GetSpritePath();
+		string spritePath = GetSpritePath();
 
 		characterHeading = GetComponent<CharacterHeading>();
-		spriteTransform = transform.Find(idleSpritePath);
+		spriteTransform = transform.Find(spritePath);
 		// The sprite child is optional; the Animator and SpriteRenderer stay null when it is
 		// absent.
 		if (spriteTransform != null)
