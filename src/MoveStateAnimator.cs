@@ -20,9 +20,9 @@ public class MoveStateAnimator : CharacterStateAnimator
 	[HideInInspector]
 	public Spine.Unity.SkeletonAnimation bodyAnimator;
 
-	private Vector3 cachedBodyTransform;
+	private Vector3 cachedBodyScale;
 	private Vector3 cachedBodyRotation;
-	private Vector3 cachedHeadTransform;
+	private Vector3 cachedHeadScale;
 	private Vector3 cachedHeadRotation;
 
 	private IdleStateAnimator idleStateAnim;
@@ -58,12 +58,12 @@ public class MoveStateAnimator : CharacterStateAnimator
 		headTransform = transform.Find("Head").GetComponent<Transform>();
 		frontBackHead = headTransform.GetComponent<FrontBackHead>();
 
-		cachedHeadTransform = new Vector3(headTransform.localScale.x, headTransform.transform.localScale.y, headTransform.transform.localScale.z);
+		cachedHeadScale = new Vector3(headTransform.localScale.x, headTransform.transform.localScale.y, headTransform.transform.localScale.z);
 		cachedHeadRotation = new Vector3(headTransform.localRotation.x, headTransform.localRotation.y, headTransform.localRotation.z);
 
 		if (bodyAnimTransform != null)
 		{
-			cachedBodyTransform = new Vector3(bodyAnimTransform.localScale.x, bodyAnimTransform.localScale.y, bodyAnimTransform.localScale.z);
+			cachedBodyScale = new Vector3(bodyAnimTransform.localScale.x, bodyAnimTransform.localScale.y, bodyAnimTransform.localScale.z);
 			cachedBodyRotation = bodyAnimTransform.localRotation.eulerAngles;
 		}
 

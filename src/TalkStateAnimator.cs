@@ -12,7 +12,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 	
 	Vector3 localScale;
 	Transform headTransform;
-	Vector3 cachedHeadTransform;
+	Vector3 cachedHeadScale;
 	RuntimeAnimatorController controller;
 	
 	public override void Awake()
@@ -23,7 +23,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 		// A child named "Head" is required; its starting scale is cached so it can be restored
 		// when facing right.
 		headTransform = transform.Find("Head").GetComponent<Transform>();
-		cachedHeadTransform = headTransform.localScale;
+		cachedHeadScale = headTransform.localScale;
 		// The controller is cached so an Animator can be rebuilt after PlayLipsyncSequence
 		// destroys it.
 		controller = spriteAnimator.runtimeAnimatorController;
@@ -135,7 +135,7 @@ public class TalkStateAnimator : CharacterStateAnimator
 	{
 		if(characterHeading.horizontalHeading == CharacterHeading.HorizontalHeading.Right)
 		{
-			headTransform.localScale = cachedHeadTransform;
+			headTransform.localScale = cachedHeadScale;
 			if(lipsyncAnimator == null || lipsyncAnimator.mouthSet == null)
 			{
 				return;
