@@ -222,8 +222,7 @@ public class IdleStateAnimator : CharacterStateAnimator
 				SkeletonData skeletonD = spineBodyAnimator.skeletonAnim.skeleton.data;
 				// The clip's own Spine duration replaces the passed length, so the repeat multiple
 				// does not change the wait.
-				float newDur = skeletonD.FindAnimation(Anim).duration;
-				AnimLength = newDur;
+				AnimLength = skeletonD.FindAnimation(Anim).duration;
 
 
 				// WaitForSeconds is already scaled, so the clip plays through at any time scale.

@@ -21,7 +21,7 @@ public class SpeakInteraction : Interaction {
 		if(walkToBeforeInteracting){
 			// The created move action is passed DoInteraction as its callback, so talking begins
 			// only when the walk finishes.
-			var moveToPointAction = CreateMoveAction(DoInteraction);
+			CreateMoveAction(DoInteraction);
 		} else {
             DoInteraction();
 		}
