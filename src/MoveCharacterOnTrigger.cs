@@ -47,23 +47,23 @@ public class MoveCharacterOnTrigger : MonoBehaviour
 
 	private void MoveCharacter()
 	{
-		Character interactingChar = CharacterManager.instance.GetCharacter (characterToMove);
-		MoveToPointCharacterAction move = new MoveToPointCharacterAction(interactingChar, destination, true, false);
+		Character movingCharacter = CharacterManager.instance.GetCharacter (characterToMove);
+		MoveToPointCharacterAction move = new MoveToPointCharacterAction(movingCharacter, destination, true, false);
 
 		// OnReachedDestination runs once the walk action raises its done event.
 		move.onDoneEvent += OnReachedDestination;
 
-		interactingChar.stateMachine.RunAction (move);
+		movingCharacter.stateMachine.RunAction (move);
 	}
 
 	private void OnReachedDestination()
 	{
 		if(forceDestination)
 		{
-			Character interactingChar = CharacterManager.instance.GetCharacter(characterToMove);
+			Character movingCharacter = CharacterManager.instance.GetCharacter(characterToMove);
 			// The path runs from wherever the walk ended straight to destination.
-			FollowPathCharacterAction followAction = new FollowPathCharacterAction(interactingChar, new Vector2[]{ interactingChar.transform.GetPosition2D(), destination });
-			interactingChar.stateMachine.RunAction(followAction);
+			FollowPathCharacterAction followAction = new FollowPathCharacterAction(movingCharacter, new Vector2[]{ movingCharacter.transform.GetPosition2D(), destination });
+			movingCharacter.stateMachine.RunAction(followAction);
 		}
 	}
 }
