@@ -74,7 +74,7 @@ public class CharacterHeading : SerialisationBehaviour
 	{
 		get
 		{
-			return (heading == 0 || heading == 1 || heading == 7) ? VerticalHeading.North : VerticalHeading.South;
+			return (heading == (int)Heading.N || heading == (int)Heading.NE || heading == (int)Heading.NW) ? VerticalHeading.North : VerticalHeading.South;
 		}
 	}
 
