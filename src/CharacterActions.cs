@@ -184,8 +184,8 @@ public class MoveToPointCharacterAction : CharacterAction
 		{
 			return;
 		}
-        // If VarantsMove returns false, the action completes at once and no movement happens.
-        if (character.mover.VarantsMove(destination))
+        // If WarrantsMove returns false, the action completes at once and no movement happens.
+        if (character.mover.WarrantsMove(destination))
         {
             if (running)
             {

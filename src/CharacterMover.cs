@@ -33,7 +33,7 @@ public class CharacterMover : MonoBehaviour
 	/// <summary>
 	/// Whether the destination is far enough away to walk to.
 	/// </summary>
-	public bool VarantsMove(Vector2 destination)
+	public bool WarrantsMove(Vector2 destination)
 	{
 		return (destination - transform.GetPosition2D()).magnitude >= sameLocationThreshold;
 	}

@@ -39,7 +39,7 @@ public class Interaction : MonoBehaviour
 	/// <summary>
 	/// The character the player controls, who walks to and performs the interaction.
 	/// </summary>
-	protected Character hn
+	protected Character interactiveCharacter
 	{
 		get { return CharacterManager.instance != null ? CharacterManager.instance.interactiveCharacter : null; }
 	}
@@ -111,7 +111,7 @@ public class Interaction : MonoBehaviour
 	/// </summary>
 	protected MoveToPointCharacterAction CreateMoveAction(Action onArrived)
 	{
-		Character character = hn;
+		Character character = interactiveCharacter;
 		if (character == null)
 		{
 			onArrived();

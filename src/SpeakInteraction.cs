@@ -8,8 +8,8 @@ public class SpeakInteraction : Interaction {
     protected override void DoInteraction()
     {
         // Each interaction builds a fresh speak action for this dialogue.
-        var speakAction = new SpeakCharacterAction(hn, dialogue);
-        hn.stateMachine.RunAction(speakAction);
+        var speakAction = new SpeakCharacterAction(interactiveCharacter, dialogue);
+        interactiveCharacter.stateMachine.RunAction(speakAction);
 
         base.DoInteraction();
     }
