@@ -132,7 +132,7 @@ public class HighlightManager : MonoBehaviour
     /// Token held for the H-key toggle, kept so the same token can be removed when the toggle flips
     /// back.
     /// </summary>
-    private TokenCounter.Token screenCabToken = null;
+    private TokenCounter.Token screenCapToken = null;
 
     /// <summary>
     /// Callers keep the returned token and pass it to RemoveDisableToken; highlights stay
@@ -356,7 +356,7 @@ public class HighlightManager : MonoBehaviour
         StartCoroutine(CheckForInput());
 
         if (highlightsDisabledForScreenCap) {
-            screenCabToken = AddDisableToken();
+            screenCapToken = AddDisableToken();
         }
     }
 
@@ -372,10 +372,10 @@ public class HighlightManager : MonoBehaviour
                 // every token this toggle adds is matched by exactly one removal.
                 highlightsDisabledForScreenCap = !highlightsDisabledForScreenCap;
                 if (highlightsDisabledForScreenCap) {
-                    screenCabToken = AddDisableToken();
+                    screenCapToken = AddDisableToken();
                 } else {
-                    RemoveDisableToken(screenCabToken);
-                    screenCabToken = null;
+                    RemoveDisableToken(screenCapToken);
+                    screenCapToken = null;
                 }
             }
             yield return 0;
