@@ -426,8 +426,8 @@ public class HighlightManager : MonoBehaviour
 
             if (interact != null) {
                 // A hover ring starts only while show-all is active, the primary button is held
-                // and the interaction has a ring. Because the first match sets hoveredInteraction, later hits in the same
-                // frame start nothing.
+                // and the interaction has a ring. Because the first match sets hoveredInteraction,
+                // later hits in the same frame start nothing.
                 if (hoveredInteraction == null && Input.GetMouseButton(0) && showingAllHighlights && GetTouchCircleForInteraction(interact) != null) {
                     ShowHoverInteractHighlight(interact);
                 }

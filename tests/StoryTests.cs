@@ -17,6 +17,8 @@ public class StoryTests
 	static void Run(params string[] lines) { foreach (var l in lines) Commands.Run(l); }
 	static bool Logged(string s) { return Host.log.Any(l => l.Contains(s)); }
 	static StoryEventManager Story { get { return Object.FindObjectOfType<StoryEventManager>(); } }
+	static Character Get(string who) { return CharacterManager.instance.GetCharacter(who); }
+	static Spine.AnimationState BodyState(string who) { return Get(who).transform.Find("Body").GetComponent<Spine.Unity.SkeletonAnimation>().state; }
 
 	[Fact]
 	public void StoryRunsEventsInOrderAndEnds()
@@ -61,16 +63,16 @@ public class StoryTests
 	{
 		Run("seconds 4.1");
 		Assert.True(TouchManager.instance.InputDisabled);
-		Assert.Equal((int)CharacterHeading.Heading.W, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
+		Assert.Equal((int)CharacterHeading.Heading.W, Get("Bertram").characterHeading.heading);
 		Run("seconds 1");
 		Assert.True(TokenManager.instance.HasToken("MetGavin"));
-		Assert.StartsWith("PassiveHappy_", CharacterManager.instance.GetCharacter("Robot").talkStateAnimator.GetCurrentAnimationStateName());
+		Assert.StartsWith("PassiveHappy_", Get("Robot").talkStateAnimator.GetCurrentAnimationStateName());
 		Run("seconds 3");
 		int hello = Host.log.IndexOf("[label] Label: Hello, who are you?");
 		Assert.True(hello >= 0 && hello < Host.log.IndexOf("[label] Label: I'm Gavin!"));
 		Run("seconds 1");
 		Assert.True(Story.currentIndex >= 3);
-		Assert.Equal((int)CharacterHeading.Heading.S, CharacterManager.instance.GetCharacter("Bertram").characterHeading.heading);
+		Assert.Equal((int)CharacterHeading.Heading.S, Get("Bertram").characterHeading.heading);
 	}
 
 	[Fact]
@@ -120,9 +122,6 @@ public class StoryTests
 		Run("seconds 0.2");
 		Assert.True(DialogueManager.instance.IsRunningDialouge);
 	}
-
-	static Character Get(string who) { return CharacterManager.instance.GetCharacter(who); }
-	static Spine.AnimationState BodyState(string who) { return Get(who).transform.Find("Body").GetComponent<Spine.Unity.SkeletonAnimation>().state; }
 
 	[Fact]
 	public void DialogueEventForUnknownCharacterEndsAndStoryGoesOn()
